@@ -1,0 +1,133 @@
+using System;
+using Core.Structure;
+
+namespace Core.Algorythms
+{
+    public class Simplify
+    {
+        #region Singleton
+        private Simplify() { }
+        public static Simplify Instance
+        {
+            get
+            {
+                if (simpify == null)
+                {
+                    lock (sync)
+                    {
+                        if (simpify == null)
+                        {
+                            simpify = new Simplify();
+                        }
+                    }
+                }
+                return simpify;
+            }
+        }
+        private static volatile Simplify simpify;
+        private static readonly object sync = new object();
+        #endregion
+
+        /// <summary>
+        /// Discards all edges and faces, then replaces the vertices with exactly 7000 points, so
+        /// the mesh must be re-triangulated afterwards.
+        /// </summary>
+        public void SimpleMethodPointCloud(Mesh3D mesh)
+        {
+            mesh.edges.Clear();
+            mesh.faces.Clear();
+            foreach (var item in mesh.vertices)
+            {
+                item.faces.Clear();
+                item.edges.Clear();
+            }
+
+            //-------
+            int nx;
+            float[][] x;//pôvodné dáta
+            float[][] y;//výberové dáta
+            int simplificationMethodIndex;
+            // Target count; with fewer source vertices than this, reading x[j] runs past the end
+            // and throws.
+            int pocetMracin = 7000;
+            y = new float[pocetMracin][];
+
+            nx = mesh.vertices.Count;
+            x = new float[nx][];
+            int j = 0;
+            foreach (var item in mesh.vertices)
+            {
+                x[(int)j] = new float[3] { item.X, item.Y, item.Z };
+                j++;
+            }
+
+            simplificationMethodIndex = 1;
+
+            simplification(x, nx, 3, ref y, pocetMracin, simplificationMethodIndex);
+
+            mesh.vertices.Clear();
+            // Every output slot holds a copied point only because randomSimplification fills all
+            // ny slots before returning.
+            for (int i = 0; i < pocetMracin; i++)
+            {
+                mesh.vertices.Add(new Vertex3D(y[i][0], y[i][1], y[i][2]));
+            }
+            //-------
+        }
+        /// <summary>
+        /// Only index 1 does work; any other index leaves y as allocated by the caller, with null
+        /// rows.
+        /// </summary>
+        private void simplification(float[][] x, int nx, int mx, ref float[][] y, int ny, int simplificationMethodIndex)
+        {
+
+            switch (simplificationMethodIndex)
+            {
+                case 1:
+                    randomSimplification(x, nx, mx, ref y, ny);
+                    break;
+
+                case 2:
+                    break;
+            }
+        }
+        //založená na výbere nodov náhodne
+        private void randomSimplification(float[][] x, int nx, int mx, ref float[][] y, int ny)
+        {
+
+            int i, i2;
+            int j;
+            bool[] b = new bool[ny];
+            Random r = new Random();
+
+            for (i = 0; i <= (ny - 1); i++)
+            {
+                b[i] = false;
+            }
+
+            j = 0;
+            y = new float[ny][];
+            for (i = 0; i < ny; i++)
+            {
+                y[i] = new float[3];
+            }
+
+            // Ends only once every slot is taken; later iterations mostly hit taken slots and
+            // retry.
+            while (j < ny)
+            {
+                i = r.Next(ny);
+                if (!b[i])
+                {
+                    b[i] = true;
+                    for (i2 = 0; i2 <= (mx - 1); i2++)
+                    {
+                        y[i][i2] = x[j][i2];
+                    }
+
+                    j++;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+
+namespace Core.Structure
+{
+    public class Edge3D : IComparable
+    {
+        public Vertex3D v1;
+        public Vertex3D v2;
+
+        public Edge3D(Vertex3D v1_,Vertex3D v2_)
+        {
+            v1 = v1_;
+            v2 = v2_ ;
+        }
+
+        #region IComparable Members
+
+        /// <summary>
+        /// Orders edges by the X+Y of the coordinate sum of their endpoints.
+        /// </summary>
+        public int CompareTo(object obj)
+        {
+            if (obj is Edge3D)
+            {
+                Edge3D temp = (Edge3D)obj;
+                return (this.v1+this.v2).CompareTo(temp.v1+temp.v2);
+            }
+            throw new ArgumentException("object is not a Temperature");
+        }
+
+        #endregion
+
+        /// <summary>
+        /// The vertex == compares coordinates, so this swaps in v for an endpoint at the same
+        /// position.
+        /// </summary>
+        public void updateVertex(Vertex3D v)
+        {
+            if (v1 == v)
+                v1 = v;
+            else if (v2 == v)
+                v2 = v;
+        }
+
+        
+
+        /// <summary>
+        /// Endpoint order is ignored, so (a,b) equals (b,a).
+        /// </summary>
+        public static bool operator ==(Edge3D w, Edge3D egde)
+        {
+            if ((w.v1 == egde.v1 || w.v1 == egde.v2) && ((w.v2 == egde.v1) || (w.v2 == egde.v2)))
+                return true;
+            return false;
+        }
+
+        public static bool operator !=(Edge3D w, Edge3D egde)
+        {
+            if ((w.v1 == egde.v1 || w.v1 == egde.v2) && ((w.v2 == egde.v1) || (w.v2 == egde.v2)))
+                return false;
+            return true;
+        }
+
+    }
+
+}

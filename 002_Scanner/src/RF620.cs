@@ -27,6 +27,51 @@ namespace Scanner
 
     }
 
+    //параметры датчика: поля названы по элементам окна настроек, упакованы в блок 512 байт
+    public struct RF620_Parameters
+    {
+        public byte level;
+        public int integration;
+        public byte leftBorder;
+        public byte widthWindow;
+        public byte upBorder;
+        public byte heightWindow;
+        public short angle;
+
+        public bool ResultSyncEnable;
+        public bool ResultSyncRising;
+        public bool ResultSyncFalling;
+        public bool MeasureSyncEnable;
+        public bool MeasureSyncRising;
+        public bool MeasureSyncFalling;
+        public bool AnalogSyncEnable;
+        public bool AnalogSyncRising;
+        public bool AnalogSyncFalling;
+        public bool AnalogSyncLevel;
+
+        public byte divider;
+        public byte delay;
+        public byte ComboBoxAnalogOutPoints;
+        public byte ComboBoxAnalogOutTime;
+
+        public byte EditInterfaceIP0;
+        public byte EditInterfaceIP1;
+        public byte EditInterfaceIP2;
+        public byte EditInterfaceIP3;
+        public byte EditInterfaceMask0;
+        public byte EditInterfaceMask1;
+        public byte EditInterfaceMask2;
+        public byte EditInterfaceMask3;
+        public byte EditUDPIP0;
+        public byte EditUDPIP1;
+        public byte EditUDPIP2;
+        public byte EditUDPIP3;
+        public int EditUDPPort;
+        public byte ComboBoxUDPFrequency;
+
+        public float fCurrAngle;
+    }
+
     public class RF620
     {
         [DllImport("rf620LanLib.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.Cdecl)]

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using RFProfiler_XML;
-using IpBoxNETWrapper;
 
 namespace Scanner.UC620
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 
-namespace Core
+namespace Core.Structure
 {
     /// <summary>
     /// Ordering via CompareTo uses X+Y only, so (1,2,z) and (2,1,z) sort as equal and Z is ignored.

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 using ZedGraph;
+using Line = Core.Structure.Line;
 using Core.Structure;
 
 namespace Core.Profiles

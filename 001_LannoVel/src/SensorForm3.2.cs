@@ -14,16 +14,10 @@ using System.IO.Ports;
 using System.IO;
 using System.Net.NetworkInformation;
 using Core;
-using Core.Addons;
-using AR500;
 using Core.Profiles;
 using System.Resources;
 using ZedGraph;
-using Core.Devices;
-using Core.Collections;
-using Scanner.Collections.Device;
 using LannoVel.Properties;
-using Scanner.Collections.Sensor;
 
 namespace LannoVel
 {
@@ -276,7 +270,7 @@ namespace LannoVel
             label1.Text = resourceManager.GetString("label1");
             // Sets setCapacity a second time from a different resource key, so this value replaces
             // the one set earlier.
-            setCapacity.Text = resourceManager.GetString("setCapacity");
+            setCapacity.Text = resourceManager.GetString("setCapacity1");
             label6_.Text = resourceManager.GetString("label6_");
             checkBox1.Text = resourceManager.GetString("checkBox1");
             checkBox2.Text = resourceManager.GetString("checkBox2");
@@ -657,7 +651,7 @@ namespace LannoVel
                 // throw, and the catch below then skips the rest of the scan and the menu rebuild.
                 dict.Clear();
 
-                string[] files = Directory.GetFiles("SettingSets"+ @"\");
+                string[] files = Directory.GetFiles("SettingSets" + Path.DirectorySeparatorChar);
                 Sensor sen;
                 foreach (String file in files)
                 {

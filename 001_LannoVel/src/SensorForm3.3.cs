@@ -57,7 +57,7 @@ namespace LannoVel
 				mainStreamCombo.Text = (resourceManager.GetString("ICPRSMODTBySingle"));
 			}
 
-			if (sensor.TypeOfSynchronization == Sensor._SampleSync.Tx_Rx_SYNC)
+			if (sensor.TypeOfSynchronization == Sensor._SampleSync.Trigger)
 			{
 				samplingMode.Text = (resourceManager.GetString("CPSMTrigger"));
 			}
@@ -105,19 +105,19 @@ namespace LannoVel
 			{
 				switch (sensor.ConALMode)
 				{
-					case Sensor._ConAlMode.dwell: // Dwell mode
+					case Sensor._ConAlMode.BeyondTheRange: // Dwell mode
 						ALMode.Text = resourceManager.GetString("CPALOM_1");
 						break;
 
-					case Sensor._ConAlMode.ALmIndication: // Alarm Indication mode
+					case Sensor._ConAlMode.MutualSynchronization: // Alarm Indication mode
 						ALMode.Text = resourceManager.GetString("CPALOM_2");
 						break;
 
-					case Sensor._ConAlMode.Window: // Window mode
+					case Sensor._ConAlMode.ZeroSet: // Window mode
 						ALMode.Text = resourceManager.GetString("CPALOM_3");
 						break;
 
-					case Sensor._ConAlMode.Disabled: // Alarm Indication mode is disabled
+					case Sensor._ConAlMode.LaserOnOff: // Alarm Indication mode is disabled
 						ALMode.Text = resourceManager.GetString("CPALOM_4");
 						break;
 				}

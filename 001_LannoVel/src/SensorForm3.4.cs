@@ -6,7 +6,6 @@ using System.Threading;
 using System.Net.Sockets;
 using System.Net.NetworkInformation;
 using Scanner;
-using LannoVel.TableLibrary;
 
 namespace LannoVel
 {
@@ -705,20 +704,20 @@ namespace LannoVel
             SensorCollection.Instance.currentSensor.address = byte.Parse(comAddress.Text);
             if (samplingMode.Text == resourceManager.GetString("CPSMTrigger"))
             {
-                SensorCollection.Instance.currentSensor.TypeOfSynchronization = Sensor._SampleSync._Trigger;
+                SensorCollection.Instance.currentSensor.TypeOfSynchronization = Sensor._SampleSync.Trigger;
             }
             else
             {
-                SensorCollection.Instance.currentSensor.TypeOfSynchronization = Sensor._SampleSync._MainPulse;
+                SensorCollection.Instance.currentSensor.TypeOfSynchronization = Sensor._SampleSync.Time;
             }
             SensorCollection.Instance.currentSensor.averagedValue = ushort.Parse(averagedValNum.Text);
             if (averageMethod.Text == resourceManager.GetString("CPMA_2"))
             {
-                SensorCollection.Instance.currentSensor.AverageMode = Sensor._AverageMode._MOVING;
+                SensorCollection.Instance.currentSensor.AverageMode = Sensor._AverageMode.TimeAveraging;
             }
             else
             {
-                SensorCollection.Instance.currentSensor.AverageMode = Sensor._AverageMode._BUFFER;
+                SensorCollection.Instance.currentSensor.AverageMode = Sensor._AverageMode.NumberOfResults;
             }
              SensorCollection.Instance.currentSensor.lockTimeResult = ushort.Parse(lockRes.Text);
             SensorCollection.Instance.currentSensor.maxIntegrationTime = ushort.Parse(integrationLimit.Text);
@@ -735,19 +734,19 @@ namespace LannoVel
             // If no mode text matches, ConALMode keeps its previous value.
             if (ALMode.Text == resourceManager.GetString("CPALOM_1"))
             {
-                SensorCollection.Instance.currentSensor.ConALMode = Sensor._ConAlMode._THRESHOLD;                
+                SensorCollection.Instance.currentSensor.ConALMode = Sensor._ConAlMode.BeyondTheRange;                
             }
             else if (ALMode.Text == resourceManager.GetString("CPALOM_2"))
             {
-                SensorCollection.Instance.currentSensor.ConALMode = Sensor._ConAlMode._WINDOW;
+                SensorCollection.Instance.currentSensor.ConALMode = Sensor._ConAlMode.MutualSynchronization;
             }
             else if (ALMode.Text == resourceManager.GetString("CPALOM_3"))
             {
-                SensorCollection.Instance.currentSensor.ConALMode = Sensor._ConAlMode._OVERFLOW_LB;
+                SensorCollection.Instance.currentSensor.ConALMode = Sensor._ConAlMode.ZeroSet;
             }
             else if (ALMode.Text == resourceManager.GetString("CPALOM_4"))
             {
-                SensorCollection.Instance.currentSensor.ConALMode = Sensor._ConAlMode._OVERFLOW_UB;
+                SensorCollection.Instance.currentSensor.ConALMode = Sensor._ConAlMode.LaserOnOff;
             }
             SensorCollection.Instance.currentSensor.pAnalog_Window_Beg = ushort.Parse(wBegin.Text);
             SensorCollection.Instance.currentSensor.pAnalog_Window_End = ushort.Parse(wEnd.Text);

@@ -6,12 +6,10 @@ using Scanner;
 using Core;
 using Core.Structure;
 using Core.Profiles;
-using Core.Transformations;
 using System.IO;
 using System.Resources;
 using System.Text;
 using System.Xml;
-using Core.Commands;
 using ZedGraph;
 
 namespace LannoVel

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Resources;
 using System.Windows.Forms;
 using ZedGraph;
+using Label = System.Windows.Forms.Label;
 
 namespace LannoVel
 {

@@ -38,7 +38,7 @@ class Sensor:
         r = bytearray(256)
         r[0] = 1                                  # датчик включён
         r[3] = a.address
-        r[4] = a.baud // 2400
+        r[4] = 128 if a.baud == 921600 else a.baud // 2400
         r[6] = 1                                  # число усредняемых значений
         struct.pack_into("<H", r, 8, 10)          # период выборки
         struct.pack_into("<H", r, 10, 200)        # время интегрирования
@@ -50,6 +50,10 @@ class Sensor:
         self.streaming = False
         self.lock = threading.Lock()
         self.t0 = time.time()
+
+    def baud(self):
+        """Скорость по регистру 4: кратное 2400, код 128 - 921600."""
+        return 921600 if self.regs[4] == 128 else self.regs[4] * 2400
 
     def raw(self):
         """Отсчёт по цели, которая ходит между 20% и 80% диапазона с периодом 5 с."""
@@ -101,7 +105,7 @@ class Sensor:
                 addr, cmd, n = buf[1], buf[2], buf[3]
                 data, buf = buf[4:4 + n], buf[4 + n:]
                 # чужой адрес или другая скорость линии: датчик запроса не понял
-                if addr != self.regs[3] or line_speed(slave) != self.regs[4] * 2400:
+                if addr != self.regs[3] or line_speed(slave) != self.baud():
                     continue
                 if cmd == STOP:
                     self.streaming = False
@@ -111,7 +115,7 @@ class Sensor:
                     os.write(master, bytes([0x5A, cmd, len(out)]) + out)
             # поток: скорость линии / 30 значений в секунду (3 байта по 10 бит)
             if self.streaming and time.time() >= next_send:
-                count = max(1, self.regs[4] * 2400 // 30 // 100)
+                count = max(1, self.baud() // 30 // 100)
                 os.write(master, b"".join(struct.pack("<HB", self.raw(), 1) for _ in range(count)))
                 next_send = time.time() + 0.01
 

@@ -75,6 +75,22 @@ namespace Tests
             t.Start();
         }
 
+        /// <summary>Когда откроется окно типа T, с ним сделают это.</summary>
+        public static void OnDialog<T>(Action<T> action) where T : Form
+        {
+            Timer t = new Timer();
+            t.Interval = 200;
+            t.Tick += delegate
+            {
+                T f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+                if (f == null) return;
+                t.Stop();
+                t.Dispose();
+                action(f);
+            };
+            t.Start();
+        }
+
         /// <summary>
         /// Окно программы в собственной пустой папке. Профиль окна статический: подписки окон
         /// прошлых тестов снимаются, как при новом запуске программы.
@@ -87,6 +103,16 @@ namespace Tests
             Directory.CreateDirectory(dir);
             Directory.SetCurrentDirectory(dir);
             Form f = new LannoVel.SensorForm3();
+            // неожиданный вопрос не должен останавливать тест: он закрывается без ответа
+            Timer guard = new Timer();
+            guard.Interval = 3000;
+            guard.Tick += delegate
+            {
+                foreach (Form m in Application.OpenForms.OfType<LannoVel.MessageForm>().ToList())
+                    m.Close();
+                if (f.IsDisposed) guard.Dispose();
+            };
+            guard.Start();
             f.Show();
             Pump();
             return f;

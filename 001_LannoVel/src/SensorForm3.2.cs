@@ -354,9 +354,7 @@ namespace LannoVel
                                 return;
                             }
 
-                            // This path trusts minPoint and maxPoint to be current;
-                            // drawGraphSafety may later clamp them in place, so a following call
-                            // reads the clamped values.
+                            // This path trusts minPoint and maxPoint to be current.
                             stats.maxY = profile.maxPoint.Y;
                             stats.minY = profile.minPoint.Y;
                             stats.averageY = (profile.maxPoint.Y + profile.minPoint.Y) / 2.0f;
@@ -524,28 +522,28 @@ namespace LannoVel
                                 if ((automapping) || SensorCollection.Instance.isInEthernetMeasureThreadNow())
                                 {
                                     // Extremes outside about ±10000 are replaced with a 0..10
-                                    // range. These assignments change the profile's own minPoint
-                                    // and maxPoint, not only the axis.
-                                    if (profile.maxPoint.Y > 10000)
+                                    // range on the axis; the profile's own minPoint and maxPoint
+                                    // stay as measured.
+                                    graph.YAxis.Scale.Min = profile.minPoint.Y;
+                                    graph.YAxis.Scale.Max = profile.maxPoint.Y;
+                                    if (graph.YAxis.Scale.Max > 10000)
                                     {
-                                        profile.maxPoint.Y = 10;
+                                        graph.YAxis.Scale.Max = 10;
                                     }
                                     // A negative maximum is also forced to 10, so an all-negative
                                     // signal is drawn against a top of 10.
-                                    if (profile.maxPoint.Y < 0)
+                                    if (graph.YAxis.Scale.Max < 0)
                                     {
-                                        profile.maxPoint.Y = 10;
+                                        graph.YAxis.Scale.Max = 10;
                                     }
-                                    if (profile.minPoint.Y > 10000)
+                                    if (graph.YAxis.Scale.Min > 10000)
                                     {
-                                        profile.minPoint.Y = 0;
+                                        graph.YAxis.Scale.Min = 0;
                                     }
-                                    if (profile.minPoint.Y < -10000)
+                                    if (graph.YAxis.Scale.Min < -10000)
                                     {
-                                        profile.minPoint.Y = 0;
+                                        graph.YAxis.Scale.Min = 0;
                                     }
-                                    graph.YAxis.Scale.Min = profile.minPoint.Y;
-                                    graph.YAxis.Scale.Max = profile.maxPoint.Y;
                                 }
                                 else
                                 {

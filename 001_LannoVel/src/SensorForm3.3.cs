@@ -57,6 +57,8 @@ namespace LannoVel
 				mainStreamCombo.Text = (resourceManager.GetString("ICPRSMODTBySingle"));
 			}
 
+			// показ режима не должен запускать его обработчик: тот перезаписал бы период в датчике
+			samplingMode.SelectedIndexChanged -= new EventHandler(samplingMode_SelectedIndexChanged);
 			if (sensor.TypeOfSynchronization == Sensor._SampleSync.Trigger)
 			{
 				samplingMode.Text = (resourceManager.GetString("CPSMTrigger"));
@@ -65,6 +67,7 @@ namespace LannoVel
 			{
 				samplingMode.Text = (resourceManager.GetString("CPSMTime"));
 			}
+			samplingMode.SelectedIndexChanged += new EventHandler(samplingMode_SelectedIndexChanged);
 			samplingPeriod.Text = Convert.ToString(sensor.samplingPeriod);
 
 			// запись данных о подключении
@@ -75,7 +78,7 @@ namespace LannoVel
 			br2.SelectedIndexChanged -= new EventHandler(comboBox3_SelectedIndexChanged);
 			ca2.TextChanged -= new EventHandler(ca2_TextChanged);
 
-			br2.Text = Convert.ToString(sensor.speed);
+			br2.Text = ((int)sensor.speed).ToString();
 			ca2.Text = Convert.ToString(sensor.address);
 			
 			br2.SelectedIndexChanged += new EventHandler(comboBox3_SelectedIndexChanged);
@@ -101,7 +104,7 @@ namespace LannoVel
 
 
 			// если датчик уже подключен - записываем мод аларма
-			if (sensor.sensorEnabled && SensorCollection.Instance.currentSensor != null)
+			if (sensor.isConnected && SensorCollection.Instance.currentSensor != null)
 			{
 				switch (sensor.ConALMode)
 				{
@@ -224,16 +227,10 @@ namespace LannoVel
 
 		public void newSensorSet(Sensor s, EventArgs e)
 		{
-			// проверяем - последний ли датчик
-			// если да - то просто обновляем данные
-			if (SensorCollection.Instance.currentSensor != null && SensorCollection.Instance.currentSensor == s)
-			{
-				s.readParametersStructure();
-				setParametersStructure(s);
-				return;
-			}
-
-			// если нет - то добавляем обработчик
+			// addSensor делает датчик текущим до события, поэтому обработчики добавляются
+			// каждому датчику, по одному разу
+			s.sensorConnected -= new Sensor.SensorConnected(s_sensorConnected);
+			s.sensorNotTested -= new Sensor.SensorNotTested(s_sensorNotTested);
 			s.sensorConnected += new Sensor.SensorConnected(s_sensorConnected);
 			s.sensorNotTested += new Sensor.SensorNotTested(s_sensorNotTested);
 
@@ -387,7 +384,7 @@ namespace LannoVel
 			if (SensorCollection.Instance.sensorsList.Count > 0)
 			{
 				//мы всегда работаем с самым первым в списке
-				SensorCollection.Instance.currentSensor = SensorCollection.Instance.sensorsList[0];
+				SensorCollection.Instance.setCurrent(SensorCollection.Instance.sensorsList[0]);
 			}
 
 			if (SensorCollection.Instance.currentSensor == null)
@@ -400,7 +397,8 @@ namespace LannoVel
 
 				// This branch runs only when the sensor was not already connected. The decimals
 				// are chosen again below for the connected case, so both checks are needed.
-				SensorCollection.Instance.currentSensor.connect();
+				if (!SensorCollection.Instance.currentSensor.connect())
+					return;
 
 				// устанавливаем текущую точность отображения дял данного датчика
 				// выбирая её в зависимости от диапозона измерений
@@ -446,6 +444,8 @@ namespace LannoVel
 			tlbAnalog.Enabled = true;
 			getSingleMeasureBtn.Enabled = true;
 			startMeasureThreadBtn.Enabled = true;
+			writeSettingsToolStripMenuItem.Enabled = true;
+			flushSettingsToolStripMenuItem.Enabled = true;
 
 			// устанавливаем текущую точность отображения дял данного датчика
 			// выбирая её в зависимости от диапозона измерений
@@ -657,6 +657,7 @@ namespace LannoVel
 
 			// а если открывается к этому моменту локальный порт - кидаем
 			Sensor s = new Sensor();
+			s.tmpfileName = tmpfileName;
 
 			s.sensorConnected += new Sensor.SensorConnected(s_sensorConnected);
 			s.sensorNotTested += new Sensor.SensorNotTested(s_sensorNotTested);

@@ -149,16 +149,12 @@ namespace LannoVel
 
                             form_.Dispose();
 
-                            // The wait runs only when discovery found a sensor with a valid serial
-                            // and range that is not yet connected.
+                            // The wait and the reconnect run only when discovery found a sensor with
+                            // a valid serial and range that is not yet connected.
                             if ((SensorCollection.Instance.currentSensor != null) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial > 0) && (SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance > 0) && (!SensorCollection.Instance.currentSensor.isConnected))
                             {
                                 System.Threading.Thread.Sleep(100);
 
-                            }
-
-                            // Runs even if discovery found nothing; currentSensor is assumed to be
-                            // still set here.
                             if (SensorCollection.Instance.currentSensor.connect())
                             {
                                 connectBtn.Text = resourceManager.GetString("DeviceDisconnect");
@@ -196,7 +192,7 @@ namespace LannoVel
                                 }
                                 statusLbl.Text = resourceManager.GetString("CurrentSensorStatusString") + " " + SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance.ToString() + " : " + SensorCollection.Instance.currentSensor.port + " : " + SensorCollection.Instance.currentSensor.speed;
                             }
-                          
+                            }
                         }
                         else if (mes_f.result == DialogResult.No)
                         {
@@ -491,8 +487,13 @@ namespace LannoVel
                     SensorCollection.Instance.currentSensor.writeParameterUshort(par, ref val);
                     SensorCollection.Instance.currentSensor.close();
                     SensorCollection.Instance.currentSensor.address = (byte)_val;
-                    SensorCollection.Instance.currentSensor.connect();
-                    
+                    if (SensorCollection.Instance.currentSensor.connect())
+                    {
+                        // As in setBR, isready is cleared while ca2 takes the new address.
+                        isready = false;
+                        ca2.Text = comAddress.Text;
+                        isready = true;
+                    }
                 }
             }
         }
@@ -704,20 +705,20 @@ namespace LannoVel
             SensorCollection.Instance.currentSensor.address = byte.Parse(comAddress.Text);
             if (samplingMode.Text == resourceManager.GetString("CPSMTrigger"))
             {
-                SensorCollection.Instance.currentSensor.TypeOfSynchronization = Sensor._SampleSync.Trigger;
+                SensorCollection.Instance.currentSensor.sampleSync = true;
             }
             else
             {
-                SensorCollection.Instance.currentSensor.TypeOfSynchronization = Sensor._SampleSync.Time;
+                SensorCollection.Instance.currentSensor.sampleSync = false;
             }
             SensorCollection.Instance.currentSensor.averagedValue = ushort.Parse(averagedValNum.Text);
             if (averageMethod.Text == resourceManager.GetString("CPMA_2"))
             {
-                SensorCollection.Instance.currentSensor.AverageMode = Sensor._AverageMode.TimeAveraging;
+                SensorCollection.Instance.currentSensor.averagedMode = (UInt16)Sensor._AverageMode.TimeAveraging;
             }
             else
             {
-                SensorCollection.Instance.currentSensor.AverageMode = Sensor._AverageMode.NumberOfResults;
+                SensorCollection.Instance.currentSensor.averagedMode = (UInt16)Sensor._AverageMode.NumberOfResults;
             }
              SensorCollection.Instance.currentSensor.lockTimeResult = ushort.Parse(lockRes.Text);
             SensorCollection.Instance.currentSensor.maxIntegrationTime = ushort.Parse(integrationLimit.Text);
@@ -734,19 +735,19 @@ namespace LannoVel
             // If no mode text matches, ConALMode keeps its previous value.
             if (ALMode.Text == resourceManager.GetString("CPALOM_1"))
             {
-                SensorCollection.Instance.currentSensor.ConALMode = Sensor._ConAlMode.BeyondTheRange;                
+                SensorCollection.Instance.currentSensor.conALMode = Sensor._ConAlMode.BeyondTheRange;                
             }
             else if (ALMode.Text == resourceManager.GetString("CPALOM_2"))
             {
-                SensorCollection.Instance.currentSensor.ConALMode = Sensor._ConAlMode.MutualSynchronization;
+                SensorCollection.Instance.currentSensor.conALMode = Sensor._ConAlMode.MutualSynchronization;
             }
             else if (ALMode.Text == resourceManager.GetString("CPALOM_3"))
             {
-                SensorCollection.Instance.currentSensor.ConALMode = Sensor._ConAlMode.ZeroSet;
+                SensorCollection.Instance.currentSensor.conALMode = Sensor._ConAlMode.ZeroSet;
             }
             else if (ALMode.Text == resourceManager.GetString("CPALOM_4"))
             {
-                SensorCollection.Instance.currentSensor.ConALMode = Sensor._ConAlMode.LaserOnOff;
+                SensorCollection.Instance.currentSensor.conALMode = Sensor._ConAlMode.LaserOnOff;
             }
             SensorCollection.Instance.currentSensor.pAnalog_Window_Beg = ushort.Parse(wBegin.Text);
             SensorCollection.Instance.currentSensor.pAnalog_Window_End = ushort.Parse(wEnd.Text);

@@ -217,7 +217,7 @@ namespace LannoVel
 			// The new baud rate goes through the baudRate text box, because setBR reads its value
 			// from there.
 			if (SensorCollection.Instance.currentSensor.speed != sensor.speed) {
-				baudRate.Text = sensor.speed.ToString();
+				baudRate.Text = ((int)sensor.speed).ToString();
 				setBR();
 			}
 			
@@ -248,9 +248,7 @@ namespace LannoVel
 			file.Close();
 			
 			// Unlike item__write__Click, this handler also takes speed and address from the file
-			// before the parameters are written.
-			SensorCollection.Instance.currentSensor.speed                         = sensor.speed;
-			SensorCollection.Instance.currentSensor.address                       = sensor.address;
+			// after the parameters are written, and then stores everything in flash.
 			SensorCollection.Instance.currentSensor.analogOut                     = sensor.analogOut;
 			SensorCollection.Instance.currentSensor.averagedMode                  = sensor.averagedMode;
 			SensorCollection.Instance.currentSensor.averagedValue                 = sensor.averagedValue;
@@ -332,6 +330,9 @@ namespace LannoVel
 				comPort.Text = set.port;
 				baudRate.Text = set.speed.ToString();
 				comAddress.Text = set.address.ToString();
+				// connect reads the rate and address from br2 and ca2.
+				br2.Text = baudRate.Text;
+				ca2.Text = comAddress.Text;
 			}
 		}
 

@@ -502,7 +502,8 @@ namespace Scanner
                 conALMode = value;
                 if (!writeBlock)
                 {
-                    writeParametersStructure(getParameter("pCon_AL_Out"));
+                    // the mode shares register 2 with other bits, which pMode_Averag_Val writes together
+                    writeParametersStructure(getParameter("pMode_Averag_Val"));
                 }
             }
         }
@@ -732,6 +733,7 @@ namespace Scanner
         }
         [CategoryAttribute("CAN")]
         [DescriptionAttribute("")]
+        [XmlIgnore]
         public _CANBR CANBR
         {
             get
@@ -966,7 +968,8 @@ namespace Scanner
                 nLaserTop = value;
                 if (!writeBlock)
                 {
-                    writeParametersStructure(getParameter("nLaserTop"));
+                    writeParametersStructure(getParameter("nLaserTopH"));
+                    writeParametersStructure(getParameter("nLaserTopL"));
                 }
             }
         }
@@ -1461,9 +1464,9 @@ namespace Scanner
             tmp.name = "pLock_Time_Result";
             tmp.address = 16;
             tmp.min = 0;
-            // mul 5 means one register step is 5 units. The maximum of 256 does not fit the
-            // one-byte length.
-            tmp.max = 256;
+            // mul 5 means one register step is 5 units. The limit is compared after that
+            // scaling, so it is the largest one-byte register value times 5.
+            tmp.max = 255 * 5;
             tmp.length = 1;
             tmp.mul = 5;
             tmp.div = 1;
@@ -2175,8 +2178,6 @@ namespace Scanner
             // registers stay consistent with the property.
             nLaserTop2 = (byte)(0xFF & LaserTop);
             nLaserTop1 = (byte)(0xFF & (LaserTop >> 8));
-            //Количество импульсов не умножается на 10!!!
-            if (TypeOfSynchronization == _SampleSync.Time) samplingPeriod /= 10;
             if (parameter.name == "nLaserTopH")
             {
                 object value;
@@ -2344,6 +2345,8 @@ namespace Scanner
 
                 object value;
                 value = (UInt32)((parameter.div * samplingPeriod) / parameter.mul);
+                //Количество импульсов не умножается на 10!!!
+                if (TypeOfSynchronization == _SampleSync.Time) value = (UInt32)value / 10;
                 writeParameterUInt32(parameter, ref value);
             }
             if (parameter.name == "pMode_Averag_Val")
@@ -2661,9 +2664,9 @@ namespace Scanner
                 else if (par.name == "pSampl_Period")
                 {
 
-                    // This write does not apply the divide by 10 that the single-parameter write
-                    // applies in time mode.
                     value = (UInt32)((par.div * samplingPeriod) / par.mul);
+                    // The read multiplies the period by 10 in time mode; the write undoes it.
+                    if (TypeOfSynchronization == _SampleSync.Time) value = (UInt32)value / 10;
                     writeParameterUInt32(par, ref value);
                 }
                 else if (par.name == "pMode_Averag_Val")
@@ -3100,15 +3103,14 @@ namespace Scanner
         /// <returns>True, if ok.</returns>
         public bool tryConnect(string port_, int speed_, byte adress_)
         {
-            // When the first open fails, the retry uses the stored port and speed rather than the
-            // arguments.
+            // When the first open fails, it is retried once with the same port and speed.
             hRF60x = new IntPtr();
             bool k = RF60x_OpenPort(port_, speed_, ref hRF60x);
             if (k == false)
             {
                RF60x_ClosePort(hRF60x);
                 Thread.Sleep(10);
-                k = RF60x_OpenPort(port, (int)speed, ref hRF60x);
+                k = RF60x_OpenPort(port_, speed_, ref hRF60x);
             }
             if (k)
             {
@@ -3221,10 +3223,7 @@ namespace Scanner
                             if (ha.wDeviceSerial == ha.wDeviceRange && ha.wDeviceSerial == ha.wDeviceMaxDistance)
                             {
                                 isConnected = false;
-                            }
-                            else
-                            {
-                                k = true;
+                                k = false;
                             }
                             // The second connect attempt below depends on this bDeviceType check.
                             if (ha.bDeviceType < 60 && ha.bDeviceType > 65)
@@ -3494,12 +3493,10 @@ namespace Scanner
                                 {
                                     Marshal.Copy(cV, i_a * 3, yy, 3);
                                     Profile.RF60x_STREAM_VALUE pp = (Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(yy, typeof(Profile.RF60x_STREAM_VALUE));
-                                    // Raw values are scaled by ha.wDeviceSerial of the current
-                                    // sensor in SensorCollection, divided by 16384. For example, a
-                                    // factor of 50 and a raw 8192 give 25. The factor comes from
-                                    // SensorCollection.Instance.currentSensor, not from this
-                                    // instance.
-                                    avgR += ((float)SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)pp.wMeasure) / 16384F;
+                                    // Raw values are scaled by this sensor's ha.wDeviceSerial,
+                                    // divided by 16384. For example, a factor of 50 and a raw 8192
+                                    // give 25.
+                                    avgR += ((float)ha.wDeviceSerial * (float)pp.wMeasure) / 16384F;
                                     // A value counts toward realspeed only when both the measure
                                     // and the status are nonzero. realspeed feeds speedInThreadR
                                     // on the next batch.
@@ -3512,7 +3509,7 @@ namespace Scanner
                                     // sensorMeasureThread, so listeners get at most one value per
                                     // batch.
                                     if (i_a == 0 && this.sensorMeasureThread != null)
-                                        sensorMeasureThread((((float)SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)pp.wMeasure) / 16384f), new EventArgs());
+                                        sensorMeasureThread((((float)ha.wDeviceSerial * (float)pp.wMeasure) / 16384f), new EventArgs());
                                 }
                                 // If res is 0, cyy stays 0 and this division gives NaN. That
                                 // cannot happen here, because this block only runs when res is
@@ -3537,7 +3534,7 @@ namespace Scanner
                                         realspeed++;
                                     }
                                     if (i_ == 0 && sensorMeasureThread != null)
-                                        sensorMeasureThread((((float)SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)vstr[i_].wMeasure) / 16384f), new EventArgs());
+                                        sensorMeasureThread((((float)ha.wDeviceSerial * (float)vstr[i_].wMeasure) / 16384f), new EventArgs());
                                 }
                                 Marshal.FreeHGlobal(cB);
                                 // cntLast counts slow batches and stops at 3. Nothing else in this
@@ -3621,7 +3618,7 @@ namespace Scanner
                         {
                             Marshal.Copy(cV, i_ * 3, cB, 3);
                             vstr[i_] = (Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(cB, typeof(Profile.RF60x_STREAM_VALUE));
-                            float meascur = ((float)SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)vstr[i_].wMeasure) / 16384f;
+                            float meascur = ((float)ha.wDeviceSerial * (float)vstr[i_].wMeasure) / 16384f;
                             // The x coordinate of each point is its running index in the profile,
                             // so x counts samples, not time.
                             profile__.AddPoint(new Core.Structure.Point2D((float)profile__.points.Count, meascur, 0));
@@ -3707,7 +3704,7 @@ namespace Scanner
                         speedInThread = 0;
                         tdl = tdlNow;
                     }
-                    measured = ((float)SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)r_) / 16384F;
+                    measured = ((float)ha.wDeviceSerial * (float)r_) / 16384F;
                     // measured == measured filters out NaN before the value is reported.
                     if (measured == measured && this.sensorMeasureThread != null)
                         sensorMeasureThread(measured, new EventArgs());

@@ -593,6 +593,7 @@ namespace Scanner
                         // 110 ms, about 5 minutes, when nothing is found.
                         Thread.Sleep(100);
                         s1 = new Sensor();
+                        s1.tmpfileName = SensorCollection.Instance.tmpfileName;
                         if (SensorCollection.Instance.discoverInfo != null)
                         {
                             SensorCollection.Instance.discoverInfo(s3 + " : " + Brates[j] + " " + (int)i, new EventArgs());
@@ -604,10 +605,6 @@ namespace Scanner
                         {
                             SensorCollection.Instance.sensorsList.Add(s1);
                             Thread.Sleep(10);
-                            if (SensorCollection.Instance.discoverReady != null)
-                            {
-                                SensorCollection.Instance.discoverReady(new EventArgs());
-                            }
                             runDiscover = false;
                             break;
                         }

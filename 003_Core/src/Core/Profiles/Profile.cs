@@ -4,6 +4,7 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
+using System.Globalization;
 using ZedGraph;
 using Line = Core.Structure.Line;
 using Core.Structure;
@@ -639,7 +640,10 @@ namespace Core.Profiles
 
             lock (points)
                 while (this.points.Count > cap)
+                {
                     this.points.RemoveAt(0);
+                    this.list.RemoveAt(0);
+                }
         }
 
         /// <summary>
@@ -667,10 +671,10 @@ namespace Core.Profiles
             else
                 p = new Point2D(this.points.Count, ym, 0);
 
-            // Once the count has exceeded capacity, each new point is added and then one or more
-            // of the oldest points are dropped. The ZedGraph list is trimmed in step, so it stays
+            // Once the count has reached capacity, each new point is added and then the oldest
+            // point is dropped. The ZedGraph list is trimmed in step, so it stays
             // parallel with points.
-            if (this.points.Count > this.capacity)
+            if (this.points.Count >= this.capacity)
             {
                 p.X = this.points[this.points.Count - 1].X + 1;
                 this.points.Add(p);
@@ -690,7 +694,7 @@ namespace Core.Profiles
                     this.maxPoint.Y = getMaxY();
                     ind = false;
                 }
-                if (this.points[0].Y == this.minPoint.Y)
+                else if (this.points[0].Y == this.minPoint.Y)
                 {
                     this.points.RemoveAt(0);
                     this.list.RemoveAt(0);
@@ -809,7 +813,7 @@ namespace Core.Profiles
         public void AddPoint(Point2D p)
         {
             bool ind = true;
-            if (this.points.Count > this.capacity)
+            if (this.points.Count >= this.capacity)
             {
                 p.X = this.points[this.points.Count - 1].X + 1;
                 this.points.Add(p);
@@ -826,7 +830,7 @@ namespace Core.Profiles
                     this.maxPoint.Y = getMaxY();
                     ind = false;
                 }
-                if (this.points[0].Y == this.minPoint.Y)
+                else if (this.points[0].Y == this.minPoint.Y)
                 {
                     this.points.RemoveAt(0);
                     this.list.RemoveAt(0);
@@ -858,8 +862,8 @@ namespace Core.Profiles
 
         /// <summary>
         /// Reads one sample per line from a tab-separated file, keeping only the text after the
-        /// first tab as Y. X is the line index, and capacity is reused as the counter. Dots become
-        /// commas before parsing, so parsing assumes a culture with a comma decimal separator. A
+        /// first tab as Y. X is the line index, and capacity is reused as the counter. Commas become
+        /// dots before parsing with the invariant culture, so either decimal separator reads. A
         /// line that cannot be parsed throws out of the method.
         /// </summary>
         public void LoadTxt(string file)
@@ -888,10 +892,10 @@ namespace Core.Profiles
                 float ypos;
                 foreach (string s in strings)
                 {
-                    line = s.Replace(".", ",");
-                    ypos = float.Parse(line.Substring(line.IndexOf('\t') + 1, line.Length - line.IndexOf('\t') - 1));
-                    this.AddPoint(new Point2D((float)capacity, ypos, 0));
+                    line = s.Replace(",", ".");
+                    ypos = float.Parse(line.Substring(line.IndexOf('\t') + 1, line.Length - line.IndexOf('\t') - 1), CultureInfo.InvariantCulture);
                     capacity++;
+                    this.AddPoint(new Point2D((float)capacity - 1, ypos, 0));
                 }
             }
         }
@@ -922,12 +926,12 @@ namespace Core.Profiles
                 float ypos;
                 foreach (string s in strings)
                 {
-                    line = s.Replace(".", ",");
-                    ypos = float.Parse(line.Substring(line.IndexOf('\t') + 1, line.Length - line.IndexOf('\t') - 1));
+                    line = s.Replace(",", ".");
+                    ypos = float.Parse(line.Substring(line.IndexOf('\t') + 1, line.Length - line.IndexOf('\t') - 1), CultureInfo.InvariantCulture);
                     // X is the line index times mul2, and Y is the raw value times mul divided by
                     // 16384. Example: raw 8192 with mul=100 gives Y=50.
-                    this.AddPoint(new Point2D(((float)capacity) * mul2, ypos * mul / 16384, 0));
                     capacity++;
+                    this.AddPoint(new Point2D(((float)capacity - 1) * mul2, ypos * mul / 16384, 0));
                 }
             }
         }
@@ -1011,16 +1015,16 @@ namespace Core.Profiles
                         {
                             try
                             {
-                                String tpstr = s.Replace(".", ",");
-                                float x = float.Parse(tpstr.Substring(0, tpstr.IndexOf('\t')));
-                                float y = float.Parse(tpstr.Substring(tpstr.IndexOf('\t') + 1, tpstr.Length - tpstr.IndexOf('\t') - 1));
+                                String tpstr = s.Replace(",", ".");
+                                float x = float.Parse(tpstr.Substring(0, tpstr.IndexOf('\t')), CultureInfo.InvariantCulture);
+                                float y = float.Parse(tpstr.Substring(tpstr.IndexOf('\t') + 1, tpstr.Length - tpstr.IndexOf('\t') - 1), CultureInfo.InvariantCulture);
                                 // Points at the values -34 or -40, and any zero coordinate, are
                                 // dropped from text files opened through the dialog. capacity
                                 // still counts every parsed line.
+                                capacity++;
                                 if ((x != -34.0f) && (y != -40.0f) && (x != 0) && (y != 0))
                                     AddPoint(new Point2D(x, y, 0));
 
-                                capacity++;
                             }
                             catch (Exception e) { }
                         }
@@ -1125,14 +1129,14 @@ namespace Core.Profiles
                     this.capacity = 0;
                     foreach (string s in strings)
                     {
-                        String tpstr = s.Replace(".", ",");
-                        float x = float.Parse(tpstr.Substring(0, tpstr.IndexOf('\t')));
-                        float y = float.Parse(tpstr.Substring(tpstr.IndexOf('\t') + 1, tpstr.Length - tpstr.IndexOf('\t') - 1));
+                        String tpstr = s.Replace(",", ".");
+                        float x = float.Parse(tpstr.Substring(0, tpstr.IndexOf('\t')), CultureInfo.InvariantCulture);
+                        float y = float.Parse(tpstr.Substring(tpstr.IndexOf('\t') + 1, tpstr.Length - tpstr.IndexOf('\t') - 1), CultureInfo.InvariantCulture);
                         // This variant skips only the -34/-40 values and keeps zero coordinates. A
                         // bad line throws out of the method, unlike the dialog version.
+                        capacity++;
                         if ((x != -34.0f) && (y != -40.0f))
                             AddPoint(new Point2D(x, y, 0));
-                        capacity++;
                     }
                 }
                 else if (profileName.EndsWith("profile", true, null))
@@ -1241,7 +1245,7 @@ namespace Core.Profiles
 
         /// <summary>
         /// Appends the points from the saved position to the end as float pairs, then moves the
-        /// position to the last index.
+        /// position past the last point written.
         /// </summary>
         public void SaveSpecial(string strFname)
         {
@@ -1249,7 +1253,7 @@ namespace Core.Profiles
             {
                 if (this.points.Count == 0)
                     specSavePos = 0;
-                else if (specSavePos >= this.points.Count)
+                else if (specSavePos > this.points.Count)
                     specSavePos = this.points.Count - 1;
 
                 string strFname1 = strFname;
@@ -1261,10 +1265,7 @@ namespace Core.Profiles
                         bw.Write(this.points[i].Y);
                     }
                 }
-                if (this.points.Count > 0)
-                    specSavePos = this.points.Count - 1;
-                else
-                    specSavePos = 0;
+                specSavePos = this.points.Count;
             }
             catch (Exception e)
             {

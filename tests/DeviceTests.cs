@@ -36,6 +36,7 @@ namespace Tests
                 Assert.Equal("4321", Get<Label>(f, "serialNum").Text);
                 Assert.Equal("30", Get<Label>(f, "baseDistance").Text);
                 Assert.Equal("25", Get<Label>(f, "measureRange").Text);
+                Assert.Equal("19200", Get<ComboBox>(f, "br2").Text);
                 Assert.True(Get<GroupBox>(f, "groupBox").Enabled);
 
                 Handle(f, "connectBtn_Click");
@@ -60,6 +61,8 @@ namespace Tests
             using (StandIn s = new StandIn(0, 2, 57600))
             using (Form f = NewSensorForm())
             {
+                int ready = 0;
+                SensorCollection.Instance.discoverReady += delegate { ready++; };
                 Handle(f, "discoverToolStripMenuItem_Click");
                 Assert.True(Until(() => SensorCollection.Instance.currentSensor != null && Get<ComboBox>(f, "br2").Text == "57600"));
                 Sensor sensor = SensorCollection.Instance.currentSensor;
@@ -68,6 +71,9 @@ namespace Tests
                 Assert.Equal(2, sensor.address);
                 Assert.Equal("2", Get<TextBox>(f, "ca2").Text);
                 Assert.Equal("1234", Get<Label>(f, "serialNum").Text);
+                Assert.Equal(1, ready);
+                Assert.True(Get<ToolStripMenuItem>(f, "writeSettingsToolStripMenuItem").Enabled);
+                Assert.Equal(Get<string>(f, "tmpfileName"), sensor.tmpfileName);
             }
         }
 
@@ -80,6 +86,7 @@ namespace Tests
                 Get<TextBox>(f, "averagedValNum").Text = "7";
                 Get<TextBox>(f, "integrationLimit").Text = "300";
                 Get<TextBox>(f, "samplingPeriod").Text = "250";
+                Get<TextBox>(f, "lockRes").Text = "500";
                 Handle(f, "writeAllParametersToolStripMenuItem_Click");
                 Get<TextBox>(f, "averagedValNum").Text = "1";
                 Get<TextBox>(f, "integrationLimit").Text = "1";
@@ -89,6 +96,7 @@ namespace Tests
                 Assert.Equal("7", Get<TextBox>(f, "averagedValNum").Text);
                 Assert.Equal("300", Get<TextBox>(f, "integrationLimit").Text);
                 Assert.Equal("250", Get<TextBox>(f, "samplingPeriod").Text);
+                Assert.Equal("500", Get<TextBox>(f, "lockRes").Text);
             }
         }
 
@@ -277,6 +285,10 @@ namespace Tests
                 Assert.Equal(s.Port, Get<ComboBox>(f, "comPort").Text);
                 Assert.Equal("19200", Get<ComboBox>(f, "baudRate").Text);
                 Assert.Equal("3", Get<TextBox>(f, "comAddress").Text);
+                Handle(f, "connectBtn_Click");
+                Assert.True(SensorCollection.Instance.currentSensor.isConnected);
+                Assert.Equal(3, SensorCollection.Instance.currentSensor.address);
+                Handle(f, "connectBtn_Click");
 
                 preset.DropDownItems.OfType<ToolStripMenuItem>().First(i => i.Text == "Delete").PerformClick();
                 Pump();
@@ -303,6 +315,35 @@ namespace Tests
                 Assert.True(f.IsDisposed);
                 Assert.False(SensorCollection.Instance.currentSensor.isInMeasureThreadNow());
                 Pump(500);
+            }
+        }
+
+        [Fact]
+        public void ConnectRefusesADeviceWhoseIdentityIsAllOneValue()
+        {
+            using (StandIn s = new StandIn(0, 1, 9600, serial: 30, range: 30, baseDistance: 30))
+            {
+                Sensor sensor = new Sensor();
+                sensor.port = s.Port;
+                Assert.False(sensor.connect());
+                Assert.False(sensor.isConnected);
+            }
+        }
+
+        [Fact]
+        public void AlarmModeKeepsTheOtherBitsOfItsRegister()
+        {
+            using (StandIn s = new StandIn(0, 1, 9600))
+            {
+                Sensor sensor = new Sensor();
+                sensor.port = s.Port;
+                Assert.True(sensor.connect());
+                sensor.AverageMode = Sensor._AverageMode.TimeAveraging;
+                sensor.ConALMode = Sensor._ConAlMode.ZeroSet;
+                sensor.readParametersStructure();
+                Assert.Equal(Sensor._AverageMode.TimeAveraging, sensor.AverageMode);
+                Assert.Equal(Sensor._ConAlMode.ZeroSet, sensor.ConALMode);
+                sensor.close();
             }
         }
 

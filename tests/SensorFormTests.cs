@@ -63,20 +63,20 @@ namespace Tests
             using (Form f = NewSensorForm())
             {
                 Profile profile = LannoVel.SensorForm3.profile;
-                File.WriteAllText("in.txt", "1\t2\n2\t6\n3\t4\n");
+                File.WriteAllText("in.txt", "1\t2\n2\t6.5\n3\t4\n");
                 AnswerFileDialog(Path.GetFullPath("in.txt"));
                 Handle(f, "bImport_Click");
-                Assert.Equal(new float[] { 2, 6, 4 }, profile.points.Select(p => p.Y));
+                Assert.Equal(new float[] { 2, 6.5f, 4 }, profile.points.Select(p => p.Y));
                 Assert.True(Get<Button>(f, "bInvert").Enabled);
 
                 Handle(f, "bInvert_Click");
-                Assert.Equal(new float[] { 6, 2, 4 }, profile.points.Select(p => p.Y));
+                Assert.Equal(new float[] { 6.5f, 2, 4.5f }, profile.points.Select(p => p.Y));
 
                 AnswerFileDialog(Path.GetFullPath("out.profile"));
                 Handle(f, "bExport_Click");
                 Profile back = new Profile();
                 back.Load("out.profile");
-                Assert.Equal(new float[] { 6, 2, 4 }, back.points.Select(p => p.Y));
+                Assert.Equal(new float[] { 6.5f, 2, 4.5f }, back.points.Select(p => p.Y));
 
                 AnswerFileDialog(Path.GetFullPath("out.profile"));
                 Handle(f, "bImport_Click");
@@ -97,6 +97,11 @@ namespace Tests
                 Handle(f, "setCapacity_Click");
                 Assert.Equal(4u, profile.capacity);
                 Assert.Equal(4, profile.points.Count);
+                Assert.Equal(4, profile.list.Count);
+                profile.AddPoint(new Point2D(0, 20, 0));
+                Assert.Equal(new float[] { 10.5f, 12, 13.5f, 20 }, profile.points.Select(p => p.Y));
+                profile.AddPoint(new Point2D(0, 1, 0));
+                Assert.Equal(new float[] { 12, 13.5f, 20, 1 }, profile.points.Select(p => p.Y));
 
                 Get<ComboBox>(f, "dCapacity").SelectedItem = "4";
                 Pump();
@@ -110,9 +115,9 @@ namespace Tests
                 Get<CheckBox>(f, "checkBox2").Checked = false;
                 Pump();
                 Assert.True(Get<bool>(f, "automapping"));
-                Assert.Equal(9, zg.GraphPane.XAxis.Scale.Max);
-                Assert.Equal(13.5, zg.GraphPane.YAxis.Scale.Max);
-                Assert.Equal(" 13.5000 ", Get<Label>(f, "MaxValLbl").Text);
+                Assert.Equal(11, zg.GraphPane.XAxis.Scale.Max);
+                Assert.Equal(20, zg.GraphPane.YAxis.Scale.Max);
+                Assert.Equal(" 20.0000 ", Get<Label>(f, "MaxValLbl").Text);
 
                 Handle(f, "bStream_Click");
                 Assert.True(Get<bool>(f, "streamView"));
@@ -121,6 +126,14 @@ namespace Tests
                 Handle(f, "clearBtn_Click");
                 Assert.Empty(profile.points);
                 Assert.Empty(profile.list);
+
+                // автомасштаб не трогает сами измерения
+                for (int i = 0; i < 4; i++)
+                    profile.AddPoint(new Point2D(i, -3 - i, 0));
+                Pump();
+                Assert.Equal(10, zg.GraphPane.YAxis.Scale.Max);
+                Assert.Equal(-3, profile.maxPoint.Y);
+                Assert.Equal(-3, profile.points[0].Y);
             }
         }
     }

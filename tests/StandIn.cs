@@ -15,15 +15,15 @@ namespace Tests
         readonly Process process;
         public readonly string Port;
 
-        public StandIn(int n, int address, int baud, int serial = 1234, int range = 50)
+        public StandIn(int n, int address, int baud, int serial = 1234, int range = 50, int baseDistance = 30)
         {
             Port = "/dev/ttyUSB" + n;
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while (!Directory.Exists(Path.Combine(dir, "stubs")))
                 dir = Path.GetDirectoryName(dir);
             process = Process.Start(new ProcessStartInfo("python3",
-                string.Format("{0} --link {1} --address {2} --baud {3} --serial {4} --range {5}",
-                    Path.Combine(dir, "stubs", "rf60x_standin.py"), Port, address, baud, serial, range))
+                string.Format("{0} --link {1} --address {2} --baud {3} --serial {4} --range {5} --base {6}",
+                    Path.Combine(dir, "stubs", "rf60x_standin.py"), Port, address, baud, serial, range, baseDistance))
             { UseShellExecute = false, RedirectStandardOutput = true });
             process.StandardOutput.ReadLine();
             ResetCollection();

@@ -5,7 +5,7 @@ using System.Drawing;
 namespace Core.Structure
 {
     /// <summary>
-    /// Ordering via CompareTo uses X+Y only, so (1,2,z) and (2,1,z) sort as equal and Z is ignored.
+    /// CompareTo orders by X, then Y, then Z, so equal vertices sort next to each other.
     /// </summary>
     public class Vertex3D : IComparable
     {
@@ -48,7 +48,9 @@ namespace Core.Structure
             if (obj is Vertex3D)
             {
                 Vertex3D temp = (Vertex3D)obj;
-                return (this.X + this.Y).CompareTo(temp.X + temp.Y);
+                int c = this.X.CompareTo(temp.X);
+                if (c == 0) c = this.Y.CompareTo(temp.Y);
+                return c != 0 ? c : this.Z.CompareTo(temp.Z);
             }
             throw new ArgumentException("");
         }
@@ -129,8 +131,8 @@ namespace Core.Structure
     }
 
     /// <summary>
-    /// Two-dimensional counterpart of Vertex3D with the same X+Y ordering and componentwise
-    /// operators.
+    /// Two-dimensional counterpart of Vertex3D with the same ordering (X, then Y) and
+    /// componentwise operators.
     /// </summary>
     public class Vertex2D : IComparable
     {
@@ -160,7 +162,8 @@ namespace Core.Structure
             if (obj is Vertex2D)
             {
                 Vertex2D temp = (Vertex2D)obj;
-                return (this.X+this.Y).CompareTo(temp.X+temp.Y);
+                int c = this.X.CompareTo(temp.X);
+                return c != 0 ? c : this.Y.CompareTo(temp.Y);
             }
             throw new ArgumentException("");
         }

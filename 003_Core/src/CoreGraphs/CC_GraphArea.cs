@@ -1129,6 +1129,13 @@ namespace CoreGraphs
         protected void drawProfileMETRO(Graphics g)
         {
             if (profile == null) return;
+            // Without a reference (setMaster, then checkMaster) there is nothing to compare with,
+            // so the points are drawn plainly.
+            if (this.yyList.Count == 0)
+            {
+                drawProfile(g);
+                return;
+            }
             
             Pen p = new Pen(Color.Blue);
             Pen p_filterzone1 = new Pen(Color.Red);
@@ -1468,7 +1475,7 @@ namespace CoreGraphs
                 }
             }
             c = 0;
-            for (int i = -dim; i > (sizeY - dim * 3); i -= dim)
+            for (int i = -dim; i > (-sizeY - dim * 3); i -= dim)
             {
                 g.DrawLine(gpr, 0, getY(i), 10, getY(i));
                 if (sizeY > 300 && sizeY < 1000 || sizeY > 5000 && sizeY < 10000)
@@ -1571,7 +1578,7 @@ namespace CoreGraphs
                 }
             }
             c = 0;
-            for (int i = -(dim / 10); i > (sizeY - dim / 10 * 3); i -= dim / 10)
+            for (int i = -(dim / 10); i > (-sizeY - dim / 10 * 3); i -= dim / 10)
             {
                 g.DrawLine(gpr, 0, getY(i * 25.4f), 10, getY(i * 25.4f));
                 if (sizeY > 300 && sizeY < 1000 || sizeY > 5000 && sizeY < 10000)

@@ -84,11 +84,11 @@ namespace CoreGraphs {
       picView = true;
       // Images load from the application folder. Image.FromFile throws if a file is missing, and
       // loadPicture stops there.
-      imgVal = Image.FromFile(Application.StartupPath + "\\val.gif");
-      imgSen = Image.FromFile(Application.StartupPath + "\\sensor.gif");
-      imgSeng = Image.FromFile(Application.StartupPath + "\\sensor_g.gif");
-      imgSen2 = Image.FromFile(Application.StartupPath + "\\sensor2.gif");
-      imgSeng2 = Image.FromFile(Application.StartupPath + "\\sensor2_g.gif");
+      imgVal = Image.FromFile(System.IO.Path.Combine(Application.StartupPath, "val.gif"));
+      imgSen = Image.FromFile(System.IO.Path.Combine(Application.StartupPath, "sensor.gif"));
+      imgSeng = Image.FromFile(System.IO.Path.Combine(Application.StartupPath, "sensor_g.gif"));
+      imgSen2 = Image.FromFile(System.IO.Path.Combine(Application.StartupPath, "sensor2.gif"));
+      imgSeng2 = Image.FromFile(System.IO.Path.Combine(Application.StartupPath, "sensor2_g.gif"));
       zoom(0);
       mainStrings.Add("BELVEREN. Линейные энкодеры.");
       mainStrings.Add("BELVEREN. Точные характеристики");

@@ -29,8 +29,9 @@ namespace Core.Algorythms
         #endregion
 
         /// <summary>
-        /// Discards all edges and faces, then replaces the vertices with exactly 7000 points, so
-        /// the mesh must be re-triangulated afterwards.
+        /// Discards all edges and faces, then replaces the vertices with 7000 of them picked at
+        /// random (all of them when there are fewer), so the mesh must be re-triangulated
+        /// afterwards.
         /// </summary>
         public void SimpleMethodPointCloud(Mesh3D mesh)
         {
@@ -47,9 +48,8 @@ namespace Core.Algorythms
             float[][] x;//pôvodné dáta
             float[][] y;//výberové dáta
             int simplificationMethodIndex;
-            // Target count; with fewer source vertices than this, reading x[j] runs past the end
-            // and throws.
-            int pocetMracin = 7000;
+            // Target count, at most the number of source vertices.
+            int pocetMracin = Math.Min(7000, mesh.vertices.Count);
             y = new float[pocetMracin][];
 
             nx = mesh.vertices.Count;
@@ -97,10 +97,10 @@ namespace Core.Algorythms
 
             int i, i2;
             int j;
-            bool[] b = new bool[ny];
+            bool[] b = new bool[nx];
             Random r = new Random();
 
-            for (i = 0; i <= (ny - 1); i++)
+            for (i = 0; i <= (nx - 1); i++)
             {
                 b[i] = false;
             }
@@ -112,17 +112,16 @@ namespace Core.Algorythms
                 y[i] = new float[3];
             }
 
-            // Ends only once every slot is taken; later iterations mostly hit taken slots and
-            // retry.
+            // Picks ny different source points at random; a point already taken is drawn again.
             while (j < ny)
             {
-                i = r.Next(ny);
+                i = r.Next(nx);
                 if (!b[i])
                 {
                     b[i] = true;
                     for (i2 = 0; i2 <= (mx - 1); i2++)
                     {
-                        y[i][i2] = x[j][i2];
+                        y[j][i2] = x[i][i2];
                     }
 
                     j++;

@@ -56,10 +56,11 @@ namespace Core.Profiles
             foreach (Point2D point in points)
                 point.Y = Math.Max(point.Y, p.getYValueForX(point.X));
 
-            if (p.getMaxX() > this.getMaxX() || p.getMinX() < this.getMinX())
+            float minX = this.getMinX(), maxX = this.getMaxX();
+            if (p.getMaxX() > maxX || p.getMinX() < minX)
                 foreach (Point2D point in p.points)
                 {
-                    if (point.X < this.getMinX() || point.X > this.getMaxX())
+                    if (point.X < minX || point.X > maxX)
                         points.Add(point);
                 }
         }
@@ -144,9 +145,10 @@ namespace Core.Profiles
 
         public void inverse()
         {
+            float maxX = this.getMaxX();
             for (int i = 0; i < points.Count; i++)
             {
-                points[i].X = this.getMaxX() - points[i].X;
+                points[i].X = maxX - points[i].X;
             }
         }
 
@@ -374,6 +376,10 @@ namespace Core.Profiles
 
         public void SortByX()
         {
+            points.Sort();
+            list.Clear();
+            foreach (Point2D p in points)
+                list.Add(p.X, p.Y);
         }
 
         /// <summary>
@@ -477,9 +483,6 @@ namespace Core.Profiles
 
             try
             {
-                if (xVal == 0)
-                    return 0;
-
                 float x1 = -0;
                 float x2 = -0;
                 float y1 = -0;
@@ -497,7 +500,7 @@ namespace Core.Profiles
                             y = xVal - points[i].X;
                             if (y < 0)
                                 y *= -1;
-                            if (mindeltaXs > y)
+                            if (Math.Abs(mindeltaXs) > y)
                             {
                                 // The signed difference is stored, not the absolute one. A
                                 // positive value means xVal lies to the right of the nearest
@@ -515,9 +518,9 @@ namespace Core.Profiles
 
                 if (ix == 0 && mindeltaXs == (float)989899)
                     return result;
-                // Index 0, and index 1023 as the last slot of a 1024-point scan, return the stored
-                // Y without interpolation.
-                if (ix == 0 || ix == 1023)
+                // Index 1023, the last slot of a 1024-point scan, returns the stored Y without
+                // interpolation.
+                if (ix == 1023)
                 {
                     return points[ix].Y;
                 }
@@ -541,9 +544,7 @@ namespace Core.Profiles
 
                     if (mindeltaXs <= 0)
                     {
-                        // The condition is ix - 1 > 0, so when the nearest point is at index 1 the
-                        // segment collapses to that single point instead of using index 0.
-                        if (ix - 1 > 0)
+                        if (ix - 1 >= 0)
                         {
                             x1 = points[ix - 1].X;
                             y1 = points[ix - 1].Y;
@@ -561,9 +562,8 @@ namespace Core.Profiles
                     if (x1 == 0 && y1 == 0)
                     {
 
-                        // A (0,0) end is replaced by scanning toward index 0. Each point with
-                        // non-zero X overwrites x1, so the scan ends on the lowest-index such
-                        // point, not the closest one.
+                        // A (0,0) end is replaced by the closest point toward index 0 with
+                        // non-zero X.
                         for (int i = ix; i >= 0; i--)
                         {
                             if (i < points.Count)
@@ -573,6 +573,7 @@ namespace Core.Profiles
                                     {
                                         x1 = points[i].X;
                                         y1 = points[i].Y;
+                                        break;
                                     }
                                 }
                                 catch (Exception)
@@ -599,6 +600,7 @@ namespace Core.Profiles
                                     {
                                         x2 = points[i].X;
                                         y2 = points[i].Y;
+                                        break;
                                     }
                                 }
                             }
@@ -617,7 +619,7 @@ namespace Core.Profiles
                         return y1;
 
                     if (x2 - x1 < 0.000001f)
-                        return (y2 - y1) / (float)(2.0);
+                        return (y2 + y1) / (float)(2.0);
 
                     // Example: x1=2, y1=10, x2=4, y2=14 and xVal=3 give (3-2)/(4-2)·(14-10) + 10 =
                     // 12.
@@ -1346,8 +1348,9 @@ namespace Core.Profiles
         {
             this.list.Clear();
             this.points.Clear();
-            this.maxPoint.Y = float.MinValue;
-            this.minPoint.Y = float.MaxValue;
+            // new sentinel points: the old extremes are data points other profiles may share
+            this.maxPoint = new Point2D(0, float.MinValue, 0);
+            this.minPoint = new Point2D(0, float.MaxValue, 0);
             this.isSelected = false;
         }
 
@@ -1593,27 +1596,18 @@ namespace Core.Profiles
             this.shrink();
             List<Profile> list = new List<Profile>();
             Profile p = new Profile();
-            for (int i = 0; i < this.points.Count - 1; i++)
+            for (int i = 0; i < this.points.Count; i++)
             {
-                if (Math.Abs(points[i + 1].X - points[i].X) > 0.3f)
+                p.AddPoint(points[i]);
+                if (i == this.points.Count - 1 || Math.Abs(points[i + 1].X - points[i].X) > 0.3f)
                 {
-                    p.AddPoint(points[i]);
                     p.smooth(size);
                     list.Add(p);
                     p = new Profile();
                 }
-                else
-                {
-                    p.AddPoint(points[i]);
-                    if (i == this.points.Count - 2)
-                    {
-                        p.AddPoint(points[this.points.Count - 1]);
-                        p.smooth(size);
-                        list.Add(p);
-                    }
-                }
             }
             this.points.Clear();
+            this.list.Clear();
             foreach (Profile p1 in list)
                 foreach (Point2D p2 in p1.points)
                     this.AddPoint(p2);
@@ -1636,25 +1630,21 @@ namespace Core.Profiles
                 {
                     return;
                 }
+                float sumStart = 0, sumEnd = 0;
+                for (int k = 0; k < size; k++)
+                {
+                    sumStart = sumStart + points[k].Y;
+                    sumEnd = sumEnd + points[points.Count - size + k].Y;
+                }
                 for (int j = 0; j < size; j++) //По краям значения не смещаются
                 {
-                    float sum = 0;
-                    for (int k = 0; k < size; k++)
-                    {
-                        sum = sum + points[k].Y;
-                    }
-                    points[j].Y = sum / size;
+                    points[j].Y = sumStart / size;
                 }
                 for (int j = points.Count - size; j < points.Count; j++)//По краям значения не смещаются.
                 {
-                    float sum = 0;
-                    for (int k = points.Count - size; k < points.Count; k++)
-                    {
-                        sum = sum + points[k].Y;
-                    }
-                    points[j].Y = sum / size;
+                    points[j].Y = sumEnd / size;
                 }
-                for (int i = size; i < points.Count - size - 1; i++)
+                for (int i = size; i < points.Count - size; i++)
                 {
                     float sum = 0; // переменная отвечающая за сумму y и N ближайших точек
                     for (int k = -size; k < size; k++)
@@ -1803,12 +1793,12 @@ namespace Core.Profiles
 
         public float getMin(FWindow fWnd)
         {
-            return this.getMinY();
+            return this.getProfile(fWnd).getMinY();
         }
 
         public float getMax(FWindow fWnd)
         {
-            return this.getMaxY();
+            return this.getProfile(fWnd).getMaxY();
         }
 
         /// <summary>
@@ -2103,8 +2093,8 @@ namespace Core.Profiles
                         xy += points[i].Y;
                         n++;
                     }
-            res.b = (x - xy * x2 / x3) / (x3 - n * x2 / x3);
-            res.k = (xy - n * res.b) / x3;
+            res.k = (n * x - x3 * xy) / (n * x2 - x3 * x3);
+            res.b = (xy - res.k * x3) / n;
 
             return res;
         }
@@ -2141,8 +2131,8 @@ namespace Core.Profiles
                 xy += array[i].Y;
                 n++;
             }
-            res.b = (x - xy * x2 / x3) / (x3 - n * x2 / x3);
-            res.k = (xy - n * res.b) / x3;
+            res.k = (n * x - x3 * xy) / (n * x2 - x3 * x3);
+            res.b = (xy - res.k * x3) / n;
 
             return res;
         }
@@ -2175,8 +2165,8 @@ namespace Core.Profiles
                 xy += array[i].Y;
                 n++;
             }
-            res.b = (x - xy * x2 / x3) / (x3 - n * x2 / x3);
-            res.k = (xy - n * res.b) / x3;
+            res.k = (n * x - x3 * xy) / (n * x2 - x3 * x3);
+            res.b = (xy - res.k * x3) / n;
 
             return res;
         }
@@ -2209,8 +2199,8 @@ namespace Core.Profiles
             // Worked example: the points (1,1) and (2,2) give x=5, x2=5, x3=3, xy=3 and n=2. Then
             // b = (5 - 3·5/3) / (3 - 2·5/3) = 0 and k = (3 - 0) / 3 = 1. Because the formula
             // divides by the sum of X, X values that sum to zero give infinity or NaN.
-            res.b = (x - xy * x2 / x3) / (x3 - n * x2 / x3);
-            res.k = (xy - n * res.b) / x3;
+            res.k = (n * x - x3 * xy) / (n * x2 - x3 * x3);
+            res.b = (xy - res.k * x3) / n;
 
             return res;
         }
@@ -2651,8 +2641,7 @@ namespace Core.Profiles
             // Same least-squares line as getLine, restricted to the window. The slope becomes an
             // angle in degrees, using 3.14 for pi, so the result is slightly larger than with
             // Math.PI.
-            float b = (x - xy * x2 / x3) / (x3 - n * x2 / x3);
-            float k = (xy - n * b) / x3;
+            float k = (n * x - x3 * xy) / (n * x2 - x3 * x3);
 
             res = (float)Math.Atan(k);
 
@@ -2678,8 +2667,7 @@ namespace Core.Profiles
                     xy += points[i].Y;
                     n++;
                 }
-            float b = (x - xy * x2 / x3) / (x3 - n * x2 / x3);
-            float k = (xy - n * b) / x3;
+            float k = (n * x - x3 * xy) / (n * x2 - x3 * x3);
 
             res = (float)Math.Atan(k);
 
@@ -2742,7 +2730,9 @@ namespace Core.Profiles
             PointF p1 = new PointF(float.NegativeInfinity, float.NegativeInfinity);
             for (int i = 0; i < this.points.Count; i++)
             {
-                if (points[i].X != float.NegativeInfinity && points[i].Y != float.NegativeInfinity)
+                // якорь хранится по центру: берутся точки внутри его прямоугольника
+                if (points[i].X != float.NegativeInfinity && points[i].Y != float.NegativeInfinity &&
+                    Math.Abs(points[i].X - a.position.X) <= a.size.Width / 2 && Math.Abs(points[i].Y - a.position.Y) <= a.size.Height / 2)
                     if (points[i].Y > p1.Y)
                     {
                         p1.X = points[i].X;

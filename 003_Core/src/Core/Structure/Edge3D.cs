@@ -16,7 +16,7 @@ namespace Core.Structure
         #region IComparable Members
 
         /// <summary>
-        /// Orders edges by the X+Y of the coordinate sum of their endpoints.
+        /// Orders edges by the coordinate sum of their endpoints, compared as vertices.
         /// </summary>
         public int CompareTo(object obj)
         {

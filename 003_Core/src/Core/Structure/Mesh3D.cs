@@ -377,7 +377,7 @@ namespace Core.Structure
         public void clearDuplicatedVertices()
         {
             
-                this.vertices.Sort();
+                this.clearDublicated();
             
         }
         /// <summary>
@@ -432,16 +432,19 @@ namespace Core.Structure
                 Core.Structure.Point2D axisStart = new Point2D(this.box.vf4.X,this.box.vf4.Y,0);
                 Core.Structure.Point2D axisEnd = new Point2D(this.box.vb2.X, this.box.vb2.Y, 0);
                 System.Collections.Generic.List<QUADPoints> qp = new List<QUADPoints>();
-                // The step is xsize / 10 along both axes, and each cell is 2 steps wide. For
-                // example, xsize 10 gives cells 2 wide starting every 1, so neighbouring cells
-                // overlap by half.
-                for (float i = axisStart.Y; i < axisEnd.Y; i += this.box.xsize / 10)
+                // The step is a tenth of the larger box side along both axes, and each cell is 2
+                // steps wide. For example, a side of 10 gives cells 2 wide starting every 1, so
+                // neighbouring cells overlap by half. Points that all share one XY make no cells.
+                float step = Math.Max(this.box.xsize, this.box.ysize) / 10;
+                if (step == 0)
+                    return;
+                for (float i = axisStart.Y; i < axisEnd.Y; i += step)
                 {
-                    for (float j = axisStart.X; j < axisEnd.X; j += this.box.xsize  / 10)
+                    for (float j = axisStart.X; j < axisEnd.X; j += step)
                     {
                         Core.Structure.QUADPoints tmpqp = new QUADPoints();
                         tmpqp.startP = new Point2D(j,i,0);
-                        tmpqp.endP = new Point2D(j + this.box.xsize / 5, i + this.box.xsize / 5, 0);
+                        tmpqp.endP = new Point2D(j + step * 2, i + step * 2, 0);
                        
                         qp.Add(tmpqp);
                     }
@@ -563,7 +566,7 @@ namespace Core.Structure
                                         break;
                                     }
                                 }
-                                if (notexist) break;
+                                if (notexist) continue;
                                 Core.Structure.Edge3D tmpEdge = new Edge3D(q.points[i], q.points[j]);
                                 bool isKrest = false;
                                 foreach (Core.Structure.Edge3D e in this.edges)
@@ -587,6 +590,25 @@ namespace Core.Structure
 
 
                     }
+                }
+                // Faces: every three edges that close a triangle, made once, from its first vertex.
+                Dictionary<Vertex3D, int> index = new Dictionary<Vertex3D, int>();
+                for (int iv = 0; iv < this.vertices.Count; iv++)
+                    index[this.vertices[iv]] = iv;
+                for (int iv = 0; iv < this.vertices.Count; iv++)
+                {
+                    Vertex3D v = this.vertices[iv];
+                    for (int a = 0; a < v.edges.Count; a++)
+                        for (int b = a + 1; b < v.edges.Count; b++)
+                        {
+                            Vertex3D va = ReferenceEquals(v.edges[a].v1, v) ? v.edges[a].v2 : v.edges[a].v1;
+                            Vertex3D vb = ReferenceEquals(v.edges[b].v1, v) ? v.edges[b].v2 : v.edges[b].v1;
+                            if (index[va] < iv || index[vb] < iv)
+                                continue;
+                            Edge3D closing = va.edges.Find(e => ReferenceEquals(e.v1, vb) || ReferenceEquals(e.v2, vb));
+                            if (!ReferenceEquals(closing, null) && isTriangleEdges(v.edges[a], v.edges[b], closing))
+                                this.createFace(v.edges[a], v.edges[b], closing);
+                        }
                 }
                
         }

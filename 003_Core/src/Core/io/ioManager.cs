@@ -64,7 +64,7 @@ namespace Core.io
         /// </summary>
         public void loadMeshDemo(ref Core.Structure.Mesh3D mesh)
         {
-            ioSTL.OpenMesh(ref mesh, System.Windows.Forms.Application.StartupPath + "\\kulc.stl");
+            ioSTL.OpenMesh(ref mesh, Path.Combine(System.Windows.Forms.Application.StartupPath, "kulc.stl"));
           
         }
         /// <summary>

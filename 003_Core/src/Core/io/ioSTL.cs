@@ -423,9 +423,11 @@ namespace Core.io {
 				sw.Write(numFaces);
 				for (int y = 0; y < mesh.faces.Count; y++)
 				{
-                    sw.Write(mesh.faces[y].normal.X);
-                    sw.Write(mesh.faces[y].normal.Y);
-                    sw.Write(mesh.faces[y].normal.Z);
+                    // A face without a normal (made from edges) is written with a zero normal.
+                    Normal n = mesh.faces[y].normal ?? new Normal(0, 0, 0);
+                    sw.Write(n.X);
+                    sw.Write(n.Y);
+                    sw.Write(n.Z);
                     sw.Write(mesh.faces[y].v1.X);
                     sw.Write(mesh.faces[y].v1.Y);
                     sw.Write(mesh.faces[y].v1.Z);
@@ -442,8 +444,8 @@ namespace Core.io {
 		}
 		
         /// <summary>
-        /// Writes only face records, in SaveMesh's layout, after the current end of the file.
-        /// Opening with Append creates the file if it is absent.
+        /// Writes face records, in SaveMesh's layout, after the current end of an STL file made by
+        /// SaveMesh, and updates the face count in its header.
         /// </summary>
         public static void AppendToMesh(Mesh3D mesh, string fileName)
 		{
@@ -452,9 +454,10 @@ namespace Core.io {
 			{
 			    for (int y = 0; y < mesh.faces.Count; y++)
 			    {
-			        sw.Write(mesh.faces[y].normal.X);
-			        sw.Write(mesh.faces[y].normal.Y);
-			        sw.Write(mesh.faces[y].normal.Z);
+			        Normal n = mesh.faces[y].normal ?? new Normal(0, 0, 0);
+			        sw.Write(n.X);
+			        sw.Write(n.Y);
+			        sw.Write(n.Z);
 			        sw.Write(mesh.faces[y].v1.X);
 			        sw.Write(mesh.faces[y].v1.Y);
 			        sw.Write(mesh.faces[y].v1.Z);
@@ -466,6 +469,12 @@ namespace Core.io {
 			        sw.Write(mesh.faces[y].v3.Z);
 			        sw.Write(attribute);
 			    }
+			}
+			// The face count in the header follows the records now in the file.
+			using (BinaryWriter sw = new BinaryWriter(File.Open(fileName, FileMode.Open)))
+			{
+			    sw.Seek(80, SeekOrigin.Begin);
+			    sw.Write((int)((sw.BaseStream.Length - 84) / 50));
 			}
 		}
 

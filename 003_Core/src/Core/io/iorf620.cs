@@ -78,8 +78,8 @@ namespace Core.io
             for (int i = 0; i < pps.Count; i++)
             {
                 foreachX += pps[i].getSizeX();
-                // The start X is the largest minimum X that lies below the average minimum.
-                if (foreachstartX < pps[i].getMinX() && Xprofile > pps[i].getMinX())
+                // The start X is the largest minimum X at or below the average minimum.
+                if (foreachstartX < pps[i].getMinX() && Xprofile >= pps[i].getMinX())
                     foreachstartX = pps[i].getMinX();
             }
             foreachDY = foreachX / pps.Count;

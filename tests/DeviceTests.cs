@@ -355,10 +355,8 @@ namespace Tests
             {
                 Handle(f, "getSingleMeasureBtn_Click");
                 Pump(300);
-                string text = Get<Label>(f, "measureLbl").Text;
-                double mm = double.Parse(text.Replace("mm", "").Trim(), System.Globalization.CultureInfo.InvariantCulture);
                 // цель заглушки ходит между 20% и 80% диапазона 50 мм
-                Assert.InRange(mm, 9.9, 40.1);
+                Assert.InRange(Mm(f), 9.9, 40.1);
             }
         }
     }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Drawing;
 using System.Linq;
 using Core.Profiles;
@@ -110,6 +111,25 @@ namespace Tests
             a.Stick(b);
             Assert.Equal(new float[] { 1, 1, 5, 5, 5 }, a.points.Select(q => q.Y));
             Assert.Equal(new float[] { 0, 1, 2, 4, 3 }, a.points.Select(q => q.X));
+        }
+
+        [Fact]
+        public void SaveAndLoadRoundTripTheProfileFileWithItsStatistics()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "round.profile");
+            Of(0, 1.5f, 1, -2f, 2, 4f, 3, 0.5f).Save(file);
+
+            Profile back = new Profile();
+            back.Load(file);
+
+            Assert.Equal(4, back.points.Count);
+            Assert.Equal(4, back.list.Count);
+            Assert.Equal(-2f, back.points[1].Y);
+            Assert.Equal(-2f, back.getMinY());
+            Assert.Equal(4f, back.getMaxY());
+            Assert.Equal(1f, back.getAverage());
+            Assert.Equal(3f, back.getSizeX());
+            Assert.Equal(6f, back.getSizeY());
         }
     }
 }

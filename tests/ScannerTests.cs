@@ -20,16 +20,8 @@ namespace Tests
         public ScannerTests()
         {
             Environment.SetEnvironmentVariable("RF620_HOSTS", "127.0.0.1,127.0.0.2");
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "stubs")))
-                dir = Path.GetDirectoryName(dir);
-            scanners = new[] { "127.0.0.1 --serial 620001", "127.0.0.2 --serial 620002" }.Select(a =>
-            {
-                Process p = Process.Start(new ProcessStartInfo("python3", Path.Combine(dir, "stubs", "rf620_standin.py") + " --ip " + a)
-                { UseShellExecute = false, RedirectStandardOutput = true });
-                p.StandardOutput.ReadLine();
-                return p;
-            }).ToArray();
+            scanners = new[] { "127.0.0.1 --serial 620001", "127.0.0.2 --serial 620002" }
+                .Select(a => StandIn.Start("rf620_standin.py", "--ip " + a)).ToArray();
         }
 
         public void Dispose()

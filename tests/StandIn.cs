@@ -18,15 +18,23 @@ namespace Tests
         public StandIn(int n, int address, int baud, int serial = 1234, int range = 50, int baseDistance = 30)
         {
             Port = "/dev/ttyUSB" + n;
+            process = Start("rf60x_standin.py", string.Format("--link {0} --address {1} --baud {2} --serial {3} --range {4} --base {5}",
+                Port, address, baud, serial, range, baseDistance));
+            ResetCollection();
+        }
+
+        /// <summary>
+        /// Запускает заглушку из stubs/ и ждёт её первой строки: заглушка готова.
+        /// </summary>
+        public static Process Start(string script, string args)
+        {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while (!Directory.Exists(Path.Combine(dir, "stubs")))
                 dir = Path.GetDirectoryName(dir);
-            process = Process.Start(new ProcessStartInfo("python3",
-                string.Format("{0} --link {1} --address {2} --baud {3} --serial {4} --range {5} --base {6}",
-                    Path.Combine(dir, "stubs", "rf60x_standin.py"), Port, address, baud, serial, range, baseDistance))
+            Process p = Process.Start(new ProcessStartInfo("python3", Path.Combine(dir, "stubs", script) + " " + args)
             { UseShellExecute = false, RedirectStandardOutput = true });
-            process.StandardOutput.ReadLine();
-            ResetCollection();
+            p.StandardOutput.ReadLine();
+            return p;
         }
 
         /// <summary>

@@ -113,17 +113,17 @@ class Sensor:
                 out = self.answer(cmd, data)
                 if out is not None:
                     os.write(master, bytes([0x5A, cmd, len(out)]) + out)
-            # поток: скорость линии / 30 значений в секунду (3 байта по 10 бит)
+            # поток: скорость линии / 30 значений в секунду (3 байта по 10 бит), пачкой раз в 0,1 с
             if self.streaming and time.time() >= next_send:
-                count = max(1, self.baud() // 30 // 100)
+                count = max(1, self.baud() // 30 // 10)
                 os.write(master, b"".join(struct.pack("<HB", self.raw(), 1) for _ in range(count)))
-                next_send = time.time() + 0.01
+                next_send = time.time() + 0.1
 
     def udp_loop(self):
         s = socket.socket(socket.AF_INET, socket.SOCK_DGRAM)
         port = int(os.environ.get("RF60X_UDP_PORT", "6000"))
         while True:
-            time.sleep(0.02)
+            time.sleep(0.1)
             dest = ".".join(str(b) for b in reversed(self.regs[108:112]))
             if self.regs[136] != 1 or not dest.startswith("127."):
                 continue
@@ -145,6 +145,8 @@ def main():
     master, slave = os.openpty()
     tty.setraw(slave)
     if os.path.lexists(a.link):
+        if not os.path.islink(a.link):
+            sys.exit("%s is not a symbolic link (a real device?): choose another --link" % a.link)
         os.remove(a.link)
     os.symlink(os.ttyname(slave), a.link)
     sensor = Sensor(a)

@@ -247,8 +247,8 @@ namespace LannoVel
 			Sensor sensor          = (Sensor)reader.Deserialize(file);
 			file.Close();
 			
-			// Unlike item__write__Click, this handler also takes speed and address from the file
-			// after the parameters are written, and then stores everything in flash.
+			// As in item__write__Click, speed and address are taken from the file after the
+			// parameters are written; unlike it, this handler then stores everything in flash.
 			SensorCollection.Instance.currentSensor.analogOut                     = sensor.analogOut;
 			SensorCollection.Instance.currentSensor.averagedMode                  = sensor.averagedMode;
 			SensorCollection.Instance.currentSensor.averagedValue                 = sensor.averagedValue;
@@ -674,12 +674,6 @@ namespace LannoVel
 		/// Function to set profile file name by newer Guid
 		/// </summary>
 		private void setTmpfName() {
-			int n                   = 0;
-			Process[] processlist   = Process.GetProcesses();
-			
-            foreach (Process process in processlist) 
-				if (process.ProcessName == "LannoVel") n++;
-			
 			// A new Guid gives each run its own profile file. The collection receives the same
 			// name so that both write and read one file.
 			tmpfileName = Guid.NewGuid().ToString() + ".profile";

@@ -299,6 +299,7 @@ namespace LannoVel
             // baudRate
             // 
             this.baudRate.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.baudRate.Items.AddRange(new object[] { "2400", "4800", "9600", "14400", "19200", "38400", "57600", "115200", "230400", "460800", "921600" });
             this.baudRate.Name = "baudRate";
             this.baudRate.SelectedIndexChanged += new System.EventHandler(this.baudRate_SelectedIndexChanged);
             // 
@@ -1281,6 +1282,10 @@ namespace LannoVel
             // 
             this.panel1.Controls.Add(this.label3);
             this.panel1.Controls.Add(this.tabControl);
+            // br2 и ca2 лежат поверх groupBox4, но не в нём: без датчика groupBox4 выключен,
+            // а скорость и адрес для подключения выбирают именно тогда
+            this.panel1.Controls.Add(this.br2);
+            this.panel1.Controls.Add(this.ca2);
             this.panel1.Controls.Add(this.groupBox4);
             this.panel1.Controls.Add(this.groupBox);
             this.panel1.Controls.Add(this.tlbSensorData);
@@ -1502,9 +1507,7 @@ namespace LannoVel
             // 
             // groupBox4
             // 
-            this.groupBox4.Controls.Add(this.br2);
             this.groupBox4.Controls.Add(this.setBaudRate);
-            this.groupBox4.Controls.Add(this.ca2);
             this.groupBox4.Controls.Add(this.setComAddress);
             this.groupBox4.Location = new System.Drawing.Point(3, 225);
             this.groupBox4.Size = new System.Drawing.Size(436, 50);
@@ -1512,14 +1515,15 @@ namespace LannoVel
             // 
             // br2
             // 
-            this.br2.Location = new System.Drawing.Point(8, 18);
+            this.br2.Location = new System.Drawing.Point(11, 243);
             this.br2.Size = new System.Drawing.Size(110, 23);
+            this.br2.Items.AddRange(new object[] { "2400", "4800", "9600", "14400", "19200", "38400", "57600", "115200", "230400", "460800", "921600" });
             this.br2.Name = "br2";
             this.br2.SelectedIndexChanged += new System.EventHandler(this.comboBox3_SelectedIndexChanged);
             // 
             // ca2
             // 
-            this.ca2.Location = new System.Drawing.Point(232, 18);
+            this.ca2.Location = new System.Drawing.Point(235, 243);
             this.ca2.Size = new System.Drawing.Size(90, 23);
             this.ca2.Name = "ca2";
             this.ca2.TextChanged += new System.EventHandler(this.ca2_TextChanged);

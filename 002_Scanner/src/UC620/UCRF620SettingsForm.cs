@@ -67,16 +67,18 @@ namespace Scanner.UC620
         private void takeParameters()
         {
             RF620_Parameters p = rf.parameters;
+            int i;
+            short s;
             p.level = toByte(level, p.level);
-            int.TryParse(integration.Text, out p.integration);
+            if (int.TryParse(integration.Text.Trim(), out i)) p.integration = i;
             p.leftBorder = toByte(leftBorder, p.leftBorder);
             p.widthWindow = toByte(widthWindow, p.widthWindow);
             p.upBorder = toByte(upBorder, p.upBorder);
             p.heightWindow = toByte(heightWindow, p.heightWindow);
-            short.TryParse(angle.Text, out p.angle);
+            if (short.TryParse(angle.Text.Trim(), out s)) p.angle = s;
             p.divider = toByte(divider, p.divider);
             p.delay = toByte(delay, p.delay);
-            int.TryParse(EditUDPPort.Text, out p.EditUDPPort);
+            if (int.TryParse(EditUDPPort.Text.Trim(), out i)) p.EditUDPPort = i;
             p.EditUDPIP0 = toByte(EditUDPIP0, p.EditUDPIP0);
             p.EditUDPIP1 = toByte(EditUDPIP1, p.EditUDPIP1);
             p.EditUDPIP2 = toByte(EditUDPIP2, p.EditUDPIP2);

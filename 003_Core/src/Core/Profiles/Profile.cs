@@ -641,11 +641,21 @@ namespace Core.Profiles
             this.capacity = cap;
 
             lock (points)
+            {
                 while (this.points.Count > cap)
                 {
                     this.points.RemoveAt(0);
                     this.list.RemoveAt(0);
                 }
+                // экстремумы ищутся заново среди оставшихся точек, как в invertZ()
+                this.maxPoint = new Point2D(0, float.MinValue, 0);
+                this.minPoint = new Point2D(0, float.MaxValue, 0);
+                foreach (Point2D p in this.points)
+                {
+                    if (p.Y > this.maxPoint.Y) this.maxPoint = p;
+                    if (p.Y < this.minPoint.Y) this.minPoint = p;
+                }
+            }
         }
 
         /// <summary>
@@ -676,7 +686,7 @@ namespace Core.Profiles
             // Once the count has reached capacity, each new point is added and then the oldest
             // point is dropped. The ZedGraph list is trimmed in step, so it stays
             // parallel with points.
-            if (this.points.Count >= this.capacity)
+            if (this.points.Count >= this.capacity && this.points.Count > 0)
             {
                 p.X = this.points[this.points.Count - 1].X + 1;
                 this.points.Add(p);
@@ -815,7 +825,7 @@ namespace Core.Profiles
         public void AddPoint(Point2D p)
         {
             bool ind = true;
-            if (this.points.Count >= this.capacity)
+            if (this.points.Count >= this.capacity && this.points.Count > 0)
             {
                 p.X = this.points[this.points.Count - 1].X + 1;
                 this.points.Add(p);
@@ -2197,8 +2207,8 @@ namespace Core.Profiles
                     n++;
                 }
             // Worked example: the points (1,1) and (2,2) give x=5, x2=5, x3=3, xy=3 and n=2. Then
-            // b = (5 - 3·5/3) / (3 - 2·5/3) = 0 and k = (3 - 0) / 3 = 1. Because the formula
-            // divides by the sum of X, X values that sum to zero give infinity or NaN.
+            // k = (2·5 - 3·3) / (2·5 - 3·3) = 1 and b = (3 - 1·3) / 2 = 0. Only when every X is
+            // the same is the divisor zero, and k becomes infinity or NaN.
             res.k = (n * x - x3 * xy) / (n * x2 - x3 * x3);
             res.b = (xy - res.k * x3) / n;
 

@@ -417,8 +417,9 @@ namespace Core.Structure
             return e;
         }
         /// <summary>
-        /// Builds edges in the XY plane over overlapping square cells. Z is ignored for every
-        /// distance and crossing test, and existing faces and edges are discarded first.
+        /// Builds edges in the XY plane over overlapping square cells, then a face for every
+        /// triangle the edges close. Z is ignored for every distance and crossing test, and
+        /// existing faces and edges are discarded first.
         /// </summary>
         public void triangulate()
         {

@@ -14,7 +14,7 @@ namespace Core.io {
             using (BinaryReader reader = new BinaryReader(File.OpenRead(file)))
             {
                 int count = reader.ReadInt32();
-                while (reader.BaseStream.Position + count * 2 <= reader.BaseStream.Length)
+                while (count > 0 && reader.BaseStream.Position + count * 2 <= reader.BaseStream.Length)
                 {
                     ArrayList row = new ArrayList();
                     for (int i = 0; i < count; i++)

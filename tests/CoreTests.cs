@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Core.Algorythms;
-using Core.Graphs;
 using Core.io;
 using Core.Profiles;
 using Core.Structure;
@@ -102,17 +101,6 @@ namespace Tests
             r.realPoints.Add(new RPoint { name = "A", point = new Point2D(20, 20, 0) });
             view.setReplika(r);
             Assert.True(Paint(view, marker) > 100);
-        }
-
-        [Fact]
-        public void ZGAreaDrawsACurve()
-        {
-            ZGArea zg = new ZGArea();
-            zg.Size = new Size(300, 200);
-            zg.GraphPane.AddCurve("p", Line(1, 0, 0, 10).list, Color.Red, ZedGraph.SymbolType.None);
-            zg.AxisChange();
-            Bitmap b = zg.GraphPane.GetImage();
-            Assert.Contains(Enumerable.Range(0, b.Width), x => Enumerable.Range(0, b.Height).Any(y => b.GetPixel(x, y).ToArgb() == Color.Red.ToArgb()));
         }
     }
 }

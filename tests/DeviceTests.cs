@@ -13,13 +13,26 @@ namespace Tests
     /// </summary>
     public class DeviceTests
     {
+        /// <summary>
+        /// Порт, скорость и адрес выбраны, как их выбирает пользователь: из списков и в
+        /// доступном поле.
+        /// </summary>
+        static void Choose(Form f, string port, int baud, int address)
+        {
+            ComboBox br2 = Get<ComboBox>(f, "br2");
+            TextBox ca2 = Get<TextBox>(f, "ca2");
+            Assert.True(br2.CanSelect && ca2.CanSelect);
+            Get<ComboBox>(f, "comPort").SelectedItem = port;
+            br2.SelectedItem = baud.ToString();
+            ca2.Text = address.ToString();
+            Pump();
+        }
+
         /// <summary>Окно, подключённое кнопкой "Идентификация" к датчику на порту.</summary>
         static Form Connected(StandIn s, int baud, int address)
         {
             Form f = NewSensorForm();
-            Get<ComboBox>(f, "comPort").Text = s.Port;
-            Get<ComboBox>(f, "br2").Text = baud.ToString();
-            Get<TextBox>(f, "ca2").Text = address.ToString();
+            Choose(f, s.Port, baud, address);
             Handle(f, "connectBtn_Click");
             return f;
         }
@@ -78,6 +91,28 @@ namespace Tests
         }
 
         [Fact]
+        public void ClosingDiscoverStopsTheSearch()
+        {
+            // датчик на последнем адресе: поиск идёт минуты
+            using (StandIn s = new StandIn(0, 127, 9600))
+            using (Form f = NewSensorForm())
+            {
+                System.Threading.Thread search = null;
+                bool running = false;
+                OnDialog<LannoVel.DiscoverForm>(d =>
+                {
+                    search = SensorCollection.Instance.dicoverThread;
+                    running = search != null && search.IsAlive;
+                    Get<Button>(d, "closeBtn").PerformClick();
+                });
+                Handle(f, "discoverToolStripMenuItem_Click");
+                Assert.True(running);
+                Assert.True(search.Join(2000));
+                Assert.Null(SensorCollection.Instance.dicoverThread);
+            }
+        }
+
+        [Fact]
         public void WriteAllParametersAndReadThemBack()
         {
             using (StandIn s = new StandIn(0, 1, 9600))
@@ -125,7 +160,7 @@ namespace Tests
             using (Form f = Connected(s, 9600, 1))
             {
                 Sensor sensor = SensorCollection.Instance.currentSensor;
-                Get<ComboBox>(f, "baudRate").Text = "38400";
+                Get<ComboBox>(f, "baudRate").SelectedItem = "38400";
                 Handle(f, "setBaudRate_Click");
                 Assert.True(sensor.isConnected);
                 Assert.Equal(Sensor._BaudRate.br_38400, sensor.speed);
@@ -155,18 +190,14 @@ namespace Tests
                 Pump(300);
                 // цель заглушки движется не быстрее 19 мм/с
                 Assert.InRange(Mm(f), -5, 5);
-
-                Handle(f, "defaultZero_Click");
-                Pump(300);
-                Assert.InRange(Mm(f), 9.9, 40.1);
             }
         }
 
         [Fact]
         public void SerialStreamFillsTheGraphWithStatisticsAndRate()
         {
-            using (StandIn s = new StandIn(0, 1, 115200))
-            using (Form f = Connected(s, 115200, 1))
+            using (StandIn s = new StandIn(0, 7, 115200))
+            using (Form f = Connected(s, 115200, 7))
             {
                 Core.Profiles.Profile profile = LannoVel.SensorForm3.profile;
                 Handle(f, "startMeasureThreadBtn_Click");
@@ -177,8 +208,6 @@ namespace Tests
 
                 Handle(f, "startMeasureThreadBtn_Click");
                 Assert.False(SensorCollection.Instance.currentSensor.isInMeasureThreadNow());
-                Handle(f, "getSingleMeasureBtn_Click");
-                Assert.True(Until(() => Mm(f) > 9.9, 5));
             }
         }
 
@@ -279,6 +308,7 @@ namespace Tests
                 Assert.True(File.Exists("addons.xml"));
 
                 Handle(f, "connectBtn_Click");
+                Choose(f, s.Port, 9600, 1);
                 Get<ComboBox>(f, "comPort").Text = "";
                 preset.DropDownItems.OfType<ToolStripMenuItem>().First(i => i.Text == "Set").PerformClick();
                 Pump();

@@ -126,13 +126,20 @@ namespace Tests
             Assert.Equal(3, mesh.box.ysize);
             Assert.Equal(50, mesh.box.zsize);
 
+            // строка без точек не должна зацикливать чтение
+            File.WriteAllBytes(fpf, new byte[] { 0, 0, 0, 0, 1, 0, 2, 0 });
+            Mesh3D empty = new Mesh3D();
+            Assert.True(System.Threading.Tasks.Task.Run(() => ioManager.Instance.loadMeshTmp(ref empty, fpf, 50, 2, 3)).Wait(5000));
+            Assert.Empty(empty.vertices);
+
             string dsf = Temp(".dsf");
             File.WriteAllText(dsf, "1 2.5 3\n4;5;6\n7 8 9\n");
-            StructuredCloud3D cloud = ioDSF.Instance.loadFromDSF(dsf, 2);
-            Assert.Equal(2, cloud.r.Count);
-            cloud.createXY(0.1f, 0.1f);
-            Assert.Equal(2.5f, ((Vertex3D)((ArrayList)cloud.r[0])[1]).Z);
-            Assert.Equal(0.1f, ((Vertex3D)((ArrayList)cloud.r[1])[1]).Y);
+            mesh = new Mesh3D();
+            FormHelper.AnswerFileDialog(dsf);
+            ioManager.Instance.loadMesh(ref mesh);
+            Assert.Equal(8, mesh.faces.Count);
+            Assert.Equal(8, mesh.box.zsize);
+            Assert.Contains(mesh.vertices, v => v.X == 0.1f && v.Y == 0.1f && v.Z == 5);
         }
 
         [Fact]

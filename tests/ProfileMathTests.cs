@@ -65,16 +65,17 @@ namespace Tests
         [Fact]
         public void SmoothingKeepsEveryPointAndTheEnds()
         {
-            Profile p = Of(0, 1, 1, 1, 2, 1, 3, 9, 4, 1, 5, 1, 6, 1);
+            Profile p = Of(0, 1, 1, 3, 2, 1, 3, 9, 4, 1, 5, 1, 6, 3);
             p.smooth(2);
             // сглаженные значения идут в следующие суммы; крайние блоки - по исходным
-            Assert.Equal(new float[] { 1, 1, 3, 3.5f, 2.125f, 1, 1 }, p.points.Select(q => q.Y));
+            Assert.Equal(new float[] { 2, 2, 3.5f, 3.875f, 2.59375f, 2, 2 }, p.points.Select(q => q.Y));
 
-            Profile parts = Of(0, 1, 0.1f, 3, 5, 7, 5.1f, 9);
+            // последний разрыв - перед последней точкой
+            Profile parts = Of(0, 1, 0.1f, 3, 5, 7);
             parts.smoothparts(1);
-            Assert.Equal(4, parts.points.Count);
-            Assert.Equal(4, parts.list.Count);
-            Assert.Equal(new float[] { 1, 3, 7, 9 }, parts.points.Select(q => q.Y));
+            Assert.Equal(3, parts.points.Count);
+            Assert.Equal(3, parts.list.Count);
+            Assert.Equal(new float[] { 1, 3, 7 }, parts.points.Select(q => q.Y));
         }
 
         [Fact]

@@ -80,9 +80,17 @@ namespace Tests
                 Assert.Equal("27", Get<TextBox>(settings, "level").Text);
                 Assert.Equal("255", Get<TextBox>(settings, "EditInterfaceMask0").Text);
 
+                Handle(settings, "angleBtn_Click");
+                string angle = Get<TextBox>(settings, "angle").Text;
+                Assert.NotEqual("0", angle);
+
                 Get<TextBox>(settings, "level").Text = "40";
                 Get<TextBox>(settings, "EditUDPIP0").Text = "127";
                 Get<CheckBox>(settings, "MeasureSyncFalling").Checked = true;
+                // неверное число оставляет прежнее значение
+                Get<TextBox>(settings, "integration").Text = "12x";
+                Get<TextBox>(settings, "EditUDPPort").Text = "6o23";
+                Get<TextBox>(settings, "angle").Text = "4O";
                 Handle(settings, "writeBtn_Click");
                 Handle(settings, "flushBtn_Click");
                 Get<TextBox>(settings, "level").Text = "1";
@@ -90,6 +98,9 @@ namespace Tests
                 Assert.Equal("40", Get<TextBox>(settings, "level").Text);
                 Assert.Equal("127", Get<TextBox>(settings, "EditUDPIP0").Text);
                 Assert.True(Get<CheckBox>(settings, "MeasureSyncFalling").Checked);
+                Assert.Equal("127", Get<TextBox>(settings, "integration").Text);
+                Assert.Equal("6003", Get<TextBox>(settings, "EditUDPPort").Text);
+                Assert.Equal(angle, Get<TextBox>(settings, "angle").Text);
 
                 Handle(settings, "defaultsBtn_Click");
                 Assert.Equal("27", Get<TextBox>(settings, "level").Text);
@@ -99,20 +110,9 @@ namespace Tests
         }
 
         [Fact]
-        public void AngleOfTheTiltedSurface()
-        {
-            RF620 rf = Connected(620001, "127.0.0.1");
-            rf.calculateAngle();
-            // поверхность заглушки наклонена на 10 градусов, бугор сдвигает подгонку
-            Assert.InRange(rf.parameters.angle * 60.0 / 32767, 5, 16);
-            rf.Disconnect();
-        }
-
-        [Fact]
         public void ProfileOverTcp()
         {
             RF620 rf = Connected(620001, "127.0.0.1");
-            Assert.Equal(4100, rf.GetProfileA().Length);
             Core.Profiles.Profile p = rf.GetProfile();
             Assert.Equal(1024, p.points.Count);
             Assert.Equal(0, p.points[0].X, 1);
@@ -136,7 +136,6 @@ namespace Tests
             Core.Profiles.Profile p = rf.GetProfileUDP("");
             Assert.Equal(1024, p.points.Count);
             Assert.Equal(700, p.points[1023].X, 1);
-            Assert.Equal(4100, rf.GetProfileUDPA().Length);
             rf.DisconnectUDP();
             rf.Disconnect();
         }

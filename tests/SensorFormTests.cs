@@ -30,7 +30,7 @@ namespace Tests
         {
             Form f = NewSensorForm();
             Get<ComboBox>(f, "comPort").Text = "ttyUSB7";
-            Get<ComboBox>(f, "br2").Text = "115200";
+            Get<ComboBox>(f, "br2").SelectedItem = "115200";
             Get<TextBox>(f, "ca2").Text = "5";
             Get<TextBox>(f, "capacityText").Text = "777";
             Handle(f, "closeToolStripMenuItem_Click");
@@ -90,18 +90,20 @@ namespace Tests
             using (Form f = NewSensorForm())
             {
                 Profile profile = LannoVel.SensorForm3.profile;
+                // наибольшие значения - в отбрасываемом начале
                 for (int i = 0; i < 10; i++)
-                    profile.AddPoint(new Point2D(i, i * 1.5f, 0));
+                    profile.AddPoint(new Point2D(i, 31.5f - i * 1.5f, 0));
 
                 Get<TextBox>(f, "capacityText").Text = "4";
                 Handle(f, "setCapacity_Click");
                 Assert.Equal(4u, profile.capacity);
                 Assert.Equal(4, profile.points.Count);
                 Assert.Equal(4, profile.list.Count);
+                Assert.Equal(22.5f, profile.maxPoint.Y);
                 profile.AddPoint(new Point2D(0, 20, 0));
-                Assert.Equal(new float[] { 10.5f, 12, 13.5f, 20 }, profile.points.Select(p => p.Y));
+                Assert.Equal(new float[] { 21, 19.5f, 18, 20 }, profile.points.Select(p => p.Y));
                 profile.AddPoint(new Point2D(0, 1, 0));
-                Assert.Equal(new float[] { 12, 13.5f, 20, 1 }, profile.points.Select(p => p.Y));
+                Assert.Equal(new float[] { 19.5f, 18, 20, 1 }, profile.points.Select(p => p.Y));
 
                 Get<ComboBox>(f, "dCapacity").SelectedItem = "4";
                 Pump();
@@ -134,6 +136,13 @@ namespace Tests
                 Assert.Equal(10, zg.GraphPane.YAxis.Scale.Max);
                 Assert.Equal(-3, profile.maxPoint.Y);
                 Assert.Equal(-3, profile.points[0].Y);
+
+                // нечисловая ёмкость становится 0: остаётся последняя точка
+                Get<TextBox>(f, "capacityText").Text = "x";
+                Handle(f, "setCapacity_Click");
+                profile.AddPoint(new Point2D(0, 5, 0));
+                profile.AddPoint(new Point2D(0, 7, 0));
+                Assert.Equal(new float[] { 7 }, profile.points.Select(p => p.Y));
             }
         }
     }

@@ -645,8 +645,8 @@ namespace LannoVel
                     Directory.CreateDirectory("SettingSets");
                 }
 
-                // dict maps a set's Name to its file path. Two files with the same Name make Add
-                // throw, and the catch below then skips the rest of the scan and the menu rebuild.
+                // dict maps a set's Name to its file path. Of two files with the same Name, the
+                // one found later is kept.
                 dict.Clear();
 
                 string[] files = Directory.GetFiles("SettingSets" + Path.DirectorySeparatorChar);
@@ -658,13 +658,19 @@ namespace LannoVel
                     if (file.EndsWith("setting"))
                     {
                         XmlSerializer sen3 = new XmlSerializer(typeof(Scanner.Sensor));
-                        // If Deserialize throws, this stream is never closed, and the file stays
-                        // locked until it is collected.
-                        FileStream adr2_FS = new FileStream(file, FileMode.Open);
-                        sen = (Sensor)sen3.Deserialize(adr2_FS);
-                        adr2_FS.Close();
+                        // A file that cannot be read is skipped, and its stream is closed all the
+                        // same.
+                        try
+                        {
+                            using (FileStream adr2_FS = new FileStream(file, FileMode.Open))
+                                sen = (Sensor)sen3.Deserialize(adr2_FS);
+                        }
+                        catch (Exception)
+                        {
+                            continue;
+                        }
 
-                        dict.Add(sen.Name, file);
+                        dict[sen.Name] = file;
                     }
                 }
                 

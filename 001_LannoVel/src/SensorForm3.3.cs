@@ -33,6 +33,7 @@ namespace LannoVel
 				ipBoxS.SetIPAddress(IPAddress.Parse("0.0.0.0"));
 				ipBoxIP.SetIPAddress(IPAddress.Parse("0.0.0.0"));
 				interfaceOnOff.Text = "";
+				intOnOff.Text = "";
 
 				outOnOff.Text = "";
 				wControl.Text = "";
@@ -48,7 +49,7 @@ namespace LannoVel
 
 			// запись основных данных в форму
 			// ищем главный поток с датчика
-			if (SensorCollection.Instance.currentSensor.pModeTransferData == 1)
+			if (sensor.pModeTransferData == 1)
 			{
 				mainStreamCombo.Text = (resourceManager.GetString("ICPRSMODTByStream"));
 			}
@@ -672,8 +673,11 @@ namespace LannoVel
 			SensorCollection.Instance.addSensor(s);
 
 			// пытаемся подключиться к данному датчику, если подключилось - то отключаем его
-			// пробуем открыть связь
-			if (s.tryConnect(comPort.Text, Int32.Parse(baudRate.Text), Byte.Parse(comAddress.Text)) == true)
+			// пробуем открыть связь; нечисловая скорость или адрес - как неудачная попытка
+			int speed_;
+			byte address_;
+			if (Int32.TryParse(baudRate.Text, out speed_) && Byte.TryParse(comAddress.Text, out address_) &&
+				s.tryConnect(comPort.Text, speed_, address_) == true)
 			{
 				s.readParametersStructure();
 				// After a successful probe the port is closed again. The controls are disabled

@@ -219,17 +219,18 @@ namespace LannoVel
                 SensorCollection.Instance.addSensor(sensor);
                 try
                 {
-                    // A non-numeric baud field ends the click without connecting. The sensor has
-                    // already been added to the collection at this point.
+                    // A non-numeric baud or address field ends the click without connecting, and
+                    // the sensor just added leaves the collection again.
                     sensor.speed = (Sensor._BaudRate)int.Parse(br2.Text);
+                    sensor.address = (byte)byte.Parse(ca2.Text);
                 }
                 catch (Exception mer)
                 {
+                    SensorCollection.Instance.sensorsList.Clear();
+                    SensorCollection.Instance.currentSensor = null;
                     return;
                 }
                 sensor.port = comPort.Text;
-                // Unlike the baud rate, a bad address throws here, because it is not caught.
-                sensor.address = (byte)byte.Parse(ca2.Text);
                 if (sensor.connect())
                 {
                     sensor.tmpfileName = tmpfileName;
@@ -370,8 +371,10 @@ namespace LannoVel
 
             if (SensorCollection.Instance.currentSensor != null)
             {
-                // Handlers are added each time this runs and never removed here, so repeated baud
-                // changes attach the same handler more than once.
+                // Handlers are removed before they are added, so repeated baud changes attach each
+                // handler once.
+                SensorCollection.Instance.currentSensor.sensorConnected -= new Sensor.SensorConnected(s_sensorConnected);
+                SensorCollection.Instance.currentSensor.sensorNotTested -= new Sensor.SensorNotTested(s_sensorNotTested);
                 SensorCollection.Instance.currentSensor.sensorConnected += new Sensor.SensorConnected(s_sensorConnected);
                 SensorCollection.Instance.currentSensor.sensorNotTested += new Sensor.SensorNotTested(s_sensorNotTested);                
                 
@@ -471,6 +474,8 @@ namespace LannoVel
         {
             if (SensorCollection.Instance.currentSensor != null)
             {
+                SensorCollection.Instance.currentSensor.sensorConnected -= new Sensor.SensorConnected(s_sensorConnected);
+                SensorCollection.Instance.currentSensor.sensorNotTested -= new Sensor.SensorNotTested(s_sensorNotTested);
                 SensorCollection.Instance.currentSensor.sensorConnected += new Sensor.SensorConnected(s_sensorConnected);
                 SensorCollection.Instance.currentSensor.sensorNotTested += new Sensor.SensorNotTested(s_sensorNotTested);
 
@@ -835,8 +840,8 @@ namespace LannoVel
 
         /// <summary>
         /// Saves the connection settings and window height, then stops discovery and streams and
-        /// deletes the temp file. Any failure, including a bad capacity field, silently skips
-        /// everything after it, the file deletion among them.
+        /// deletes the temp file. Any failure silently skips everything after it, the file deletion
+        /// among them.
         /// </summary>
         private void SensorForm3_FormClosed(object sender, FormClosedEventArgs e)
         {

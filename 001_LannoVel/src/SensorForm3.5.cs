@@ -107,7 +107,7 @@ namespace LannoVel
             SensorCollection.Instance.sensorMeasureThreadSN += SensorCollection_sensorMeasureThreadSN;
 
             // Capacity is applied before the profile is handed to the measuring thread.
-            // UInt32.Parse throws on empty, negative or non-numeric text.
+            // capacityText_TextChanged keeps the text an unsigned number.
             profile.setCapacity(UInt32.Parse(capacityText.Text.Trim()));
             SensorCollection.Instance.startEthernetMeasureThread(profile);
             startMeasureThreadBtn.Text = resourceManager.GetString("MeasureStreamStop");
@@ -292,9 +292,18 @@ namespace LannoVel
         {
             try
             {
-                // The loop body adds the whole buffer of ccnt values on every pass. x is computed
-                // but never read afterwards.
-                for (int i = 0; i < ccnt; i++)
+                // The buffer handler may already store the next buffer, so count and array are
+                // taken together under its lock.
+                uint ccnt;
+                Core.Profiles.Profile.RF60x_STREAM_VALUE[] values;
+                lock (this)
+                {
+                    ccnt = this.ccnt;
+                    values = this.values;
+                }
+                // The body runs once for a non-empty buffer, which becomes one averaged point. x
+                // is computed but never read afterwards.
+                if (ccnt > 0)
                 {
                     float x;
                     if (profile.points.Count > 0)
@@ -315,7 +324,7 @@ namespace LannoVel
                     // more points.
                     tRes2 = (float)values[0].wMeasure * (float)SensorCollection.Instance.currentSensor.ha.wDeviceSerial / (float)0x4000;
                     // ccnt is set to 0 by the buffer handler when the sensor reports an empty
-                    // buffer. In that case a dash is shown instead of a number.
+                    // buffer; that case does not reach this block, so the label keeps its reading.
                     if (ccnt == 0)
                         measureLbl.Text = " - " + resourceManager.GetString("mm");
                     else
@@ -489,16 +498,19 @@ namespace LannoVel
         }
 
         /// <summary>
-        /// Raised from the Ethernet measuring thread. A serial number of 0 falls back to the ID the
-        /// user typed. range is stored first and setDG is posted afterwards, so setDG sees the new
-        /// range.
+        /// Raised from the Ethernet measuring thread, so the status text is posted to the UI thread
+        /// too. A serial number of 0 falls back to the ID the user typed. range is stored first and
+        /// setDG is posted afterwards, so setDG sees the new range.
         /// </summary>
         void SensorCollection_sensorMeasureThreadSN(int res, UInt16 range_, EventArgs args)
         {
-            if (res == 0)
-                statusLbl.Text = senxs2 + SensorCollection.Instance.sensorID.ToString() + senxs5;
-            else
-                statusLbl.Text = senxs2 + res.ToString() + senxs5;
+            BeginInvoke(new InvokeDelegate(delegate
+            {
+                if (res == 0)
+                    statusLbl.Text = senxs2 + SensorCollection.Instance.sensorID.ToString() + senxs5;
+                else
+                    statusLbl.Text = senxs2 + res.ToString() + senxs5;
+            }));
 
             range = range_;
             BeginInvoke(new InvokeDelegate(setDG));
@@ -565,8 +577,11 @@ namespace LannoVel
                 }
                 else
                 {
-                    values = values_;
-                    ccnt = cnt;
+                    lock (this)
+                    {
+                        values = values_;
+                        ccnt = cnt;
+                    }
                     BeginInvoke(new InvokeDelegate(setResBuffer));
                 }
             }

@@ -172,9 +172,9 @@ namespace LannoVel
 			XmlSerializer reader   = new XmlSerializer(typeof(Sensor));
 			// dict is keyed by the menu item's text, so the item text must match a key exactly or
 			// the lookup throws before anything is written.
-			FileStream file        = new FileStream(dict[item.Text], FileMode.Open);
-			Sensor sensor          = (Sensor)reader.Deserialize(file);
-			file.Close();
+			Sensor sensor;
+			using (FileStream file = new FileStream(dict[item.Text], FileMode.Open))
+				sensor = (Sensor)reader.Deserialize(file);
 			
 			// Speed and address are not copied here. They are handled after writeAllParams2 so
 			// that the parameters go out over the current link settings.
@@ -243,9 +243,9 @@ namespace LannoVel
 			
 			ToolStripMenuItem item = (ToolStripMenuItem)sender;
 			XmlSerializer reader   = new XmlSerializer(typeof(Sensor));
-			FileStream file        = new FileStream(dict[item.Text], FileMode.Open);
-			Sensor sensor          = (Sensor)reader.Deserialize(file);
-			file.Close();
+			Sensor sensor;
+			using (FileStream file = new FileStream(dict[item.Text], FileMode.Open))
+				sensor = (Sensor)reader.Deserialize(file);
 			
 			// As in item__write__Click, speed and address are taken from the file after the
 			// parameters are written; unlike it, this handler then stores everything in flash.
@@ -400,8 +400,9 @@ namespace LannoVel
 			capacityText.Text = capacityText.Text.Replace(".","");
 			capacityText.Text = capacityText.Text.Replace(",","");
 
-			int n;
-			if (!int.TryParse(capacityText.Text, out n))
+			// the capacity is read as an unsigned number, so a negative one becomes 0 as well
+			uint n;
+			if (!uint.TryParse(capacityText.Text, out n))
 				capacityText.Text = "0";
 		}
 

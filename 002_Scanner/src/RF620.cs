@@ -314,9 +314,11 @@ namespace Scanner
             uint hMain = RF620_UDP_Connect(6003);
             IntPtr ptrRes = System.Runtime.InteropServices.Marshal.AllocHGlobal(8192);
             float[] fo = new float[2048];
-            RF620_GetResult(hMain, ptrRes);
+            RF620_UDP_GetResult(hMain, ptrRes);
 
             Marshal.Copy(ptrRes, fo, 0, 4);
+            Marshal.FreeHGlobal(ptrRes);
+            RF620_UDP_Disconnect(hMain);
 
 
 
@@ -397,8 +399,12 @@ namespace Scanner
         {
             // выделяем память под параметры
             IntPtr ptrPar = Marshal.AllocHGlobal(512);
-            // считываем параметры
-            RF620_ReadParams(socket , ptrPar);
+            // считываем параметры; при неудаче прежние параметры остаются
+            if (!RF620_ReadParams(socket , ptrPar))
+            {
+                Marshal.FreeHGlobal(ptrPar);
+                return false;
+            }
             // копируем параметры из неуправляемой памяти в управляемую
             Marshal.Copy(ptrPar , paramArr , 0 , 512);
             // освобождаем неуправляемую память
@@ -785,11 +791,11 @@ namespace Scanner
             // копируем параметры из управляемой памяти в неуправляемую
             Marshal.Copy(paramArr , 0 , ptrPar , 512);
             // пишем в сектор памяти, на который указывает sock
-            RF620_WriteParams(socket , ptrPar);
+            bool ret = RF620_WriteParams(socket , ptrPar);
             // освобождаем память
             Marshal.FreeHGlobal(ptrPar);
              
-            return true;
+            return ret;
         }
 
         /// <summary>
@@ -988,8 +994,12 @@ namespace Scanner
 
 
             // The copy runs before this check, so the unmanaged buffer is freed even when the call
-            // fails.
-            if (!ret) return null;
+            // fails; the unused image is released too.
+            if (!ret)
+            {
+                image.Dispose();
+                return null;
+            }
 
 
 

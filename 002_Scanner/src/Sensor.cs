@@ -876,7 +876,12 @@ namespace Scanner
             }
             set
             {
-                pLAN_Gateway_IP_Addr = value;
+                // As in Destination, text that is not an address keeps the old value.
+                IPAddress ip;
+                if (IPAddress.TryParse(value, out ip))
+                {
+                    pLAN_Gateway_IP_Addr = value;
+                }
                 if (!writeBlock)
                 {
                     writeParametersStructure(getParameter("pLAN_Gateway_IP_Addr"));
@@ -910,7 +915,12 @@ namespace Scanner
             }
             set
             {
-                pLAN_Source_IP_Addr = value;
+                // As in Destination, text that is not an address keeps the old value.
+                IPAddress ip;
+                if (IPAddress.TryParse(value, out ip))
+                {
+                    pLAN_Source_IP_Addr = value;
+                }
                 if (!writeBlock)
                 {
                     writeParametersStructure(getParameter("pLAN_Source_IP_Addr"));
@@ -927,7 +937,12 @@ namespace Scanner
             }
             set
             {
-                pLAN_Subnet_Mask = value;
+                // As in Destination, text that is not an address keeps the old value.
+                IPAddress ip;
+                if (IPAddress.TryParse(value, out ip))
+                {
+                    pLAN_Subnet_Mask = value;
+                }
                 if (!writeBlock)
                 {
                     writeParametersStructure(getParameter("pLAN_Subnet_Mask"));
@@ -2830,9 +2845,10 @@ namespace Scanner
                     if ((UInt16)value == (UInt16)0)
                     {
                         IntPtr v1 = new IntPtr();
-                        v1 = Marshal.AllocHGlobal(v1);
+                        v1 = Marshal.AllocHGlobal(4);
                         Marshal.WriteInt16(v1, (Int16)0);
                         bool l = RF60x_WriteCustomParameter(hRF60x, address, (byte)par.address, par.length, v1);
+                        Marshal.FreeHGlobal(v1);
                         return l;
                     }
                     bool k = RF60x_ReadCustomParameter(hRF60x, address, (byte)par.address, par.length, ref v);
@@ -2848,13 +2864,14 @@ namespace Scanner
 
 
                     IntPtr v_ = new IntPtr();
-                    v_ = Marshal.AllocHGlobal(v_);
+                    v_ = Marshal.AllocHGlobal(4);
                     UInt16 m = (UInt16)value;
                     Int16 n = 0;
                     if (m > 32000) n = (Int16)(m - 65536);
                     else n = (Int16)m;
                     Marshal.WriteInt16(v_, n);
                     k = RF60x_WriteCustomParameter(hRF60x, address, (byte)par.address, par.length, v_);
+                    Marshal.FreeHGlobal(v_);
                     k = RF60x_ReadCustomParameter(hRF60x, address, (byte)par.address, par.length, ref v);
                 }
                 return true;
@@ -2867,9 +2884,9 @@ namespace Scanner
         public bool writeParameterUshort(Parameter60x par, ref object value)
         {
             IntPtr v = new IntPtr();
-            // AllocHGlobal is sized by the value of v, which is zero here. The written bytes then
-            // land in whatever block the allocator returns, and nothing in these helpers frees it.
-            v = Marshal.AllocHGlobal(v);
+            // Four bytes hold the widest value these helpers write; each frees its block after the
+            // write.
+            v = Marshal.AllocHGlobal(4);
             UInt16 m = (UInt16)value;
             Int16 n = 0;
             // Values above 32000 are mapped to their negative Int16 equivalent, so the 16-bit
@@ -2879,24 +2896,26 @@ namespace Scanner
             Marshal.WriteInt16(v, n);
 
             bool i = RF60x_WriteCustomParameter(hRF60x, address, (byte)par.address, par.length, v);
+            Marshal.FreeHGlobal(v);
             return i;
         }
         public bool writeParameterByte(Parameter60x par, ref object value)
         {
             IntPtr v = new IntPtr();
-            v = Marshal.AllocHGlobal(v);
+            v = Marshal.AllocHGlobal(4);
             UInt16 m = (byte)value;
             Int16 n = 0;
             if (m > 32000) n = (Int16)(m - 65536);
             else n = (Int16)m;
             Marshal.WriteInt16(v, n);
             bool i = RF60x_WriteCustomParameter(hRF60x, address, (byte)par.address, par.length, v);
+            Marshal.FreeHGlobal(v);
             return i;
         }
         public bool writeParameterUInt16(Parameter60x par, ref object value)
         {
             IntPtr v = new IntPtr();
-            v = Marshal.AllocHGlobal(v);
+            v = Marshal.AllocHGlobal(4);
             UInt16 m = (UInt16)value;
             int n = 0;
             if (m > 32000) n = (UInt16)(m - 65536);
@@ -2906,12 +2925,13 @@ namespace Scanner
             Marshal.WriteInt32(v, n);
 
             bool i = RF60x_WriteCustomParameter(hRF60x, address, (byte)par.address, par.length, v);
+            Marshal.FreeHGlobal(v);
             return i;
         }
         public bool writeParameterUInt32(Parameter60x par, ref object value)
         {
             IntPtr v = new IntPtr();
-            v = Marshal.AllocHGlobal(v);
+            v = Marshal.AllocHGlobal(4);
             UInt32 m = (UInt32)value;
             // The cast keeps the bit pattern, so values above Int32.MaxValue are written unchanged
             // as 32-bit data.
@@ -2919,30 +2939,33 @@ namespace Scanner
             Marshal.WriteInt32(v, n);
 
             bool i = RF60x_WriteCustomParameter(hRF60x, address, (byte)par.address, par.length, v);
+            Marshal.FreeHGlobal(v);
             return i;
         }
         public bool writeParameterInt(Parameter60x par, ref object value)
         {
             IntPtr v = new IntPtr();
-            v = Marshal.AllocHGlobal(v);
+            v = Marshal.AllocHGlobal(4);
             Int32 m = (Int32)value;
             int n = 0;
             if (m > 32000) n = m - 65536;
             else n = m;
             Marshal.WriteInt32(v, n);
             bool i = RF60x_WriteCustomParameter(hRF60x, address, (byte)par.address, par.length, v);
+            Marshal.FreeHGlobal(v);
             return i;
         }
         public bool writeParameterBool(Parameter60x par, ref object value)
         {
             IntPtr v = new IntPtr();
-            v = Marshal.AllocHGlobal(v);
+            v = Marshal.AllocHGlobal(4);
             UInt16 m = (UInt16)value;
             Int16 n = 0;
             if (m > 32000) n = (Int16)(m - 65536);
             else n = (Int16)m;
             Marshal.WriteInt16(v, n);
             bool i = RF60x_WriteCustomParameter(hRF60x, address, (byte)par.address, par.length, v);
+            Marshal.FreeHGlobal(v);
             return i;
         }
         /// <summary>
@@ -3129,6 +3152,7 @@ namespace Scanner
                     else
                     {
                         k = false;
+                        RF60x_ClosePort(hRF60x);
                     }
                     if (sensorConnected != null)
                     {
@@ -3388,6 +3412,11 @@ namespace Scanner
             UInt32 cntLast = 0;
             UInt16 realspeed = 0;
             byte[] cV = new byte[9000];
+            IntPtr vv = new IntPtr();
+            // Each stream value takes 3 bytes, a 16-bit measure followed by a status byte. The
+            // buffer is sized for the 3000 values requested, which is 9000 bytes, matching cV. One
+            // buffer serves every pass and is freed when the stream stage ends.
+            vv = Marshal.AllocHGlobal(3 * 3000);
             if (!isWriteThread)
             {
                 while (isMeasureThread)
@@ -3401,16 +3430,12 @@ namespace Scanner
                         currentSpeedInThread = 0;
                         if (!RF60x_StartStream(hRF60x, address))
                         {
+                            Marshal.FreeHGlobal(vv);
                             if (sensorMeasureThreadStop != null) sensorMeasureThreadStop(new EventArgs());
                             return;
                         }
                         cntErr = 0;
                     }
-                    IntPtr vv = new IntPtr();
-                    // Each stream value takes 3 bytes, a 16-bit measure followed by a status byte.
-                    // The buffer is sized for the 3000 values requested, which is 9000 bytes,
-                    // matching cV.
-                    vv = Marshal.AllocHGlobal(3 * 3000);
                     uint res, err;
                     res = err = 0;
                     // res receives how many values were delivered. Only the first res triples of
@@ -3561,13 +3586,12 @@ namespace Scanner
                         currentSpeedInThread = 0;
                         if (!RF60x_StartStream(hRF60x, address))
                         {
+                            Marshal.FreeHGlobal(vv);
                             if (sensorMeasureThreadStop != null) sensorMeasureThreadStop(new EventArgs());
                             return;
                         }
                         cntErr = 0;
                     }
-                    IntPtr vv = new IntPtr();
-                    vv = Marshal.AllocHGlobal(3 * 3000);
                     uint res, err;
                     res = err = 0;
                     RF60x_GetStreamMeasures(hRF60x, vv, 3000, ref res, ref err);
@@ -3636,6 +3660,7 @@ namespace Scanner
                     }
                 }
             }
+            Marshal.FreeHGlobal(vv);
             // The buffers are resized before the stream is stopped. If stopping fails,
             // sensorMeasureThreadStop is raised and the thread ends without entering the polled
             // stage.

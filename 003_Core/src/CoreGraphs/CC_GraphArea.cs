@@ -166,13 +166,12 @@ namespace CoreGraphs
             }
             else
             {
-                // delta is an int, so delta/10 uses integer division: wheel steps from -9 to 9
-                // change nothing, and 120 adds 12 to the zoom.
-                if ((zoomFactor + delta/10) < 0)
+                // Each unit of delta changes the zoom by a tenth, so 5 adds 0.5 and 120 adds 12.
+                if ((zoomFactor + delta/10f) < 0)
                 {
                     return;
                 }
-                zoomFactor = zoomFactor + delta / 10;
+                zoomFactor = zoomFactor + delta / 10f;
 
             }
             Invalidate();
@@ -293,10 +292,9 @@ namespace CoreGraphs
             Line l1 = profile.getLine(fWindows[0]);
             Line l2 = profile.getLine(fWindows[1]);
 
-            // Slope to degrees using 3.14 instead of pi, so angles come out slightly large, about
-            // 0.05% high.
-            float alfa1 = (float)Math.Atan(l1.k) * 180 / (float)3.14;
-            float alfa2 = (float)Math.Atan(l2.k) * 180 / (float)3.14;
+            // Slope to degrees.
+            float alfa1 = (float)Math.Atan(l1.k) * 180 / (float)Math.PI;
+            float alfa2 = (float)Math.Atan(l2.k) * 180 / (float)Math.PI;
             // Inner angle between the two fitted lines, folded into the range up to 180 degrees.
             float alfa = 180 - (alfa1 - alfa2);
             if (alfa > 180) alfa = 360 - alfa;
@@ -965,8 +963,8 @@ namespace CoreGraphs
             Line l1 = profile.getLine(fWindows[0]);
             Line l2 = profile.getLine(fWindows[1]);
 
-            float alfa1 = (float)Math.Atan(l1.k) * 180 / (float)3.14;
-            float alfa2 = (float)Math.Atan(l2.k) * 180 / (float)3.14;
+            float alfa1 = (float)Math.Atan(l1.k) * 180 / (float)Math.PI;
+            float alfa2 = (float)Math.Atan(l2.k) * 180 / (float)Math.PI;
             float alfa = 180 - (alfa1 - alfa2);
             if (alfa > 180) alfa = 360 - alfa;
 
@@ -1356,12 +1354,12 @@ namespace CoreGraphs
         public void reduceDigits()
         {
             
-            // Drops one decimal, and at "0.0" switches to an integer format.
+            // Drops one decimal, and from "0.0" switches to an integer format.
             if (digStr.Length > 3)
             {
                 digStr = digStr.Remove(digStr.Length - 1, 1);
             }
-            if (digStr.Length == 3)
+            else if (digStr.Length == 3)
                 digStr = "0";
         }
 
@@ -1758,7 +1756,7 @@ namespace CoreGraphs
 
                             drawLine(g, l);
 
-                            g.DrawString("Angle = " + ((float)Math.Atan(l.k) * 180 / (float)3.14).ToString(digStr), drawFontBigBlue, fullBrush, getX(fWindows[counter].position.X) + 70, getY(fWindows[counter].position.Y) + 10, drawFormat);
+                            g.DrawString("Angle = " + ((float)Math.Atan(l.k) * 180 / (float)Math.PI).ToString(digStr), drawFontBigBlue, fullBrush, getX(fWindows[counter].position.X) + 70, getY(fWindows[counter].position.Y) + 10, drawFormat);
 
                             g.DrawString(fWindows[counter].name, drawFontRedSmall, br2, getX(fWindows[counter].position.X) + 30, getY(fWindows[counter].position.Y) - 8, drawFormat);
                             break;

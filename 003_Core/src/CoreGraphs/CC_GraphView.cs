@@ -134,9 +134,9 @@ namespace CoreGraphs {
         else
           zoomFactor = num2;
       } else {
-        if (zoomFactor + delta / 10 < 0.0)
+        if (zoomFactor + delta / 10f < 0.0)
           return;
-        zoomFactor += delta / 10;
+        zoomFactor += delta / 10f;
       }
 
       Invalidate();
@@ -220,8 +220,8 @@ namespace CoreGraphs {
         // Each slope is turned into degrees and the included angle is 180 - (a1 - a2), folded back
         // into the range 0..180. Example: a1 = 30 and a2 = -20 give 130; a result of 200 would
         // become 160.
-        float num1 = (float)(Math.Atan(line1.k) * 180.0 / 3.14);
-        float num3 = (float)(Math.Atan(line2.k) * 180.0 / 3.14);
+        float num1 = (float)(Math.Atan(line1.k) * 180.0 / Math.PI);
+        float num3 = (float)(Math.Atan(line2.k) * 180.0 / Math.PI);
         float num2 = 180f - (num1 - num3);
         if (num2 > 180.0) {
           num2 = 360f - num2;
@@ -358,17 +358,18 @@ namespace CoreGraphs {
         drawWindows(g);
         Line line1 = profile.getLine(fWindows[0]);
         Line line2 = profile.getLine(fWindows[1]);
-        float num1 = (float)(Math.Atan(line1.k) * 180.0 / 3.14);
-        float num2 = (float)(Math.Atan(line2.k) * 180.0 / 3.14);
+        float num1 = (float)(Math.Atan(line1.k) * 180.0 / Math.PI);
+        float num2 = (float)(Math.Atan(line2.k) * 180.0 / Math.PI);
         float num3 = (float)(180.0 - (num1 - num2));
         if (num3 > 180.0) {
           num3 = 360f - num3;
         }
 
         // Every paint adds the newest value at the front of the list, and the shown value is the
-        // mean of all values in the list. The same pattern feeds calc2, calc3, calc4 and
-        // resssCircs.
+        // mean of the last 50 values, the capacity the list is made with. The same pattern feeds
+        // calc2, calc3, calc4 and resssCircs.
         calc1.Insert(0, num3);
+        if (calc1.Count > 50) calc1.RemoveAt(50);
         float num4 = 0.0f;
         for (int index = 0; index < calc1.Count; ++index) {
           num4 += calc1[index];
@@ -378,6 +379,7 @@ namespace CoreGraphs {
         g.DrawString("Angle = " + num5.ToString("0.00"), font1, linearGradientBrush, 170f, 110f, stringFormat);
         Circle circle = profile.getRadius4(null);
         resssCircs.Insert(0, circle);
+        if (resssCircs.Count > 50) resssCircs.RemoveAt(50);
         float num6 = 0.0f;
         float num7 = 0.0f;
         float num8 = 0.0f;
@@ -398,6 +400,7 @@ namespace CoreGraphs {
         Circle c = rrc;
         drawCircle(g, c);
         calc2.Insert(0, c.R);
+        if (calc2.Count > 50) calc2.RemoveAt(50);
         float num12 = 0.0f;
         for (int index = 0; index < calc2.Count; ++index) {
           num12 += calc2[index];
@@ -443,6 +446,10 @@ namespace CoreGraphs {
           pen2.DashStyle = DashStyle.Dot;
           g.DrawLine(pen2, getX(secondFlowPoints.X), -1000f, getX(secondFlowPoints.X), 1000f);
         }
+        // Without a second flow point there are no tail values to show.
+        if (secondFlowPoints == null) {
+          return;
+        }
 
         // The distances from the second flow point to the two foot points. The larger one is
         // reported as tail length and the smaller one as tail straight, and line5 is drawn through
@@ -456,6 +463,7 @@ namespace CoreGraphs {
           line5.k = -(secondFlowPoints.Y - point2DList[1].Y) / (point2DList[1].X - secondFlowPoints.X);
           line5.b = -(secondFlowPoints.X * point2DList[1].Y - point2DList[1].X * secondFlowPoints.Y) / (point2DList[1].X - secondFlowPoints.X);
           calc3.Insert(0, (float)num19);
+          if (calc3.Count > 50) calc3.RemoveAt(50);
           float num20 = 0.0f;
           for (int index2 = 0; index2 < calc3.Count; ++index2) {
             num20 += calc3[index2];
@@ -464,6 +472,7 @@ namespace CoreGraphs {
           float num21 = num20 / calc3.Count;
           g.DrawString("Tail Length = " + num21.ToString("0.00"), font1, linearGradientBrush, 170f, 130f, stringFormat);
           calc4.Insert(0, (float)num18);
+          if (calc4.Count > 50) calc4.RemoveAt(50);
           float num22 = 0.0f;
           for (index1 = 0; index1 < calc4.Count; ++index1) {
             num22 += calc4[index1];
@@ -475,6 +484,7 @@ namespace CoreGraphs {
           line5.k = -(secondFlowPoints.Y - point2DList[0].Y) / (point2DList[0].X - secondFlowPoints.X);
           line5.b = -(secondFlowPoints.X * point2DList[0].Y - point2DList[0].X * secondFlowPoints.Y) / (point2DList[0].X - secondFlowPoints.X);
           calc3.Insert(0, (float)num18);
+          if (calc3.Count > 50) calc3.RemoveAt(50);
           float num20 = 0.0f;
           for (int index2 = 0; index2 < calc3.Count; ++index2) {
             num20 += calc3[index2];
@@ -483,6 +493,7 @@ namespace CoreGraphs {
           float num21 = num20 / calc3.Count;
           g.DrawString("Tail Length = " + num21.ToString("0.00"), font1, linearGradientBrush, 170f, 130f, stringFormat);
           calc4.Insert(0, (float)num19);
+          if (calc4.Count > 50) calc4.RemoveAt(50);
           float num22 = 0.0f;
           for (index1 = 0; index1 < calc4.Count; ++index1) {
             num22 += calc4[index1];
@@ -517,8 +528,8 @@ namespace CoreGraphs {
         drawWindows(g);
         Line line1 = profile.getLine(fWindows[0]);
         Line line2 = profile.getLine(fWindows[1]);
-        float num1 = (float)(Math.Atan(line1.k) * 180.0 / 3.14);
-        float num2 = (float)(Math.Atan(line2.k) * 180.0 / 3.14);
+        float num1 = (float)(Math.Atan(line1.k) * 180.0 / Math.PI);
+        float num2 = (float)(Math.Atan(line2.k) * 180.0 / Math.PI);
         float num3 = (float)(180.0 - (num1 - num2));
         if (num3 > 180.0)
           num3 = 360f - num3;
@@ -867,7 +878,7 @@ namespace CoreGraphs {
           case 1:
             Line checkPoint1 = profile.getLine(fwindow);
             drawLine(g, checkPoint1);
-            g.DrawString("Angle = " + ((float)(Math.Atan(checkPoint1.k) * 180.0 / 3.1400001049041748)).ToString("0.00"), font1, linearGradientBrush, getX(fwindow.position.X) + 70f, getY(fwindow.position.Y) + 10f, stringFormat);
+            g.DrawString("Angle = " + ((float)(Math.Atan(checkPoint1.k) * 180.0 / Math.PI)).ToString("0.00"), font1, linearGradientBrush, getX(fwindow.position.X) + 70f, getY(fwindow.position.Y) + 10f, stringFormat);
             g.DrawString(fwindow.name, font2, solidBrush2, getX(fwindow.position.X) + 30f, getY(fwindow.position.Y) - 8f, stringFormat);
             break;
           case 2:
@@ -1070,6 +1081,7 @@ namespace CoreGraphs {
       graphics.RotateTransform(angle);
       graphics.TranslateTransform(-b.Width / 2f, -b.Height / 2f);
       graphics.DrawImage(b, new Point(0, 0));
+      graphics.Dispose();
       return bitmap;
     }
 
@@ -1111,8 +1123,12 @@ namespace CoreGraphs {
           // sensor images in proportion to the reported positions.
           pe.Graphics.DrawImage(imgSeng2, Width - imgVal.Width * zoomFactor * 1.5f - imgSen2.Width * zoomFactor * 1.5f / 2f, imgVal.Height * zoomFactor * 1.5f + (210 + imgVal.Height) * zoomFactor * 1.5f / 2f - (370f - pos2 * 3.5f) * zoomFactor * 1.5f, imgSeng2.Width * zoomFactor * 1.5f, imgSeng2.Height * zoomFactor * 1.5f);
           pe.Graphics.DrawImage(imgSen2, Width - imgVal.Width * zoomFactor * 1.5f - imgSen2.Width * zoomFactor * 1.5f / 2f, imgVal.Height * zoomFactor * 1.5f + (260 + imgVal.Height) * zoomFactor * 1.5f / 2f, zoomFactor * imgSen2.Width * 1.5f, zoomFactor * imgSen2.Height * 1.5f);
-          Image i = rotateImage(new Bitmap(imgVal), angle);
+          Bitmap b = new Bitmap(imgVal);
+          Image i = rotateImage(b, angle);
           pe.Graphics.DrawImage(i, Width - imgVal.Width * zoomFactor * 1.5f - imgVal.Width * zoomFactor * 1.5f / 2f, imgVal.Height * zoomFactor * 1.5f - imgVal.Height * zoomFactor * 1.5f / 2f, imgVal.Width * zoomFactor * 1.5f, imgVal.Width * zoomFactor * 1.5f);
+          // both bitmaps are made anew on every paint
+          i.Dispose();
+          b.Dispose();
           pe.Graphics.DrawImage(imgSeng, Width - imgVal.Width * zoomFactor * 1.5f - imgSen.Width * zoomFactor * 1.5f - (imgVal.Width + 152f + 59f) * zoomFactor * 1.5f / 2f + (289f - pos1 * 3.53f) * zoomFactor * 1.5f, imgVal.Height * zoomFactor * 1.5f - imgSen.Height * zoomFactor * 1.5f / 2f, imgSeng.Width * zoomFactor * 1.5f, imgSeng.Height * zoomFactor * 1.5f);
           pe.Graphics.DrawImage(imgSen, Width - imgVal.Width * zoomFactor * 1.5f - imgSen.Width * zoomFactor * 1.5f - (imgVal.Width + 202f + 59f) * zoomFactor * 1.5f / 2f, imgVal.Height * zoomFactor * 1.5f - imgSen.Height * zoomFactor * 1.5f / 2f, zoomFactor * imgSen.Width * 1.5f, zoomFactor * imgSen.Height * 1.5f);
           drawStrings(pe.Graphics);
@@ -1322,6 +1338,9 @@ namespace CoreGraphs {
     protected override void Dispose(bool disposing) {
       if (disposing && components != null)
         components.Dispose();
+      // the caption timer started by loadPicture stops with the control
+      if (disposing)
+        tim.Dispose();
       base.Dispose(disposing);
     }
 

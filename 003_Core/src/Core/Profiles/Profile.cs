@@ -1366,8 +1366,8 @@ namespace Core.Profiles
 
         /// <summary>
         /// Applies the difference of two adjacent 7-point sums twice, which gives a
-        /// second-difference curve in derivationLine. At least 14 points are needed before the
-        /// first sums can be taken, and each pass loses 7 points at each end.
+        /// second-difference curve in derivationLine. Each pass needs 14 points for its first sums
+        /// and loses 7 points at each end, so fewer than 28 points leave derivationLine empty.
         /// </summary>
         public void secondDerivation()
         {
@@ -1379,6 +1379,8 @@ namespace Core.Profiles
             int h = 7;
             Line2DP x = new Line2DP();
             this.derivationLine = new Line2DP();
+            if (this.points.Count < 2 * h)
+                return;
             float y1 = 0; //Сумма значений слева.
             float y2 = 0; //Сумма значений справа.
             float sum = 0; //Сумма разности y1-y2.
@@ -1399,6 +1401,8 @@ namespace Core.Profiles
                 x.Add(new Point2D(this.points[k].X, sum, 0));
             }
 
+            if (x.Count < 2 * h)
+                return;
             y1 = 0; //Сумма значений слева.
             y2 = 0; //Сумма значений справа.
             sum = 0; //Сумма разности y1-y2.
@@ -1962,9 +1966,8 @@ namespace Core.Profiles
             {
                 for (int i = 0; i < ind - 1; i++)
                 {
-                    // The test uses ||, so a point is skipped only when both coordinates are
-                    // infinite.
-                    if ((!float.IsInfinity(points[i].X)) || (!float.IsInfinity(points[i].Y)))
+                    // A point with an infinite coordinate is a marker and is skipped.
+                    if ((!float.IsInfinity(points[i].X)) && (!float.IsInfinity(points[i].Y)))
                     {
                         if (this.getDistance(l2, points[i]) > 0.3f && this.getDistance(l2, points[i + 1]) > 0.3f)
                         {
@@ -1979,7 +1982,7 @@ namespace Core.Profiles
             {
                 for (int i = ind; i < this.points.Count - 1; i++)
                 {
-                    if ((!float.IsInfinity(points[i].X)) || (!float.IsInfinity(points[i].Y)))
+                    if ((!float.IsInfinity(points[i].X)) && (!float.IsInfinity(points[i].Y)))
                     {
                         if (this.getDistance(l2, points[i]) > 0.3f && this.getDistance(l2, points[i + 1]) > 0.3f)
                         {
@@ -2649,13 +2652,12 @@ namespace Core.Profiles
                         n++;
                     }
             // Same least-squares line as getLine, restricted to the window. The slope becomes an
-            // angle in degrees, using 3.14 for pi, so the result is slightly larger than with
-            // Math.PI.
+            // angle in degrees.
             float k = (n * x - x3 * xy) / (n * x2 - x3 * x3);
 
             res = (float)Math.Atan(k);
 
-            res = res * 180 / 3.14f;
+            res = res * 180 / (float)Math.PI;
 
             return res;
         }
@@ -2681,7 +2683,7 @@ namespace Core.Profiles
 
             res = (float)Math.Atan(k);
 
-            res = res * 180 / 3.14f;
+            res = res * 180 / (float)Math.PI;
 
             return res;
         }

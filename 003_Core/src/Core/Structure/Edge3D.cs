@@ -45,10 +45,12 @@ namespace Core.Structure
         
 
         /// <summary>
-        /// Endpoint order is ignored, so (a,b) equals (b,a).
+        /// Endpoint order is ignored, so (a,b) equals (b,a). A null edge equals only null.
         /// </summary>
         public static bool operator ==(Edge3D w, Edge3D egde)
         {
+            if (ReferenceEquals(w, null) || ReferenceEquals(egde, null))
+                return ReferenceEquals(w, egde);
             if ((w.v1 == egde.v1 || w.v1 == egde.v2) && ((w.v2 == egde.v1) || (w.v2 == egde.v2)))
                 return true;
             return false;
@@ -56,6 +58,8 @@ namespace Core.Structure
 
         public static bool operator !=(Edge3D w, Edge3D egde)
         {
+            if (ReferenceEquals(w, null) || ReferenceEquals(egde, null))
+                return !ReferenceEquals(w, egde);
             if ((w.v1 == egde.v1 || w.v1 == egde.v2) && ((w.v2 == egde.v1) || (w.v2 == egde.v2)))
                 return false;
             return true;

@@ -258,9 +258,10 @@ namespace Core.Structure
             for (int i = 0; i < cloud.r.Count - 1; ++i)
             {
 
-                // Rows shorter than the first row are skipped and leave a hole. Every row's cells
-                // are indexed by the first row's length.
-                if (((System.Collections.ArrayList)cloud.r[i]).Count >= ((System.Collections.ArrayList)cloud.r[0]).Count)
+                // Rows shorter than the first row, and the cells that reach into them, are skipped
+                // and leave a hole. Every row's cells are indexed by the first row's length.
+                if (((System.Collections.ArrayList)cloud.r[i]).Count >= ((System.Collections.ArrayList)cloud.r[0]).Count &&
+                    ((System.Collections.ArrayList)cloud.r[i + 1]).Count >= ((System.Collections.ArrayList)cloud.r[0]).Count)
                 {
                     for (int j = 0; j < (((System.Collections.ArrayList)cloud.r[0]).Count - 1); ++j)
                     {

@@ -26,7 +26,7 @@ namespace Core.io {
 			int valor2 = 0;
 			long fileSize = 0;
 			if (File.Exists(fileName)) {
-				BinaryReader binReader = new BinaryReader(File.Open(fileName, FileMode.Open));
+				BinaryReader binReader = new BinaryReader(File.OpenRead(fileName));
 				try {
 					binReader.ReadBytes(80);
 					// Facet count
@@ -68,7 +68,7 @@ namespace Core.io {
 	        long fileSize = 0;
 	        if (File.Exists(fileName))
 	        {
-	            BinaryReader binReader = new BinaryReader(File.Open(fileName, FileMode.Open));
+	            BinaryReader binReader = new BinaryReader(File.OpenRead(fileName));
 	            try
 	            {
 	                binReader.ReadBytes(80);
@@ -111,7 +111,7 @@ namespace Core.io {
      int numFaces = 0;
      if (File.Exists(fileName))
      {
-         BinaryReader binReader = new BinaryReader(File.Open(fileName, FileMode.Open));
+         BinaryReader binReader = new BinaryReader(File.OpenRead(fileName));
          try
          {
              binReader.ReadBytes(80);
@@ -177,7 +177,7 @@ namespace Core.io {
 			int numFaces = 0;
 			if (File.Exists(fileName))
 			{
-				BinaryReader binReader = new BinaryReader(File.Open(fileName, FileMode.Open));
+				BinaryReader binReader = new BinaryReader(File.OpenRead(fileName));
 				try {
 					// One array is reused across facets because the normal is read and dropped.
 					float[] NormalAr = new float[3];

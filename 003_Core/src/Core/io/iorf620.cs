@@ -29,7 +29,7 @@ namespace Core.io
                 if (File.Exists(fileName))
                 {
                     BinaryReader reader;
-                    reader = new BinaryReader(File.Open(fileName, FileMode.Open));
+                    reader = new BinaryReader(File.OpenRead(fileName));
                     pps = new List<Profile>();
                     try
                     {

@@ -80,6 +80,11 @@ namespace Tests
 
             area.upDigits();
             Assert.Equal("0.0000", area.digStr);
+
+            // шаг колеса меньше 10 тоже меняет масштаб
+            float zoom = area.zoomFactor;
+            area.zoom(5);
+            Assert.Equal(zoom + 0.5f, area.zoomFactor, 3);
         }
 
         [Fact]
@@ -101,6 +106,19 @@ namespace Tests
             r.realPoints.Add(new RPoint { name = "A", point = new Point2D(20, 20, 0) });
             view.setReplika(r);
             Assert.True(Paint(view, marker) > 100);
+
+            // тройное окно без второй точки потока: слои после него всё равно рисуются
+            Profile arc = new Profile();
+            for (int x = 0; x <= 100; x++)
+                arc.AddPoint(new Point2D(x, 0.005f * (x - 50) * (x - 50) + 10, 0));
+            view.setProfile(arc);
+            view.setWndowsList(new List<FWindow> { Window(0, 60, 40, 60, 1), Window(60, 60, 100, 60, 1) });
+            view.tripleDraw = true;
+            Assert.True(Paint(view, marker) > 100);
+
+            float zoom = view.zoomFactor;
+            view.zoom(5);
+            Assert.Equal(zoom + 0.5f, view.zoomFactor, 3);
         }
     }
 }

@@ -41,8 +41,15 @@ namespace Tests
         public void ConnectShowsTheIdentityAndDisconnect()
         {
             using (StandIn s = new StandIn(0, 5, 19200, serial: 4321, range: 25))
-            using (Form f = Connected(s, 19200, 5))
+            using (Form f = NewSensorForm())
             {
+                // нечисловой адрес: подключения нет, и датчик не остаётся в коллекции
+                Choose(f, s.Port, 19200, 5);
+                Get<TextBox>(f, "ca2").Text = "x";
+                Handle(f, "connectBtn_Click");
+                Assert.Null(SensorCollection.Instance.currentSensor);
+                Get<TextBox>(f, "ca2").Text = "5";
+                Handle(f, "connectBtn_Click");
                 Sensor sensor = SensorCollection.Instance.currentSensor;
                 Assert.True(sensor.isConnected);
                 Assert.Equal("disconnect", Get<Button>(f, "connectBtn").Text);
@@ -361,7 +368,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AlarmModeKeepsTheOtherBitsOfItsRegister()
+        public void SettersKeepTheOtherBitsAndTheOldAddressOnBadText()
         {
             using (StandIn s = new StandIn(0, 1, 9600))
             {
@@ -370,9 +377,12 @@ namespace Tests
                 Assert.True(sensor.connect());
                 sensor.AverageMode = Sensor._AverageMode.TimeAveraging;
                 sensor.ConALMode = Sensor._ConAlMode.ZeroSet;
+                sensor.Gateway = "10.0.0.1";
+                sensor.Gateway = "gate";
                 sensor.readParametersStructure();
                 Assert.Equal(Sensor._AverageMode.TimeAveraging, sensor.AverageMode);
                 Assert.Equal(Sensor._ConAlMode.ZeroSet, sensor.ConALMode);
+                Assert.Equal("10.0.0.1", sensor.Gateway);
                 sensor.close();
             }
         }

@@ -53,7 +53,9 @@ namespace Tests
             Assert.Equal(4, back.box.zsize);
 
             ioSTL.AppendToMesh(mesh, file);
-            ioSTL.OpenMesh(ref back, file);
+            // файл, открытый другим только для чтения, тоже читается
+            using (FileStream viewer = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+                ioSTL.OpenMesh(ref back, file);
             Assert.Equal(16, back.faces.Count);
         }
 
@@ -140,6 +142,14 @@ namespace Tests
             Assert.Equal(8, mesh.faces.Count);
             Assert.Equal(8, mesh.box.zsize);
             Assert.Contains(mesh.vertices, v => v.X == 0.1f && v.Y == 0.1f && v.Z == 5);
+
+            // короче первой строки: клетки, что до неё доходят, пропускаются
+            File.WriteAllText(dsf, "1 2 3\n4 5 6\n7 8\n1 2 3\n");
+            StructuredCloud3D rows = ioDSF.Instance.loadFromDSF(dsf, 100);
+            rows.createXY(0.1f, 0.1f);
+            mesh = new Mesh3D();
+            mesh.loadFromStructuredCloud(rows);
+            Assert.Equal(4, mesh.faces.Count);
         }
 
         [Fact]
@@ -169,6 +179,8 @@ namespace Tests
             mesh.addVertex(3, 3, 0);
             mesh.triangulate();
             Assert.Equal(121, mesh.vertices.Count);
+            Assert.False(mesh.edges[0] == null);
+            Assert.True(mesh.edges[0] != null);
             // две грани на каждую клетку сетки 10 x 10
             Assert.Equal(200, mesh.faces.Count);
 

@@ -36,7 +36,7 @@ namespace Tests
             Line l = p.getLine(Window(-3, 10, 6, 20));
             Assert.Equal(2, l.k, 4);
             Assert.Equal(1, l.b, 4);
-            Assert.Equal(63.467, p.getAngle(Window(-3, 10, 6, 20)), 2);
+            Assert.Equal(63.4349, p.getAngle(Window(-3, 10, 6, 20)), 3);
             Line all = p.getLine(p.points);
             Assert.Equal(2, all.k, 4);
         }
@@ -88,6 +88,22 @@ namespace Tests
             a.position = new PointF(1, 3);
             a.size = new SizeF(2.5f, 10);
             Assert.Equal(new PointF(1, 5), p.getMaxPoint(a));
+        }
+
+        [Fact]
+        public void FlowPointSkipsMarkersAndShortProfilesHaveNoDerivation()
+        {
+            // прямая y = 0, маркер с одной бесконечной координатой в x = 7, подъём с x = 8
+            Profile p = new Profile();
+            for (int x = 0; x <= 10; x++)
+                p.AddPoint(new Point2D(x, x == 7 ? float.NegativeInfinity : x >= 8 ? 5 : 0, 0));
+            Line flat = new Line();
+            Point2D flow = p.getSecondFlowPoints(flat, new List<Point2D> { new Point2D(2, 0, 0), new Point2D(1, 1, 0) }, Window(0, 10, 8, 20));
+            Assert.Equal(8, flow.X);
+
+            Profile shortOne = Of(0, 1, 1, 2, 2, 3, 3, 4, 4, 5, 5, 6, 6, 7, 7, 8, 8, 9, 9, 10);
+            shortOne.secondDerivation();
+            Assert.Empty(shortOne.derivationLine);
         }
 
         [Fact]

@@ -138,6 +138,9 @@ namespace Tests
             Assert.Equal(700, p.points[1023].X, 1);
             rf.DisconnectUDP();
             rf.Disconnect();
+            // без связи параметры не читаются, прежние остаются
+            Assert.False(rf.ReadParameters());
+            Assert.Equal(6007, rf.parameters.EditUDPPort);
         }
 
         [Fact]

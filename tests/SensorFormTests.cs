@@ -137,8 +137,8 @@ namespace Tests
                 Assert.Equal(-3, profile.maxPoint.Y);
                 Assert.Equal(-3, profile.points[0].Y);
 
-                // нечисловая ёмкость становится 0: остаётся последняя точка
-                Get<TextBox>(f, "capacityText").Text = "x";
+                // отрицательная ёмкость становится 0: остаётся последняя точка
+                Get<TextBox>(f, "capacityText").Text = "-5";
                 Handle(f, "setCapacity_Click");
                 profile.AddPoint(new Point2D(0, 5, 0));
                 profile.AddPoint(new Point2D(0, 7, 0));

@@ -167,6 +167,14 @@ namespace Tests
             using (Form f = Connected(s, 9600, 1))
             {
                 Sensor sensor = SensorCollection.Instance.currentSensor;
+                // нечисловая скорость и отрицательный адрес не пишутся
+                Get<ComboBox>(f, "baudRate").Text = "fast";
+                Handle(f, "setBaudRate_Click");
+                Get<TextBox>(f, "comAddress").Text = "-5";
+                Handle(f, "setComAddress_Click");
+                Assert.True(sensor.isConnected);
+                Assert.Equal(1, sensor.address);
+
                 Get<ComboBox>(f, "baudRate").SelectedItem = "38400";
                 Handle(f, "setBaudRate_Click");
                 Assert.True(sensor.isConnected);

@@ -384,16 +384,20 @@ namespace LannoVel
                     par.address = 4;
                     par.length = 1;
                     ushort _val = 0;
+                    // a rate that is no number is not sent
+                    uint rate;
+                    if (!uint.TryParse(baudRate.Text.Trim(), out rate))
+                        return;
 
                     // 921600 / 2400 would be 384, which is not sent. The code 128 stands for
                     // 921600 instead, and the same code is decoded again after the write.
-                    if (uint.Parse(baudRate.Text.Trim()) == 921600u)
+                    if (rate == 921600u)
                     {
                         _val = 128;
                     }
                     else 
                     {
-                    _val = (ushort)(uint.Parse(baudRate.Text.Trim())/2400u);                    
+                    _val = (ushort)(rate/2400u);                    
                     }
                     object val = _val;
                     SensorCollection.Instance.currentSensor.writeParameterUshort(par, ref val);
@@ -484,10 +488,12 @@ namespace LannoVel
                     Sensor.Parameter60x par = new Sensor.Parameter60x();
                     par.address = 3;
                     par.length = 1;
-                    // Throws on empty or non-numeric text, and on values above 65535. The value is
-                    // later cast to byte, so anything from 256 up wraps (300 becomes 44) on the
-                    // host side while the full value goes to the sensor.
-                    ushort _val = ushort.Parse(comAddress.Text.Trim());
+                    // An address outside 0..65535 is not sent. The value is later cast to byte, so
+                    // anything from 256 up wraps (300 becomes 44) on the host side while the full
+                    // value goes to the sensor.
+                    ushort _val;
+                    if (!ushort.TryParse(comAddress.Text.Trim(), out _val))
+                        return;
                     object val = _val;
                     SensorCollection.Instance.currentSensor.writeParameterUshort(par, ref val);
                     SensorCollection.Instance.currentSensor.close();

@@ -48,6 +48,12 @@ namespace Tests
                 Get<TextBox>(f, "ca2").Text = "x";
                 Handle(f, "connectBtn_Click");
                 Assert.Null(SensorCollection.Instance.currentSensor);
+                // чужой адрес: датчик не отвечает, строка состояния - offline, поиск отклонён
+                Get<TextBox>(f, "ca2").Text = "6";
+                OnDialog<LannoVel.MessageForm>(d => Get<Button>(d, "noBtn").PerformClick());
+                Handle(f, "connectBtn_Click");
+                Assert.Null(SensorCollection.Instance.currentSensor);
+                Assert.Equal("offline", Get<ToolStripStatusLabel>(f, "statusLbl").Text);
                 Get<TextBox>(f, "ca2").Text = "5";
                 Handle(f, "connectBtn_Click");
                 Sensor sensor = SensorCollection.Instance.currentSensor;

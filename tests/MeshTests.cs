@@ -90,6 +90,19 @@ namespace Tests
             Assert.Equal(4, cloud.r.Count);
             Assert.NotEmpty(mesh.faces);
 
+            // шесть профилей с одним началом X 0.3, среднее которых во float меньше 0.3
+            List<Profile> shifted = new List<Profile>();
+            for (int i = 0; i < 6; i++)
+            {
+                Profile p = new Profile();
+                for (int x = 0; x <= 10; x++)
+                    p.AddPoint(new Point2D(0.3f + x, 5 + i, 0));
+                shifted.Add(p);
+            }
+            mesh = new Mesh3D();
+            iorf620.OpenMesh(ref mesh, null, 100, 1, 40, shifted, ref cloud);
+            Assert.NotEmpty(mesh.faces);
+
             // тот же путь из файла *.rf620: по 1024 пары float на профиль
             string file = Temp(".rf620");
             using (BinaryWriter w = new BinaryWriter(File.Create(file)))

@@ -100,6 +100,11 @@ namespace Tests
             Line flat = new Line();
             Point2D flow = p.getSecondFlowPoints(flat, new List<Point2D> { new Point2D(2, 0, 0), new Point2D(1, 1, 0) }, Window(0, 10, 8, 20));
             Assert.Equal(8, flow.X);
+            // слева: маркер сразу после дальней точки не возвращается
+            Profile left = new Profile();
+            for (int x = 0; x <= 10; x++)
+                left.AddPoint(new Point2D(x, x == 1 ? float.NegativeInfinity : x < 4 ? 5 : 0, 0));
+            Assert.Equal(3, left.getSecondFlowPoints(flat, new List<Point2D> { new Point2D(2, 0, 0), new Point2D(3, 1, 0) }, Window(0, 10, 16, 20)).X);
 
             Profile shortOne = Of(0, 1, 1, 2, 2, 3, 3, 4, 4, 5, 5, 6, 6, 7, 7, 8, 8, 9, 9, 10);
             shortOne.secondDerivation();

@@ -136,7 +136,7 @@ namespace LannoVel
                         else
                         {
                         //sensor isnt connected(try to connect error)
-                        statusLbl.Text = resourceManager.GetString("stateLblST2");
+                        statusLbl.Text = resourceManager.GetString("stateLblST1");
 
                         MessageForm mes_f = new MessageForm(this.Location.X, this.Location.Y, resourceManager.GetString("MFFormName"),resourceManager.GetString("MFTXT"), resourceManager.GetString("MFYes"), resourceManager.GetString("MFNo"));
                         mes_f.ShowDialog(this);
@@ -219,8 +219,8 @@ namespace LannoVel
                 SensorCollection.Instance.addSensor(sensor);
                 try
                 {
-                    // A non-numeric baud or address field ends the click without connecting, and
-                    // the sensor just added leaves the collection again.
+                    // A non-numeric baud or address field ends the click without connecting: the
+                    // sensor just added leaves the collection again and the status shows offline.
                     sensor.speed = (Sensor._BaudRate)int.Parse(br2.Text);
                     sensor.address = (byte)byte.Parse(ca2.Text);
                 }
@@ -228,6 +228,7 @@ namespace LannoVel
                 {
                     SensorCollection.Instance.sensorsList.Clear();
                     SensorCollection.Instance.currentSensor = null;
+                    statusLbl.Text = resourceManager.GetString("stateLblST1");
                     return;
                 }
                 sensor.port = comPort.Text;
@@ -279,7 +280,7 @@ namespace LannoVel
                     sensor.sensorNotTested -= new Sensor.SensorNotTested(s_sensorNotTested);
                     SensorCollection.Instance.sensorsList.Clear();
                     SensorCollection.Instance.currentSensor = null;
-                    statusLbl.Text = resourceManager.GetString("stateLblST2");
+                    statusLbl.Text = resourceManager.GetString("stateLblST1");
 
                     MessageForm mes_f = new MessageForm(this.Location.X, this.Location.Y, resourceManager.GetString("MFFormName"), resourceManager.GetString("MFTXT"), resourceManager.GetString("MFYes"), resourceManager.GetString("MFNo"));
                     mes_f.ShowDialog(this);

@@ -1966,8 +1966,9 @@ namespace Core.Profiles
             {
                 for (int i = 0; i < ind - 1; i++)
                 {
-                    // A point with an infinite coordinate is a marker and is skipped.
-                    if ((!float.IsInfinity(points[i].X)) && (!float.IsInfinity(points[i].Y)))
+                    // A point with an infinite coordinate is a marker and is skipped, here the
+                    // returned next point too.
+                    if ((!float.IsInfinity(points[i].X)) && (!float.IsInfinity(points[i].Y)) && (!float.IsInfinity(points[i + 1].X)) && (!float.IsInfinity(points[i + 1].Y)))
                     {
                         if (this.getDistance(l2, points[i]) > 0.3f && this.getDistance(l2, points[i + 1]) > 0.3f)
                         {

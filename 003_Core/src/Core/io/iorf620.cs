@@ -67,7 +67,7 @@ namespace Core.io
             float foreachDY = float.PositiveInfinity;
             float foreachstartX = float.NegativeInfinity;
 
-            float Xprofile = 0;
+            double Xprofile = 0;
             for (int i = 0; i < pps.Count; i++)
             {
                 Xprofile += pps[i].getMinX();

@@ -138,16 +138,16 @@ namespace LannoVel
                         //sensor isnt connected(try to connect error)
                         statusLbl.Text = resourceManager.GetString("stateLblST1");
 
-                        MessageForm mes_f = new MessageForm(this.Location.X, this.Location.Y, resourceManager.GetString("MFFormName"),resourceManager.GetString("MFTXT"), resourceManager.GetString("MFYes"), resourceManager.GetString("MFNo"));
-                        mes_f.ShowDialog(this);
+                        MessageForm messageForm = new MessageForm(this.Location.X, this.Location.Y, resourceManager.GetString("MFFormName"),resourceManager.GetString("MFTXT"), resourceManager.GetString("MFYes"), resourceManager.GetString("MFNo"));
+                        messageForm.ShowDialog(this);
                         // Yes opens the discovery dialog, which may replace currentSensor, after
                         // which a reconnect is tried.
-                        if (mes_f.result == DialogResult.Yes)
+                        if (messageForm.result == DialogResult.Yes)
                         {
-                            form_ = new DiscoverForm(true, this.Location.X, this.Location.Y, resourceManager.GetString("DFormName_"), resourceManager.GetString("DDiscoverGroup"), resourceManager.GetString("DBaudRate"), resourceManager.GetString("DDiscover"), resourceManager.GetString("DClose"), resourceManager.GetString("DState1"), resourceManager.GetString("DState2"));
-                            form_.ShowDialog(this);
+                            discoverForm = new DiscoverForm(true, this.Location.X, this.Location.Y, resourceManager.GetString("DFormName_"), resourceManager.GetString("DDiscoverGroup"), resourceManager.GetString("DBaudRate"), resourceManager.GetString("DDiscover"), resourceManager.GetString("DClose"), resourceManager.GetString("DState1"), resourceManager.GetString("DState2"));
+                            discoverForm.ShowDialog(this);
 
-                            form_.Dispose();
+                            discoverForm.Dispose();
 
                             // The wait and the reconnect run only when discovery found a sensor with
                             // a valid serial and range that is not yet connected.
@@ -194,7 +194,7 @@ namespace LannoVel
                             }
                             }
                         }
-                        else if (mes_f.result == DialogResult.No)
+                        else if (messageForm.result == DialogResult.No)
                         {
                            // no op
                         }
@@ -222,7 +222,7 @@ namespace LannoVel
                     // A non-numeric baud or address field ends the click without connecting: the
                     // sensor just added leaves the collection again and the status shows offline.
                     sensor.speed = (Sensor._BaudRate)int.Parse(br2.Text);
-                    sensor.address = (byte)byte.Parse(ca2.Text);
+                    sensor.address = byte.Parse(ca2.Text);
                 }
                 catch (Exception mer)
                 {
@@ -282,16 +282,16 @@ namespace LannoVel
                     SensorCollection.Instance.currentSensor = null;
                     statusLbl.Text = resourceManager.GetString("stateLblST1");
 
-                    MessageForm mes_f = new MessageForm(this.Location.X, this.Location.Y, resourceManager.GetString("MFFormName"), resourceManager.GetString("MFTXT"), resourceManager.GetString("MFYes"), resourceManager.GetString("MFNo"));
-                    mes_f.ShowDialog(this);
-                    if (mes_f.result == DialogResult.Yes)
+                    MessageForm messageForm = new MessageForm(this.Location.X, this.Location.Y, resourceManager.GetString("MFFormName"), resourceManager.GetString("MFTXT"), resourceManager.GetString("MFYes"), resourceManager.GetString("MFNo"));
+                    messageForm.ShowDialog(this);
+                    if (messageForm.result == DialogResult.Yes)
                     {
                         try
                         {
-                            form_ = new DiscoverForm(true, this.Location.X, this.Location.Y, resourceManager.GetString("DFormName_"), resourceManager.GetString("DDiscoverGroup"), resourceManager.GetString("DBaudRate"), resourceManager.GetString("DDiscover"), resourceManager.GetString("DClose"), resourceManager.GetString("DState1"), resourceManager.GetString("DState2"));
-                            form_.ShowDialog(this);
+                            discoverForm = new DiscoverForm(true, this.Location.X, this.Location.Y, resourceManager.GetString("DFormName_"), resourceManager.GetString("DDiscoverGroup"), resourceManager.GetString("DBaudRate"), resourceManager.GetString("DDiscover"), resourceManager.GetString("DClose"), resourceManager.GetString("DState1"), resourceManager.GetString("DState2"));
+                            discoverForm.ShowDialog(this);
 
-                            form_.Dispose();
+                            discoverForm.Dispose();
                         }
                         catch (Exception de)
                         {
@@ -341,7 +341,7 @@ namespace LannoVel
                             }
                         }
                     }
-                    else if (mes_f.result == DialogResult.No)
+                    else if (messageForm.result == DialogResult.No)
                     {
                         SensorCollection.Instance.sensorsList.Clear();
                         SensorCollection.Instance.currentSensor = null;
@@ -407,11 +407,11 @@ namespace LannoVel
                     SensorCollection.Instance.currentSensor.close();
                     if (_val == 128)
                     {
-                        SensorCollection.Instance.currentSensor.speed = (Sensor._BaudRate)921600;
+                        SensorCollection.Instance.currentSensor.speed = Sensor._BaudRate.br_921600;
                     }
                     else
                     {
-                        SensorCollection.Instance.currentSensor.speed = (Sensor._BaudRate)((ushort)_val*(uint)2400);                        
+                        SensorCollection.Instance.currentSensor.speed = (Sensor._BaudRate)(_val * 2400u);                        
                     }
                     if (SensorCollection.Instance.currentSensor.connect())
                     {
@@ -441,18 +441,17 @@ namespace LannoVel
                     Sensor.Parameter60x par = new Sensor.Parameter60x();
                     par.address = 4;
                     par.length = 1;
-                    ushort _val = 0;
-                    _val = (ushort)SensorCollection.Instance.currentSensor.speed;
+                    ushort _val = (ushort)SensorCollection.Instance.currentSensor.speed;
                     object val = _val;
                     SensorCollection.Instance.currentSensor.writeParameterUshort(par, ref val);
                     SensorCollection.Instance.currentSensor.close();
                     if (_val == 128)
                     {
-                        SensorCollection.Instance.currentSensor.speed = (Sensor._BaudRate)921600;
+                        SensorCollection.Instance.currentSensor.speed = Sensor._BaudRate.br_921600;
                     }
                     else
                     {
-                        SensorCollection.Instance.currentSensor.speed = (Sensor._BaudRate)((ushort)_val * (uint)2400);
+                        SensorCollection.Instance.currentSensor.speed = (Sensor._BaudRate)(_val * 2400u);
                     }
                     if (SensorCollection.Instance.currentSensor.connect())
                     {
@@ -569,11 +568,11 @@ namespace LannoVel
                     SensorCollection.Instance.currentSensor.writeParameterUshort(par2, ref val2);
                     if (_val2 == 128)
                     {
-                        SensorCollection.Instance.currentSensor.speed = (Sensor._BaudRate)921600;
+                        SensorCollection.Instance.currentSensor.speed = Sensor._BaudRate.br_921600;
                     }
                     else
                     {
-                        SensorCollection.Instance.currentSensor.speed = (Sensor._BaudRate)((ushort)_val2 * (uint)2400);
+                        SensorCollection.Instance.currentSensor.speed = (Sensor._BaudRate)(_val2 * 2400u);
                     }
 
                     SensorCollection.Instance.currentSensor.close();
@@ -583,7 +582,7 @@ namespace LannoVel
         }
      
 
-        private void currentZerolLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void currentZeroLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             // The current reading becomes the zero point, only when it is positive. A fresh
             // measurement is taken afterwards, so the display shows the shifted value.
@@ -602,8 +601,7 @@ namespace LannoVel
             if (SensorCollection.Instance.currentSensor != null)
             {
                 // Writing 0 restores the default zero point.
-                ushort val2 = 0;
-                object val = val2;
+                object val = (ushort)0;
                 SensorCollection.Instance.currentSensor.writeParameter(SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref val);
                 SensorCollection.Instance.measureCurrent();               
             }
@@ -802,7 +800,7 @@ namespace LannoVel
             SensorCollection.Instance.currentSensor.pCANBR = uint.Parse(bRate.Text);
             // The standard and extended CAN identifiers are read as hex; the plain identifier is
             // read as decimal.
-            SensorCollection.Instance.currentSensor.pCAN_Standard_Ident = ushort.Parse(sIndent.Text, System.Globalization.NumberStyles.HexNumber);
+            SensorCollection.Instance.currentSensor.pCAN_Standard_Ident = ushort.Parse(sIdent.Text, System.Globalization.NumberStyles.HexNumber);
             SensorCollection.Instance.currentSensor.pCAN_Extended_Ident = uint.Parse(eIdent.Text, System.Globalization.NumberStyles.HexNumber);
             SensorCollection.Instance.currentSensor.pCAN_Ident = ushort.Parse(iIdent.Text);
             if (remInterface.Text == resourceManager.GetString("ICPRSMODTByStream"))

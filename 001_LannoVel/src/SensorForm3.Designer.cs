@@ -34,7 +34,7 @@ namespace LannoVel
             this.label11 = new System.Windows.Forms.Label();
             this.CANOnOff = new System.Windows.Forms.ComboBox();
             this.remInterface = new System.Windows.Forms.ComboBox();
-            this.sIndent = new System.Windows.Forms.TextBox();
+            this.sIdent = new System.Windows.Forms.TextBox();
             this.tlbEthernet = new System.Windows.Forms.TableLayoutPanel();
             this.ipBoxIP = new IpBox.IpBox();
             this.ipBoxS = new IpBox.IpBox();
@@ -164,7 +164,7 @@ namespace LannoVel
             this.saveSettingsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.writeSettingsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.flushSettingsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.witeThreadDataToFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.writeThreadDataToFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator5 = new System.Windows.Forms.ToolStripSeparator();
             this.copyDataFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.label48 = new System.Windows.Forms.ToolStripStatusLabel();
@@ -241,7 +241,7 @@ namespace LannoVel
             // 
             // lannoVelToolStripMenuItem
             // 
-            this.lannoVelToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.discoverToolStripMenuItem, this.toolStripSeparator1, this.readAllParametersToolStripMenuItem, this.writeAllParametersToolStripMenuItem, this.writeToFlashToolStripMenuItem, this.restoreFromFlashToolStripMenuItem, this.toolStripSeparator2, this.addCurrentSensorSettingsToolStripMenuItem, this.loadFromCollectionToolStripMenuItem, this.toolStripSeparator3, this.saveSettingsToolStripMenuItem, this.writeSettingsToolStripMenuItem, this.flushSettingsToolStripMenuItem, this.toolStripSeparator4, this.witeThreadDataToFileToolStripMenuItem, this.copyDataFileToolStripMenuItem, this.toolStripSeparator5, this.closeToolStripMenuItem });
+            this.lannoVelToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.discoverToolStripMenuItem, this.toolStripSeparator1, this.readAllParametersToolStripMenuItem, this.writeAllParametersToolStripMenuItem, this.writeToFlashToolStripMenuItem, this.restoreFromFlashToolStripMenuItem, this.toolStripSeparator2, this.addCurrentSensorSettingsToolStripMenuItem, this.loadFromCollectionToolStripMenuItem, this.toolStripSeparator3, this.saveSettingsToolStripMenuItem, this.writeSettingsToolStripMenuItem, this.flushSettingsToolStripMenuItem, this.toolStripSeparator4, this.writeThreadDataToFileToolStripMenuItem, this.copyDataFileToolStripMenuItem, this.toolStripSeparator5, this.closeToolStripMenuItem });
             this.lannoVelToolStripMenuItem.Text = "File";
             this.lannoVelToolStripMenuItem.Name = "lannoVelToolStripMenuItem";
             // 
@@ -331,7 +331,7 @@ namespace LannoVel
             this.tlbCAN.Controls.Add(this.label7, 0, 1);
             this.tlbCAN.Controls.Add(this.bRate, 1, 1);
             this.tlbCAN.Controls.Add(this.label8, 0, 2);
-            this.tlbCAN.Controls.Add(this.sIndent, 1, 2);
+            this.tlbCAN.Controls.Add(this.sIdent, 1, 2);
             this.tlbCAN.Controls.Add(this.label9, 0, 3);
             this.tlbCAN.Controls.Add(this.eIdent, 1, 3);
             this.tlbCAN.Controls.Add(this.label10, 0, 4);
@@ -414,11 +414,11 @@ namespace LannoVel
             this.remInterface.Dock = System.Windows.Forms.DockStyle.Fill;
             this.remInterface.Name = "remInterface";
             // 
-            // sIndent
+            // sIdent
             // 
-            this.sIndent.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.sIndent.Name = "sIndent";
-            this.sIndent.TextChanged += new System.EventHandler(this.sIndent_TextChanged);
+            this.sIdent.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.sIdent.Name = "sIdent";
+            this.sIdent.TextChanged += new System.EventHandler(this.sIdent_TextChanged);
             // 
             // tlbEthernet
             // 
@@ -1368,11 +1368,11 @@ namespace LannoVel
             // 
             this.flushSettingsToolStripMenuItem.Name = "flushSettingsToolStripMenuItem";
             // 
-            // witeThreadDataToFileToolStripMenuItem
+            // writeThreadDataToFileToolStripMenuItem
             // 
-            this.witeThreadDataToFileToolStripMenuItem.CheckOnClick = true;
-            this.witeThreadDataToFileToolStripMenuItem.Name = "witeThreadDataToFileToolStripMenuItem";
-            this.witeThreadDataToFileToolStripMenuItem.Click += new System.EventHandler(this.witeThreadDataToFileToolStripMenuItem_Click);
+            this.writeThreadDataToFileToolStripMenuItem.CheckOnClick = true;
+            this.writeThreadDataToFileToolStripMenuItem.Name = "writeThreadDataToFileToolStripMenuItem";
+            this.writeThreadDataToFileToolStripMenuItem.Click += new System.EventHandler(this.writeThreadDataToFileToolStripMenuItem_Click);
             // 
             // toolStripSeparator5
             // 
@@ -1519,7 +1519,7 @@ namespace LannoVel
             this.br2.Size = new System.Drawing.Size(110, 23);
             this.br2.Items.AddRange(new object[] { "2400", "4800", "9600", "14400", "19200", "38400", "57600", "115200", "230400", "460800", "921600" });
             this.br2.Name = "br2";
-            this.br2.SelectedIndexChanged += new System.EventHandler(this.comboBox3_SelectedIndexChanged);
+            this.br2.SelectedIndexChanged += new System.EventHandler(this.br2_SelectedIndexChanged);
             // 
             // ca2
             // 

@@ -24,16 +24,16 @@ namespace LannoVel
     public partial class SensorForm3 : Form
     {
 
-        public String sxs1 = "";
-        public String sxs2 = "";
-        public String sxs3 = "";
-        public String sxs4 = "";
-        public String sxs5 = "";
+        public String realFrequencyText = "";
+        public String noConnectedSensorText = "";
+        public String manualNotOpenedText = "";
+        public String noSensorText = "";
+        public String noDataFileText = "";
         public String sxs6 = "";
         public String sxs7 = "";
-        public String sxs8 = "";
+        public String messageCaption = "";
 
-        public String sxs9 = "";
+        public String saveSettingsCaption = "";
 
         private Dictionary<String, String> dict = new Dictionary<string, string>();
 
@@ -41,11 +41,11 @@ namespace LannoVel
         private RF603Stats stats = new RF603Stats();
         private int visualCapacity = 300;
 
-        private String senxs1 = "";
-        private String senxs2 = "";
-        private String senxs3 = "";
-        private String senxs4 = "";
-        private String senxs5 = "";
+        private String disconnectedText = "";
+        private String ethStatusPrefix = "";
+        private String ethStartSuffix = "";
+        private String ethStartAnySensorText = "";
+        private String ethSerialSuffix = "";
 
         private List<RF603Set> setList = new List<RF603Set>();
 
@@ -156,11 +156,11 @@ namespace LannoVel
             tt = new ToolTip();
             tt.SetToolTip(this.setComAddress, resourceManager.GetString("setComAddress"));
             autoStream.Text = resourceManager.GetString("AutoStream");
-            senxs1 = resourceManager.GetString("senxs1");
-            senxs2 = resourceManager.GetString("senxs2");
-            senxs3 = resourceManager.GetString("senxs3");
-            senxs4 = resourceManager.GetString("senxs4");
-            senxs5 = resourceManager.GetString("senxs5");
+            disconnectedText = resourceManager.GetString("senxs1");
+            ethStatusPrefix = resourceManager.GetString("senxs2");
+            ethStartSuffix = resourceManager.GetString("senxs3");
+            ethStartAnySensorText = resourceManager.GetString("senxs4");
+            ethSerialSuffix = resourceManager.GetString("senxs5");
 
             lannoVelToolStripMenuItem.Text = resourceManager.GetString("MFile");
             discoverToolStripMenuItem.Text = resourceManager.GetString("MFileDiscover");
@@ -252,15 +252,15 @@ namespace LannoVel
             zedGraph.GraphPane.YAxis.Title.Text = resourceManager.GetString("MeasurementValue");
             zedGraph.GraphPane.XAxis.Title.Text = resourceManager.GetString("MeasurementCnt");
             statusLbl.Text = resourceManager.GetString("CurrentSensorStatusString");
-            sxs1 = resourceManager.GetString("sxs1");
-            sxs2 = resourceManager.GetString("sxs2");
-            sxs3 = resourceManager.GetString("sxs3");
-            sxs4 = resourceManager.GetString("sxs4");
-            sxs5 = resourceManager.GetString("sxs5");
+            realFrequencyText = resourceManager.GetString("sxs1");
+            noConnectedSensorText = resourceManager.GetString("sxs2");
+            manualNotOpenedText = resourceManager.GetString("sxs3");
+            noSensorText = resourceManager.GetString("sxs4");
+            noDataFileText = resourceManager.GetString("sxs5");
             sxs6 = resourceManager.GetString("sxs6");
             sxs7 = resourceManager.GetString("sxs7");
-            sxs8 = resourceManager.GetString("sxs8");
-            sxs9 = resourceManager.GetString("sxs9");
+            messageCaption = resourceManager.GetString("sxs8");
+            saveSettingsCaption = resourceManager.GetString("sxs9");
             groupBox1.Text = resourceManager.GetString("groupBox1");
             label34.Text = resourceManager.GetString("label34");
             label44.Text = resourceManager.GetString("label44");
@@ -286,7 +286,7 @@ namespace LannoVel
             saveSettingsToolStripMenuItem.Text = resourceManager.GetString("saveSettingsToolStripMenuItem");
             writeSettingsToolStripMenuItem.Text = resourceManager.GetString("writeSettingsToolStripMenuItem");
             flushSettingsToolStripMenuItem.Text = resourceManager.GetString("flushSettingsToolStripMenuItem");
-            witeThreadDataToFileToolStripMenuItem.Text = resourceManager.GetString("witeThreadDataToFileToolStripMenuItem");
+            writeThreadDataToFileToolStripMenuItem.Text = resourceManager.GetString("witeThreadDataToFileToolStripMenuItem");
             copyDataFileToolStripMenuItem.Text = resourceManager.GetString("copyDataFileToolStripMenuItem");
             discoverToolStripMenuItem.Text = resourceManager.GetString("discoverToolStripMenuItem");
             readAllParametersToolStripMenuItem.Text = resourceManager.GetString("readAllParametersToolStripMenuItem");
@@ -549,27 +549,27 @@ namespace LannoVel
                                 {
                                     //Если мы в одиночном режиме то просто выводим 2^16с-учетом знака
                                     //РАССЧЕТНЫЙ МАКСИМУМ ОТСЧЕТОВ
-                                    if (cpnt == 0)
+                                    if (zeroPoint == 0)
                                     {
                                         graph.YAxis.Scale.Min = 0;
                                        graph.YAxis.Scale.Max = Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial;
                                     }
                                     else
                                     {
-                                        // cpnt is handled as a 16-bit two's-complement value:
+                                        // zeroPoint is handled as a 16-bit two's-complement value:
                                         // anything above 32000 has 0x10000 subtracted, so 65535
                                         // becomes -1.
-                                        int cptmp = cpnt;
-                                        if (cptmp > 32000)
+                                        int signedZero = zeroPoint;
+                                        if (signedZero > 32000)
                                         {
-                                            cptmp -= 0x10000;
+                                            signedZero -= 0x10000;
                                         }
-                                        // The offset is wDeviceSerial times cptmp divided by
-                                        // 16384. With wDeviceSerial 50 and cptmp 8192 it is 25,
+                                        // The offset is wDeviceSerial times signedZero divided by
+                                        // 16384. With wDeviceSerial 50 and signedZero 8192 it is 25,
                                         // and the axis runs from -25 to 25, keeping the full span
                                         // at wDeviceSerial.
-                                        var point = (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)cptmp / 16384.0f;
-                                        graph.YAxis.Scale.Min = -(float)point;
+                                        var point = (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)signedZero / 16384.0f;
+                                        graph.YAxis.Scale.Min = -point;
                                         graph.YAxis.Scale.Max = Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial - point;
                                     }
                                     //short min -32768
@@ -650,27 +650,27 @@ namespace LannoVel
                 dict.Clear();
 
                 string[] files = Directory.GetFiles("SettingSets" + Path.DirectorySeparatorChar);
-                Sensor sen;
+                Sensor sensor;
                 foreach (String file in files)
                 {
                     // Matches any name ending in "setting", so "a.setting" and "mysetting" both
                     // load.
                     if (file.EndsWith("setting"))
                     {
-                        XmlSerializer sen3 = new XmlSerializer(typeof(Scanner.Sensor));
+                        XmlSerializer serializer = new XmlSerializer(typeof(Scanner.Sensor));
                         // A file that cannot be read is skipped, and its stream is closed all the
                         // same.
                         try
                         {
-                            using (FileStream adr2_FS = new FileStream(file, FileMode.Open))
-                                sen = (Sensor)sen3.Deserialize(adr2_FS);
+                            using (FileStream stream = new FileStream(file, FileMode.Open))
+                                sensor = (Sensor)serializer.Deserialize(stream);
                         }
                         catch (Exception)
                         {
                             continue;
                         }
 
-                        dict[sen.Name] = file;
+                        dict[sensor.Name] = file;
                     }
                 }
                 

@@ -22,7 +22,7 @@ namespace LannoVel
 
 				CANOnOff.Text = "";
 				bRate.Text = "";
-				sIndent.Text = "";
+				sIdent.Text = "";
 				eIdent.Text = "";
 				iIdent.Text = "";
 
@@ -76,13 +76,13 @@ namespace LannoVel
 			comAddress.Text = Convert.ToString(sensor.address);
 
 			// запись данных о подключении для C2
-			br2.SelectedIndexChanged -= new EventHandler(comboBox3_SelectedIndexChanged);
+			br2.SelectedIndexChanged -= new EventHandler(br2_SelectedIndexChanged);
 			ca2.TextChanged -= new EventHandler(ca2_TextChanged);
 
 			br2.Text = ((int)sensor.speed).ToString();
 			ca2.Text = Convert.ToString(sensor.address);
 			
-			br2.SelectedIndexChanged += new EventHandler(comboBox3_SelectedIndexChanged);
+			br2.SelectedIndexChanged += new EventHandler(br2_SelectedIndexChanged);
 			ca2.TextChanged += new EventHandler(ca2_TextChanged);
 
 			// запись данных об усреднении
@@ -140,7 +140,7 @@ namespace LannoVel
 				CANOnOff.Text = (resourceManager.GetString("_off"));
 			}
 			bRate.Text = sensor.pCANBR.ToString();
-			sIndent.Text = sensor.pCAN_Standard_Ident.ToString("X2");
+			sIdent.Text = sensor.pCAN_Standard_Ident.ToString("X2");
 			eIdent.Text = sensor.pCAN_Extended_Ident.ToString("X2");
 			iIdent.Text = sensor.pCAN_Ident.ToString();
 
@@ -257,7 +257,7 @@ namespace LannoVel
 			writeSettingsToolStripMenuItem.Enabled = false;
 			flushSettingsToolStripMenuItem.Enabled = false;
 
-			currentMeasureLbl.Text = senxs1;
+			currentMeasureLbl.Text = disconnectedText;
 			statusLbl.Text = "";
 			currentMeasureLbl.Visible = true;
 
@@ -285,11 +285,11 @@ namespace LannoVel
 				SensorCollection.Instance.readCurrentParameters();
 			}
 
-			// The stored zero is copied into cpnt only when it is positive, so a zero or negative
-			// value keeps the previous cpnt. A value above 65535 would be truncated by the cast.
+			// The stored zero is copied into zeroPoint only when it is positive, so a zero or negative
+			// value keeps the previous zeroPoint. A value above 65535 would be truncated by the cast.
 			if (SensorCollection.Instance.currentSensor.zero > 0)
 			{
-				cpnt = (UInt16)SensorCollection.Instance.currentSensor.zero;
+				zeroPoint = (UInt16)SensorCollection.Instance.currentSensor.zero;
 			}
 
 			if (b == true)
@@ -509,17 +509,17 @@ namespace LannoVel
 			// если это первый запуск формы обнаружения
 			try
 			{
-				form_ = new DiscoverForm(true, this.Location.X, this.Location.Y,
+				discoverForm = new DiscoverForm(true, this.Location.X, this.Location.Y,
 					resourceManager.GetString("DFormName_"), resourceManager.GetString("DDiscoverGroup"),
 					resourceManager.GetString("DBaudRate"), resourceManager.GetString("DDiscover"),
 					resourceManager.GetString("DClose"), resourceManager.GetString("DState1"),
 					resourceManager.GetString("DState2"));
 
 				// показываем 
-				form_.ShowDialog(this);
+				discoverForm.ShowDialog(this);
 
 				// по закрытии формы освобождаем ресурс
-				form_.Dispose();
+				discoverForm.Dispose();
 
 				// заполняем информацию о последнем датчике
 				// только при этом и можно будет менять конфигурационные данные
@@ -719,29 +719,29 @@ namespace LannoVel
 				// очищаем поля настроек датчика
 				setParametersStructure(null);
 
-				MessageForm messageForm_;
+				MessageForm messageForm;
 
-				messageForm_ = new MessageForm(this.Location.X, this.Location.Y,
+				messageForm = new MessageForm(this.Location.X, this.Location.Y,
 					resourceManager.GetString("MFFormName"), resourceManager.GetString("MFTXT"),
 					resourceManager.GetString("MFYes"), resourceManager.GetString("MFNo"));
 
 				// показываем 
-				messageForm_.ShowDialog(this);
+				messageForm.ShowDialog(this);
 
-				if (messageForm_.result == DialogResult.Yes) // если сообщение о попытке обнаружения - да
+				if (messageForm.result == DialogResult.Yes) // если сообщение о попытке обнаружения - да
 				{
 					// пробуем обнаружить устройство 
-					form_ = new DiscoverForm(true, this.Location.X, this.Location.Y,
+					discoverForm = new DiscoverForm(true, this.Location.X, this.Location.Y,
 						resourceManager.GetString("DFormName_"), resourceManager.GetString("DDiscoverGroup"),
 						resourceManager.GetString("DBaudRate"), resourceManager.GetString("DDiscover"),
 						resourceManager.GetString("DClose"), resourceManager.GetString("DState1"),
 						resourceManager.GetString("DState2"));
 
 					// показываем 
-					form_.ShowDialog(this);
+					discoverForm.ShowDialog(this);
 
 					// по закрытии формы освобождаем ресурс
-					form_.Dispose();
+					discoverForm.Dispose();
 				}
 			}
 		}

@@ -22,7 +22,7 @@ namespace LannoVel
 		
 		public static Profile profile		= new Profile();
 		
-		private static double tRes2         = 0.0;
+		private static double lastReading         = 0.0;
 		public delegate void InvokeDelegate();
 
 		/// Function to open sets from file
@@ -159,12 +159,12 @@ namespace LannoVel
 		/// </summary>
 		private void item__write__Click(System.Object sender, System.EventArgs e) {
 			if (SensorCollection.Instance.currentSensor == null) {
-				MessageBox.Show(sxs2,sxs8);
+				MessageBox.Show(noConnectedSensorText,messageCaption);
 				return;
 			}
 			
 			if (!SensorCollection.Instance.currentSensor.isConnected) {
-				MessageBox.Show(sxs2,sxs8);
+				MessageBox.Show(noConnectedSensorText,messageCaption);
 				return;
 			}
 			
@@ -232,12 +232,12 @@ namespace LannoVel
 		private void item__writef__Click(System.Object sender, System.EventArgs e) {
 			
 			if (SensorCollection.Instance.currentSensor == null) {
-				MessageBox.Show(sxs2,sxs8);
+				MessageBox.Show(noConnectedSensorText,messageCaption);
 				return;
 			}
 			
 			if (!SensorCollection.Instance.currentSensor.isConnected) {
-				MessageBox.Show(sxs2,sxs8);
+				MessageBox.Show(noConnectedSensorText,messageCaption);
 				return;
 			}
 			
@@ -430,16 +430,16 @@ namespace LannoVel
 
 		/// Function to ensure correctness of text format of CAN TextBox's
 		/// </summary>
-		private void sIndent_TextChanged(object sender, EventArgs e) {
+		private void sIdent_TextChanged(object sender, EventArgs e) {
 			try {
-				sIndent.Text = sIndent.Text.Replace(".","");
-				sIndent.Text = sIndent.Text.Replace(",","");
+				sIdent.Text = sIdent.Text.Replace(".","");
+				sIdent.Text = sIdent.Text.Replace(",","");
 					
 				// The value is checked as hexadecimal, so "1A" is kept and "1G" is replaced by
 				// "0". Trim applies only to the check, and the box keeps any spaces.
-				int.Parse(sIndent.Text.Trim(), System.Globalization.NumberStyles.HexNumber);
+				int.Parse(sIdent.Text.Trim(), System.Globalization.NumberStyles.HexNumber);
 			} catch(Exception) {
-				sIndent.Text = "0";				
+				sIdent.Text = "0";				
 			}
 		}
 
@@ -475,12 +475,11 @@ namespace LannoVel
 			if (SensorCollection.Instance.currentSensor != null) {
 				// The zero point is first written as 0, so the measurement taken next is not
 				// shifted by an old offset.
-				ushort nopArg = 0x0000;
-				object tmpNopArg = (object)nopArg;
+				object zero = (ushort)0;
 				
-				cpnt = 0x0000;
+				zeroPoint = 0x0000;
 				SensorCollection.Instance.currentSensor.writeParameter(
-					SensorCollection.Instance.currentSensor.getParameter("pZero_Point"),ref tmpNopArg
+					SensorCollection.Instance.currentSensor.getParameter("pZero_Point"),ref zero
 				);
 				SensorCollection.Instance.measureCurrent();
 			}
@@ -489,9 +488,9 @@ namespace LannoVel
 			// it is above 0, and otherwise the zero point stays at 0.
 			if (SensorCollection.Instance.currentSensor != null && SensorCollection.Instance.currentSensor.currentMeasure > 0) {
 				SensorCollection.Instance.measureCurrent();
-				object parameter = (object)SensorCollection.Instance.currentSensor.currentMeasure;
+				object parameter = SensorCollection.Instance.currentSensor.currentMeasure;
 				
-				cpnt = SensorCollection.Instance.currentSensor.currentMeasure;
+				zeroPoint = SensorCollection.Instance.currentSensor.currentMeasure;
 				SensorCollection.Instance.currentSensor.writeParameter(
 					SensorCollection.Instance.currentSensor.getParameter("pZero_Point"),ref parameter
 				);
@@ -503,12 +502,11 @@ namespace LannoVel
 		/// </summary>
 		private void defaultZero_Click(object sender, EventArgs e) {
 			if (SensorCollection.Instance.currentSensor != null) {
-				ushort nopArg    = 0x0000;
-				object tmpNopArg = (object)nopArg;
+				object zero = (ushort)0;
 				
-				cpnt      = 0x0000;
+				zeroPoint      = 0x0000;
 				SensorCollection.Instance.currentSensor.writeParameter(
-					SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref tmpNopArg
+					SensorCollection.Instance.currentSensor.getParameter("pZero_Point"), ref zero
 				);
 				SensorCollection.Instance.measureCurrent();
 			}
@@ -626,12 +624,12 @@ namespace LannoVel
 				Process p = new Process();
 				p.StartInfo.FileName        = pdfpath;
 				// With shell execute, the file opens in the program associated with PDF files. The
-				// path is relative to the working directory, and any failure shows sxs3.
+				// path is relative to the working directory, and any failure shows manualNotOpenedText.
 				p.StartInfo.UseShellExecute = true;
 				p.Start();
 			}
 			catch (Exception) {
-				System.Windows.Forms.MessageBox.Show(sxs3);
+				System.Windows.Forms.MessageBox.Show(manualNotOpenedText);
 			}
 		}
 
@@ -640,7 +638,7 @@ namespace LannoVel
 		private void saveSettingsToolStripMenuItem_Click(object sender, EventArgs e) {
 
 			if (SensorCollection.Instance.currentSensor == null) {
-				MessageBox.Show(sxs4, sxs9);
+				MessageBox.Show(noSensorText, saveSettingsCaption);
 				
 				return;
 			}
@@ -663,12 +661,12 @@ namespace LannoVel
 
 		/// Function bind to flag which describes writing profiles to files
 		/// </summary>
-		private void witeThreadDataToFileToolStripMenuItem_Click(object sender, EventArgs e) {
-			isWriteThread            = witeThreadDataToFileToolStripMenuItem.Checked;
+		private void writeThreadDataToFileToolStripMenuItem_Click(object sender, EventArgs e) {
+			isWriteThread            = writeThreadDataToFileToolStripMenuItem.Checked;
 			// The menu item and checkBox3 mirror each other. Setting Checked raises
 			// checkBox3_CheckedChanged, which writes back the same value, so the exchange ends
 			// there.
-			checkBox3.Checked        = witeThreadDataToFileToolStripMenuItem.Checked;
+			checkBox3.Checked        = writeThreadDataToFileToolStripMenuItem.Checked;
 			bExport.Enabled			 = checkBox3.Checked;
 		}
 
@@ -696,11 +694,11 @@ namespace LannoVel
 						File.Copy(tmpfileName,sf.FileName,true);
 					}
 				} else {
-					MessageBox.Show(sxs5,sxs8);
+					MessageBox.Show(noDataFileText,messageCaption);
 					return;
 				}
 			} else {
-				MessageBox.Show(sxs5,sxs8);
+				MessageBox.Show(noDataFileText,messageCaption);
 			}
 		}
 
@@ -727,16 +725,16 @@ namespace LannoVel
 		/// </summary>
 		private void checkBox3_CheckedChanged(object sender, EventArgs e) {
 			isWriteThread            = checkBox3.Checked;
-			witeThreadDataToFileToolStripMenuItem.Checked = checkBox3.Checked;
+			writeThreadDataToFileToolStripMenuItem.Checked = checkBox3.Checked;
 			bExport.Enabled			 = checkBox3.Checked;
 		}
 		
 		/// <summary>
-		/// Event that occurs when the selected index is changed for comboBox3.
+		/// Event that occurs when the selected index is changed for br2.
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		private void comboBox3_SelectedIndexChanged(object sender, System.EventArgs e) {
+		private void br2_SelectedIndexChanged(object sender, System.EventArgs e) {
 			// isready keeps selection changes made during form setup from detaching the sensor.
 			if (isready) detachsafely();
 		}

@@ -87,9 +87,9 @@ namespace LannoVel
             // sensor number.
             SensorCollection.Instance.sensorID = Int32.Parse(textEthernet.Text.Trim());
             if (SensorCollection.Instance.sensorID != 0)
-                statusLbl.Text = senxs2 + SensorCollection.Instance.sensorID.ToString() + senxs3;
+                statusLbl.Text = ethStatusPrefix + SensorCollection.Instance.sensorID.ToString() + ethStartSuffix;
             else
-                statusLbl.Text = senxs4;
+                statusLbl.Text = ethStartAnySensorText;
 
             // Clearing is posted to the message queue, so it runs after this handler returns and
             // after the thread has been started below.
@@ -284,7 +284,7 @@ namespace LannoVel
 
         /// <summary>
         /// Runs on the UI thread through BeginInvoke from the buffer event. It reads the shared
-        /// fields ccnt and values, which the sensor thread sets just before posting, so a later
+        /// fields bufferCount and values, which the sensor thread sets just before posting, so a later
         /// event can overwrite them before this runs. Every exception is swallowed, so one bad
         /// buffer does not stop the stream.
         /// </summary>
@@ -294,16 +294,16 @@ namespace LannoVel
             {
                 // The buffer handler may already store the next buffer, so count and array are
                 // taken together under its lock.
-                uint ccnt;
+                uint bufferCount;
                 Core.Profiles.Profile.RF60x_STREAM_VALUE[] values;
                 lock (this)
                 {
-                    ccnt = this.ccnt;
+                    bufferCount = this.bufferCount;
                     values = this.values;
                 }
                 // The body runs once for a non-empty buffer, which becomes one averaged point. x
                 // is computed but never read afterwards.
-                if (ccnt > 0)
+                if (bufferCount > 0)
                 {
                     float x;
                     if (profile.points.Count > 0)
@@ -316,29 +316,29 @@ namespace LannoVel
                     // AddPointRange receives the whole buffer with the same scale factors used for
                     // the label below, so the plotted points and the shown reading agree.
                     if (profile != null)
-                        profile.AddPointRange(ccnt, values, (float)SensorCollection.Instance.currentSensor.ha.wDeviceSerial, 0x4000);
+                        profile.AddPointRange(bufferCount, values, (float)SensorCollection.Instance.currentSensor.ha.wDeviceSerial, 0x4000);
 
                     // The displayed reading is the raw value scaled by ha.wDeviceSerial over
                     // 0x4000 (16384). For example, wMeasure 8192 with wDeviceSerial 50 gives 8192
                     // * 50 / 16384 = 25.0. Only values[0] is shown, even when the buffer holds
                     // more points.
-                    tRes2 = (float)values[0].wMeasure * (float)SensorCollection.Instance.currentSensor.ha.wDeviceSerial / (float)0x4000;
-                    // ccnt is set to 0 by the buffer handler when the sensor reports an empty
+                    lastReading = (float)values[0].wMeasure * (float)SensorCollection.Instance.currentSensor.ha.wDeviceSerial / (float)0x4000;
+                    // bufferCount is set to 0 by the buffer handler when the sensor reports an empty
                     // buffer; that case does not reach this block, so the label keeps its reading.
-                    if (ccnt == 0)
+                    if (bufferCount == 0)
                         measureLbl.Text = " - " + resourceManager.GetString("mm");
                     else
                     {
                         // digitCapacity picks the number of decimals. Only 2 to 5 are handled; any
                         // other value leaves the label unchanged.
                         if (digitCapacity == 5)
-                            measureLbl.Text = tRes2.ToString(" 0.00000 ") + resourceManager.GetString("mm");
+                            measureLbl.Text = lastReading.ToString(" 0.00000 ") + resourceManager.GetString("mm");
                         if (digitCapacity == 4)
-                            measureLbl.Text = tRes2.ToString(" 0.0000 ") + resourceManager.GetString("mm");
+                            measureLbl.Text = lastReading.ToString(" 0.0000 ") + resourceManager.GetString("mm");
                         if (digitCapacity == 3)
-                            measureLbl.Text = tRes2.ToString(" 0.000 ") + resourceManager.GetString("mm");
+                            measureLbl.Text = lastReading.ToString(" 0.000 ") + resourceManager.GetString("mm");
                         if (digitCapacity == 2)
-                            measureLbl.Text = tRes2.ToString(" 0.00 ") + resourceManager.GetString("mm");
+                            measureLbl.Text = lastReading.ToString(" 0.00 ") + resourceManager.GetString("mm");
                     }
 
                 }
@@ -350,7 +350,7 @@ namespace LannoVel
             }
         }
         /// <summary>
-        /// Runs on the UI thread through BeginInvoke. It appends tRes2 as the next point, one step
+        /// Runs on the UI thread through BeginInvoke. It appends lastReading as the next point, one step
         /// past the last X value, and redraws. X starts at 1 for an empty profile. The sentinel
         /// 191919.0 is still added as a point, but the label shows a dash.
         /// </summary>
@@ -365,19 +365,19 @@ namespace LannoVel
                         // (for example 4.7) yields a next X of 5.
                         i = (int)profile.points[profile.points.Count - 1].X;
                     }
-                    profile.AddPoint(new Point2D(i + 1, (float)tRes2, 0));
-                    if (tRes2 == 191919.0)
+                    profile.AddPoint(new Point2D(i + 1, (float)lastReading, 0));
+                    if (lastReading == 191919.0)
                         measureLbl.Text = " - " + resourceManager.GetString("mm");
                     else
                     {
                         if (digitCapacity == 5)
-                            measureLbl.Text = tRes2.ToString(" 0.00000 ") + resourceManager.GetString("mm");
+                            measureLbl.Text = lastReading.ToString(" 0.00000 ") + resourceManager.GetString("mm");
                         if (digitCapacity == 4)
-                            measureLbl.Text = tRes2.ToString(" 0.0000 ") + resourceManager.GetString("mm");
+                            measureLbl.Text = lastReading.ToString(" 0.0000 ") + resourceManager.GetString("mm");
                         if (digitCapacity == 3)
-                            measureLbl.Text = tRes2.ToString(" 0.000 ") + resourceManager.GetString("mm");
+                            measureLbl.Text = lastReading.ToString(" 0.000 ") + resourceManager.GetString("mm");
                         if (digitCapacity == 2)
-                            measureLbl.Text = tRes2.ToString(" 0.00 ") + resourceManager.GetString("mm");
+                            measureLbl.Text = lastReading.ToString(" 0.00 ") + resourceManager.GetString("mm");
                     }
 
                     measureLbl.Refresh();
@@ -414,7 +414,7 @@ namespace LannoVel
             // English phrase in the label text.
             if (!measureCountLbl.Text.Contains("Measurement frequency"))
             {
-                measureCountLbl.Text += sxs1 + currentSpeedRealInThread.ToString(" 0.000 ");
+                measureCountLbl.Text += realFrequencyText + currentSpeedRealInThread.ToString(" 0.000 ");
                 measureCountLbl.Invalidate();
                 statusStrip.Refresh();
             }
@@ -507,9 +507,9 @@ namespace LannoVel
             BeginInvoke(new InvokeDelegate(delegate
             {
                 if (res == 0)
-                    statusLbl.Text = senxs2 + SensorCollection.Instance.sensorID.ToString() + senxs5;
+                    statusLbl.Text = ethStatusPrefix + SensorCollection.Instance.sensorID.ToString() + ethSerialSuffix;
                 else
-                    statusLbl.Text = senxs2 + res.ToString() + senxs5;
+                    statusLbl.Text = ethStatusPrefix + res.ToString() + ethSerialSuffix;
             }));
 
             range = range_;
@@ -524,12 +524,12 @@ namespace LannoVel
                 // setRes can show a dash.
                 if (res == 191919.0)
                 {
-                    tRes2 = 191919.0;
+                    lastReading = 191919.0;
                     BeginInvoke(new InvokeDelegate(setRes));
                 }
                 else
                 {
-                    tRes2 = res;
+                    lastReading = res;
                     BeginInvoke(new InvokeDelegate(setRes));
                 }
 
@@ -548,12 +548,12 @@ namespace LannoVel
                 BeginInvoke(new InvokeDelegate(setTriggerMode));
                 if (res == 191919.0)
                 {
-                    tRes2 = 191919.0;
+                    lastReading = 191919.0;
                     BeginInvoke(new InvokeDelegate(setRes));
                 }
                 else
                 {
-                    tRes2 = res;
+                    lastReading = res;
                     BeginInvoke(new InvokeDelegate(setRes));
                 }
 
@@ -568,11 +568,11 @@ namespace LannoVel
             try
             {
                 BeginInvoke(new InvokeDelegate(setTriggerMode));
-                // A zero count is passed through as ccnt = 0 without replacing values, and the
+                // A zero count is passed through as bufferCount = 0 without replacing values, and the
                 // previous array is kept.
                 if (cnt == 0)
                 {
-                    ccnt = 0;
+                    bufferCount = 0;
                     BeginInvoke(new InvokeDelegate(setResBuffer));
                 }
                 else
@@ -580,7 +580,7 @@ namespace LannoVel
                     lock (this)
                     {
                         values = values_;
-                        ccnt = cnt;
+                        bufferCount = cnt;
                     }
                     BeginInvoke(new InvokeDelegate(setResBuffer));
                 }

@@ -39,7 +39,7 @@ namespace LannoVel
         private Label label11;
         private ComboBox CANOnOff;
         private ComboBox remInterface;
-        private TextBox sIndent;
+        private TextBox sIdent;
         private TableLayoutPanel tlbEthernet;
         private IpBox.IpBox ipBoxIP;
         private IpBox.IpBox ipBoxS;
@@ -169,7 +169,7 @@ namespace LannoVel
         private ToolStripMenuItem saveSettingsToolStripMenuItem;
         private ToolStripMenuItem writeSettingsToolStripMenuItem;
         private ToolStripMenuItem flushSettingsToolStripMenuItem;
-        private ToolStripMenuItem witeThreadDataToFileToolStripMenuItem;
+        private ToolStripMenuItem writeThreadDataToFileToolStripMenuItem;
         private ToolStripSeparator toolStripSeparator5;
         private ToolStripMenuItem copyDataFileToolStripMenuItem;
         private ToolStripStatusLabel label48;
@@ -203,7 +203,7 @@ namespace LannoVel
         private ResourceManager resourceManager;
         private bool streamView;
         private bool blockDetach;
-        private DiscoverForm form_;
+        private DiscoverForm discoverForm;
         private int valCh;
         private float currentSpeedInThread;
         private float currentSpeedRealInThread;
@@ -216,12 +216,12 @@ namespace LannoVel
         /// A uint, so it holds values from 0 to 4294967295, a far wider range than the ushort field
         /// below.
         /// </summary>
-        private uint ccnt;
+        private uint bufferCount;
         /// <summary>
         /// A ushort, limited to 0..65535, so a value taken from the uint field above does not
         /// always fit here without an explicit cast.
         /// </summary>
-        private ushort cpnt;
+        private ushort zeroPoint;
         private bool isWriteThread;
 
         /// <summary>

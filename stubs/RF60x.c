@@ -43,7 +43,7 @@ typedef struct {
 
 typedef struct {
     uint8_t bDeviceType, bcDeviceModificaton;
-    uint16_t wDeviceMaxDistance, wDeviceRange, wDeviceSerial;
+    uint16_t wDeviceSerial, wDeviceBaseDistance, wDeviceMeasureRange;
 } hello_t;
 
 typedef struct {
@@ -167,13 +167,12 @@ int RF60x_HelloCmd(void *handle, uint8_t addr, hello_t *ha)
 {
     unsigned char b[8];
     if (!transact(handle, addr, CMD_HELLO, NULL, 0, b, 8)) return 0;
-    /* Sensor.cs читает ответ по местам: тип, модификация, затем серийный номер,
-       базовое расстояние и диапазон (его поля названы иначе). */
+    /* ответ по местам: тип, модификация, серийный номер, базовое расстояние и диапазон */
     ha->bDeviceType = b[0];
     ha->bcDeviceModificaton = b[1];
-    ha->wDeviceMaxDistance = b[2] | b[3] << 8;
-    ha->wDeviceRange = b[4] | b[5] << 8;
-    ha->wDeviceSerial = b[6] | b[7] << 8;
+    ha->wDeviceSerial = b[2] | b[3] << 8;
+    ha->wDeviceBaseDistance = b[4] | b[5] << 8;
+    ha->wDeviceMeasureRange = b[6] | b[7] << 8;
     return 1;
 }
 

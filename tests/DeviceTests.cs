@@ -114,14 +114,14 @@ namespace Tests
                 bool running = false;
                 OnDialog<LannoVel.DiscoverForm>(d =>
                 {
-                    search = SensorCollection.Instance.dicoverThread;
+                    search = SensorCollection.Instance.discoverThread;
                     running = search != null && search.IsAlive;
                     Get<Button>(d, "closeBtn").PerformClick();
                 });
                 Handle(f, "discoverToolStripMenuItem_Click");
                 Assert.True(running);
                 Assert.True(search.Join(2000));
-                Assert.Null(SensorCollection.Instance.dicoverThread);
+                Assert.Null(SensorCollection.Instance.discoverThread);
             }
         }
 

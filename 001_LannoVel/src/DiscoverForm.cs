@@ -48,7 +48,7 @@ namespace LannoVel
 
         private void discoverBtn_Click(object sender, EventArgs e)
         {
-            if (SensorCollection.Instance.dicoverThread != null)
+            if (SensorCollection.Instance.discoverThread != null)
                 return;
             stateLbl.Text = stateRunning;
             SensorCollection.Instance.discover(Settings.Default.COMStart, Settings.Default.COMEnd,
@@ -66,7 +66,7 @@ namespace LannoVel
             SensorCollection.Instance.discoverStatus -= discoverStatus;
             SensorCollection.Instance.discoverInfo -= discoverInfo;
             SensorCollection.Instance.discoverInfoSS -= discoverInfoSS;
-            if (SensorCollection.Instance.dicoverThread != null)
+            if (SensorCollection.Instance.discoverThread != null)
                 SensorCollection.Instance.discoverStop();
         }
 

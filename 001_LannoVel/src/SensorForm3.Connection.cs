@@ -84,31 +84,31 @@ namespace LannoVel
 
                        
 
-                        // The display digit count is set from the device serial only when the user
-                        // has not chosen one. Serial < 1 gives 5, 1–9 gives 4, 10–99 gives 3, 100
+                        // The display digit count is set from the measuring range only when the user
+                        // has not chosen one. Range < 1 gives 5, 1–9 gives 4, 10–99 gives 3, 100
                         // and above gives 2. The item index is digitCapacity - 2, so dCapacity
                         // must hold at least four items, for 2 to 5 digits.
                         if ((dCapacity.Text == "")|| (dCapacity.SelectedItem == null))
                         {
-                            if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 1)
+                            if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 1)
                             {
                                 digitCapacity = 5;
                             }
-                            else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 1))
+                            else if ((SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 1))
                             {
                                 digitCapacity = 4;
                             }
-                            else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 10))
+                            else if ((SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 10))
                             {
                                 digitCapacity = 3;
                             }
-                            else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 100))
+                            else if ((SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 100))
                             {
                                 digitCapacity = 2;
                             }
                             dCapacity.SelectedItem = dCapacity.Items[digitCapacity - 2];
                         }
-                        statusLbl.Text = resourceManager.GetString("CurrentSensorStatusString") + " " + SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance.ToString() + " : " + SensorCollection.Instance.currentSensor.port + " : " + SensorCollection.Instance.currentSensor.speed;
+                        statusLbl.Text = resourceManager.GetString("CurrentSensorStatusString") + " " + SensorCollection.Instance.currentSensor.ha.wDeviceSerial.ToString() + " : " + SensorCollection.Instance.currentSensor.port + " : " + SensorCollection.Instance.currentSensor.speed;
                     }
                     else
                     {
@@ -151,7 +151,7 @@ namespace LannoVel
 
                             // The wait and the reconnect run only when discovery found a sensor with
                             // a valid serial and range that is not yet connected.
-                            if ((SensorCollection.Instance.currentSensor != null) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial > 0) && (SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance > 0) && (!SensorCollection.Instance.currentSensor.isConnected))
+                            if ((SensorCollection.Instance.currentSensor != null) && (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange > 0) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial > 0) && (!SensorCollection.Instance.currentSensor.isConnected))
                             {
                                 System.Threading.Thread.Sleep(100);
 
@@ -172,25 +172,25 @@ namespace LannoVel
 
                                 if ((dCapacity.Text == "") || (dCapacity.SelectedItem == null))
                                 {
-                                    if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 1)
+                                    if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 1)
                                     {
                                         digitCapacity = 5;
                                     }
-                                    else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 1))
+                                    else if ((SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 1))
                                     {
                                         digitCapacity = 4;
                                     }
-                                    else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 10))
+                                    else if ((SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 10))
                                     {
                                         digitCapacity = 3;
                                     }
-                                    else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 100))
+                                    else if ((SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 100))
                                     {
                                         digitCapacity = 2;
                                     }
                                     dCapacity.SelectedItem = dCapacity.Items[digitCapacity - 2];
                                 }
-                                statusLbl.Text = resourceManager.GetString("CurrentSensorStatusString") + " " + SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance.ToString() + " : " + SensorCollection.Instance.currentSensor.port + " : " + SensorCollection.Instance.currentSensor.speed;
+                                statusLbl.Text = resourceManager.GetString("CurrentSensorStatusString") + " " + SensorCollection.Instance.currentSensor.ha.wDeviceSerial.ToString() + " : " + SensorCollection.Instance.currentSensor.port + " : " + SensorCollection.Instance.currentSensor.speed;
                             }
                             }
                         }
@@ -250,19 +250,19 @@ namespace LannoVel
 
                     if ((dCapacity.Text == "") || (dCapacity.SelectedItem == null))
                     {
-                        if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 1)
+                        if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 1)
                         {
                             digitCapacity = 5;
                         }
-                        else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 1))
+                        else if ((SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 1))
                         {
                             digitCapacity = 4;
                         }
-                        else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 10))
+                        else if ((SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 10))
                         {
                             digitCapacity = 3;
                         }
-                        else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 100))
+                        else if ((SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 100))
                         {
                             digitCapacity = 2;
                         }
@@ -299,7 +299,7 @@ namespace LannoVel
                         }
                         // The reconnect is tried only when discovery left an identified,
                         // unconnected sensor; otherwise the form stays disconnected.
-                        if ((SensorCollection.Instance.currentSensor != null) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial > 0) && (SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance > 0) && (!SensorCollection.Instance.currentSensor.isConnected))
+                        if ((SensorCollection.Instance.currentSensor != null) && (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange > 0) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial > 0) && (!SensorCollection.Instance.currentSensor.isConnected))
                         {
                             System.Threading.Thread.Sleep(100);
 
@@ -320,19 +320,19 @@ namespace LannoVel
 
                                 if ((dCapacity.Text == "") || (dCapacity.SelectedItem == null))
                                 {
-                                    if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 1)
+                                    if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 1)
                                     {
                                         digitCapacity = 5;
                                     }
-                                    else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 1))
+                                    else if ((SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 10) && (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 1))
                                     {
                                         digitCapacity = 4;
                                     }
-                                    else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 10))
+                                    else if ((SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 100) && (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 10))
                                     {
                                         digitCapacity = 3;
                                     }
-                                    else if ((SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 100))
+                                    else if ((SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 100))
                                     {
                                         digitCapacity = 2;
                                     }
@@ -862,10 +862,10 @@ namespace LannoVel
                 LannoVel.Properties.Settings.Default.Save();
                 LannoVel.Properties.Settings.Default.height = this.Height;
                 LannoVel.Properties.Settings.Default.Save();
-                if (SensorCollection.Instance.dicoverThread != null)
+                if (SensorCollection.Instance.discoverThread != null)
                 {
-                    SensorCollection.Instance.dicoverThread.Abort();
-                    SensorCollection.Instance.dicoverThread = null;
+                    SensorCollection.Instance.discoverThread.Abort();
+                    SensorCollection.Instance.discoverThread = null;
                 }
                 if ((SensorCollection.Instance.currentSensor != null) && (SensorCollection.Instance.currentSensor.isInMeasureThreadNow()))
                 {

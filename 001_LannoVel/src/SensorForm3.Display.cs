@@ -552,7 +552,7 @@ namespace LannoVel
                                     if (zeroPoint == 0)
                                     {
                                         graph.YAxis.Scale.Min = 0;
-                                       graph.YAxis.Scale.Max = Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial;
+                                       graph.YAxis.Scale.Max = Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange;
                                     }
                                     else
                                     {
@@ -564,13 +564,13 @@ namespace LannoVel
                                         {
                                             signedZero -= 0x10000;
                                         }
-                                        // The offset is wDeviceSerial times signedZero divided by
-                                        // 16384. With wDeviceSerial 50 and signedZero 8192 it is 25,
+                                        // The offset is wDeviceMeasureRange times signedZero divided
+                                        // by 16384. With a range of 50 and signedZero 8192 it is 25,
                                         // and the axis runs from -25 to 25, keeping the full span
-                                        // at wDeviceSerial.
-                                        var point = (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial * (float)signedZero / 16384.0f;
+                                        // at wDeviceMeasureRange.
+                                        var point = (float)Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange * (float)signedZero / 16384.0f;
                                         graph.YAxis.Scale.Min = -point;
-                                        graph.YAxis.Scale.Max = Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceSerial - point;
+                                        graph.YAxis.Scale.Max = Scanner.SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange - point;
                                     }
                                     //short min -32768
                                     //short max 32767
@@ -714,8 +714,8 @@ namespace LannoVel
         #endregion
 
         /// <summary>
-        /// A null sensor, or one whose wDeviceSerial is 0, clears both the settings and the info
-        /// panel; only a sensor with a nonzero wDeviceSerial fills them.
+        /// A null sensor, or one whose wDeviceMeasureRange is 0, clears both the settings and the
+        /// info panel; only a sensor with a nonzero wDeviceMeasureRange fills them.
         /// </summary>
         public void setParametersStructure(Scanner.Sensor s)
         {
@@ -726,7 +726,7 @@ namespace LannoVel
                 return;
             }
             //если и тогда данных нет, 
-            if (s.ha.wDeviceSerial == 0) //то просто выходим
+            if (s.ha.wDeviceMeasureRange == 0) //то просто выходим
             {
                 this.setSettings(null);
                 clearInfo();

@@ -203,13 +203,9 @@ namespace LannoVel
 		{
 			deviceType.Text = ha.bDeviceType.ToString();
 			firmwareRelease.Text = ha.bcDeviceModificaton.ToString();
-			// These labels are filled from differently named fields of the hello answer. The same
-			// pairing, with wDeviceMaxDistance for the status line and wDeviceSerial for the range
-			// and scaling, is used elsewhere in this form, so changing one place alone would put
-			// it out of step.
-			serialNum.Text = ha.wDeviceMaxDistance.ToString();
-			baseDistance.Text = ha.wDeviceRange.ToString();
-			measureRange.Text = ha.wDeviceSerial.ToString();
+			serialNum.Text = ha.wDeviceSerial.ToString();
+			baseDistance.Text = ha.wDeviceBaseDistance.ToString();
+			measureRange.Text = ha.wDeviceMeasureRange.ToString();
 		}
 
 		public void clearInfo()
@@ -295,14 +291,14 @@ namespace LannoVel
 			if (b == true)
 			{
 				statusLbl.Text = (resourceManager.GetString("CurrentSensorStatusString") + " " +
-					SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance.ToString() + " : " +
+					SensorCollection.Instance.currentSensor.ha.wDeviceSerial.ToString() + " : " +
 					SensorCollection.Instance.currentSensor.port + " : " +
 					SensorCollection.Instance.currentSensor.speed);
 			}
 			else
 			{
 				statusLbl.Text = (resourceManager.GetString("CurrentSensorStatusString") + " " +
-					SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance.ToString() + " : " +
+					SensorCollection.Instance.currentSensor.ha.wDeviceSerial.ToString() + " : " +
 					SensorCollection.Instance.currentSensor.port + " : " +
 					SensorCollection.Instance.currentSensor.speed);
 			}
@@ -339,9 +335,9 @@ namespace LannoVel
 				return;
 			}
 			// Scales the raw reading into millimetres as range × raw / 16384, using
-			// ha.wDeviceSerial as the range factor. For example, with a range of 50 and a raw
+			// ha.wDeviceMeasureRange as the range factor. For example, with a range of 50 and a raw
 			// value of 8192, the label shows 25 mm.
-			d = (float)(SensorCollection.Instance.currentSensor.ha.wDeviceSerial) * (float)(d) / 16384f; // результат в мм
+			d = (float)(SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange) * (float)(d) / 16384f; // результат в мм
 
 
 			// Only capacities 2 to 5 produce text. Any other value leaves the previous reading in
@@ -378,7 +374,7 @@ namespace LannoVel
 		{
 			// The discovery thread reference is cleared first, and the current sensor is reset so
 			// that it is taken only from a fresh discovery result.
-			SensorCollection.Instance.dicoverThread = null;
+			SensorCollection.Instance.discoverThread = null;
 			SensorCollection.Instance.currentSensor = null;
 
 			// если что-то нашли
@@ -408,15 +404,15 @@ namespace LannoVel
 					// Picks the number of decimals from the measuring range: below 1 gives 5,
 					// below 10 gives 4, below 100 gives 3, and 100 or more gives 2. A range of 25
 					// therefore shows three decimals.
-					if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 1) digitCapacity = 5;
+					if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 1) digitCapacity = 5;
 					else
-						if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 10 && SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 1)
+						if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 10 && SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 1)
 							digitCapacity = 4;
 						else
-							if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 100 && SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 10)
+							if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 100 && SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 10)
 								digitCapacity = 3;
 							else
-								if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 100)
+								if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 100)
 									digitCapacity = 2;
 
 					// dCapacity items are indexed by capacity minus 2, so the list must hold at
@@ -432,7 +428,7 @@ namespace LannoVel
 
 			// меняем текст в статусе
 			statusLbl.Text = (resourceManager.GetString("CurrentSensorStatusString") + " " +
-				SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance.ToString() + " : " +
+				SensorCollection.Instance.currentSensor.ha.wDeviceSerial.ToString() + " : " +
 				SensorCollection.Instance.currentSensor.port + " : " +
 				SensorCollection.Instance.currentSensor.speed);
 
@@ -452,15 +448,15 @@ namespace LannoVel
 			// выбирая её в зависимости от диапозона измерений
 			if (dCapacity.Text == "" || dCapacity.SelectedItem == null)
 			{
-				if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 1) digitCapacity = 5;
+				if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 1) digitCapacity = 5;
 				else
-					if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 10 && SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 1)
+					if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 10 && SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 1)
 						digitCapacity = 4;
 					else
-						if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 100 && SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 10)
+						if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 100 && SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 10)
 							digitCapacity = 3;
 						else
-							if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 100)
+							if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 100)
 								digitCapacity = 2;
 
 				dCapacity.SelectedItem = dCapacity.Items[digitCapacity - 2];
@@ -526,8 +522,8 @@ namespace LannoVel
 				// т.е. добавлять более одного датчика к программе     
 
 				if (SensorCollection.Instance.currentSensor != null &&
-					SensorCollection.Instance.currentSensor.ha.wDeviceSerial > 0 &&
-					SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance > 0)
+					SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange > 0 &&
+					SensorCollection.Instance.currentSensor.ha.wDeviceSerial > 0)
 				{
 					if (SensorCollection.Instance.currentSensor.isConnected == false)
 					{
@@ -548,15 +544,15 @@ namespace LannoVel
 							// выбирая её в зависимости от диапозона измерений
 							if (dCapacity.Text == "" || dCapacity.SelectedItem == null)
 							{
-								if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 1) digitCapacity = 5;
+								if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 1) digitCapacity = 5;
 								else
-									if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 10 && SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 1)
+									if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 10 && SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 1)
 										digitCapacity = 4;
 									else
-										if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 100 && SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 10)
+										if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 100 && SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 10)
 											digitCapacity = 3;
 										else
-											if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 100)
+											if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 100)
 												digitCapacity = 2;
 
 								dCapacity.SelectedItem = dCapacity.Items[digitCapacity - 2];
@@ -580,15 +576,15 @@ namespace LannoVel
 						// выбирая её в зависимости от диапозона измерений
 						if (dCapacity.Text == "" || dCapacity.SelectedItem == null)
 						{
-							if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 1) digitCapacity = 5;
+							if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 1) digitCapacity = 5;
 							else
-								if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 10 && SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 1)
+								if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 10 && SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 1)
 									digitCapacity = 4;
 								else
-									if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial < 100 && SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 10)
+									if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange < 100 && SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 10)
 										digitCapacity = 3;
 									else
-										if (SensorCollection.Instance.currentSensor.ha.wDeviceSerial >= 100)
+										if (SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange >= 100)
 											digitCapacity = 2;
 
 							dCapacity.SelectedItem = dCapacity.Items[digitCapacity - 2];

@@ -778,7 +778,7 @@ namespace LannoVel
 
 			if (checkEthernet.Checked) {
 				if (SensorCollection.Instance.currentSensor != null && SensorCollection.Instance.currentSensor.isConnected) {
-					textEthernet.Text     = SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance.ToString();
+					textEthernet.Text     = SensorCollection.Instance.currentSensor.ha.wDeviceSerial.ToString();
 					intOnOff.Text         = "On";
 				}
 				// Ethernet mode forces automapping on and locks checkBox2. changeAM is queued so
@@ -789,7 +789,7 @@ namespace LannoVel
 			} else {
 				checkBox2.Enabled = true;
 				if (SensorCollection.Instance.currentSensor != null && SensorCollection.Instance.currentSensor.isConnected) {
-					statusLbl.Text    = resourceManager.GetString("CurrentSensorStatusString") + " " + SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance.ToString() + " : " + 
+					statusLbl.Text    = resourceManager.GetString("CurrentSensorStatusString") + " " + SensorCollection.Instance.currentSensor.ha.wDeviceSerial.ToString() + " : " + 
 						SensorCollection.Instance.currentSensor.port  + " : " + SensorCollection.Instance.currentSensor.speed;
 				}
 			}

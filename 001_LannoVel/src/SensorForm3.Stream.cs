@@ -316,13 +316,13 @@ namespace LannoVel
                     // AddPointRange receives the whole buffer with the same scale factors used for
                     // the label below, so the plotted points and the shown reading agree.
                     if (profile != null)
-                        profile.AddPointRange(bufferCount, values, (float)SensorCollection.Instance.currentSensor.ha.wDeviceSerial, 0x4000);
+                        profile.AddPointRange(bufferCount, values, (float)SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange, 0x4000);
 
-                    // The displayed reading is the raw value scaled by ha.wDeviceSerial over
-                    // 0x4000 (16384). For example, wMeasure 8192 with wDeviceSerial 50 gives 8192
+                    // The displayed reading is the raw value scaled by ha.wDeviceMeasureRange over
+                    // 0x4000 (16384). For example, wMeasure 8192 with wDeviceMeasureRange 50 gives 8192
                     // * 50 / 16384 = 25.0. Only values[0] is shown, even when the buffer holds
                     // more points.
-                    lastReading = (float)values[0].wMeasure * (float)SensorCollection.Instance.currentSensor.ha.wDeviceSerial / (float)0x4000;
+                    lastReading = (float)values[0].wMeasure * (float)SensorCollection.Instance.currentSensor.ha.wDeviceMeasureRange / (float)0x4000;
                     // bufferCount is set to 0 by the buffer handler when the sensor reports an empty
                     // buffer; that case does not reach this block, so the label keeps its reading.
                     if (bufferCount == 0)
@@ -825,7 +825,7 @@ namespace LannoVel
                     // The name combines the device value, port, speed and address. Entries are
                     // deduplicated on all fields, so reconnecting with the same settings adds
                     // nothing.
-                    rSet.name = SensorCollection.Instance.currentSensor.ha.wDeviceMaxDistance.ToString() + " " + SensorCollection.Instance.currentSensor.port + "-" + SensorCollection.Instance.currentSensor.speed + "-" + SensorCollection.Instance.currentSensor.address;
+                    rSet.name = SensorCollection.Instance.currentSensor.ha.wDeviceSerial.ToString() + " " + SensorCollection.Instance.currentSensor.port + "-" + SensorCollection.Instance.currentSensor.speed + "-" + SensorCollection.Instance.currentSensor.address;
                     rSet.port = SensorCollection.Instance.currentSensor.port;
                     rSet.speed = (int)SensorCollection.Instance.currentSensor.speed;
                     rSet.address = SensorCollection.Instance.currentSensor.address;

@@ -93,22 +93,22 @@ namespace Scanner
         private static extern Boolean RF620_WriteParams(uint sock, IntPtr p);
 
         [DllImport("rf620LanLib.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.Cdecl)]
-        private static extern Boolean RF620_FlushParams(uint sock, Boolean y);
+        private static extern Boolean RF620_FlushParams(uint sock, Boolean defaults);
 
         [DllImport("rf620LanLib.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.Cdecl)]
-        private static extern IntPtr RF_Search(System.UInt16 b1, System.UInt16 b2);
+        private static extern IntPtr RF_Search(System.UInt16 type, System.UInt16 timeout);
 
         [DllImport("rf620LanLib.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.Cdecl)]
-        private static extern Boolean RF620_GetResult(System.UInt32 bn, IntPtr fl);
+        private static extern Boolean RF620_GetResult(System.UInt32 sock, IntPtr buf);
 
         [DllImport("rf620LanLib.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.Cdecl)]
-        private static extern Boolean RF620_UDP_GetResult(System.UInt32 bn, IntPtr fl);
+        private static extern Boolean RF620_UDP_GetResult(System.UInt32 sock, IntPtr buf);
 
         [DllImport("rf620LanLib.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.Cdecl)]
-        private static extern Boolean RF620_CalcAngle(uint br, IntPtr fl);
+        private static extern Boolean RF620_CalcAngle(uint sock, IntPtr angle);
 
         [DllImport("rf620LanLib.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.Cdecl)]
-        private static extern Boolean RF620_GetImage(uint br, IntPtr fl);
+        private static extern Boolean RF620_GetImage(uint sock, IntPtr buf);
         
         public unsafe void GetDeviceInformation(byte* lpInfo)
         {
@@ -297,7 +297,7 @@ namespace Scanner
             parameters.fCurrAngle = 0.0f;
         }
 
-        public void haha()
+        public void testUDP()
         {
 
             IntPtr ptr = RF_Search(620, 2000);

@@ -11,7 +11,7 @@ namespace Scanner
     public class RF620Collection
     {
         [DllImport("rf620LanLib.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.Cdecl)]
-        private static extern IntPtr RF_Search(System.UInt16 b1, System.UInt16 b2);
+        private static extern IntPtr RF_Search(System.UInt16 type, System.UInt16 timeout);
 
         private static readonly RF620Collection instance = new RF620Collection();
         private List<RF620> found = new List<RF620>();

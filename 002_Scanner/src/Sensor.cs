@@ -305,16 +305,16 @@ namespace Scanner
         public unsafe struct RF60x_STREAM
         {
             public UInt32 cnt;
-            public fixed UInt32 bDeviceType[1000];
+            public fixed UInt32 values[1000];
         }
         [StructLayout(LayoutKind.Sequential)]
         public struct RF60x_HELLO_ANSWER
         {
             public byte bDeviceType;        // тип прибора
             public byte bcDeviceModificaton;  // модификация прибора
-            public UInt16 wDeviceMaxDistance; // базовое расстояние
-            public UInt16 wDeviceRange;       // диапазон измерений, зависит от модификации
             public UInt16 wDeviceSerial;      // серийный номер прибора
+            public UInt16 wDeviceBaseDistance; // базовое расстояние
+            public UInt16 wDeviceMeasureRange; // диапазон измерений, зависит от модификации
         }
         [StructLayout(LayoutKind.Sequential)]
         public struct MEASURE_DATA2
@@ -3049,7 +3049,7 @@ namespace Scanner
         {
             public fixed UInt16 Pulse[128];
             public UInt16 Number_Pixel;
-            public UInt16 Explosure;            
+            public UInt16 Exposure;            
         }
         public unsafe con_DR getImpulse()
         {
@@ -3062,7 +3062,7 @@ namespace Scanner
                 resD.npix = cDR.Number_Pixel;
                 // The exposure register is in tenths, so it is divided by 10. For example, 350
                 // gives 35.
-                resD.nexp = (UInt16)((double)cDR.Explosure / 10d);
+                resD.nexp = (UInt16)((double)cDR.Exposure / 10d);
                 // Pulse is a fixed buffer of 128 values. The loop must not exceed that length.
                 for (int i = 0; i < 128; i++)
                     resD.pulse.Add(cDR.Pulse[i]);
@@ -3140,9 +3140,9 @@ namespace Scanner
 
                 if (RF60x_HelloCmd(hRF60x, adress_, ref ha))
                 {
-                    // The device counts as present only when the hello answer has a nonzero serial
-                    // and a nonzero distance. The fields are committed only in that case.
-                    if (ha.wDeviceSerial > 0 && ha.wDeviceMaxDistance > 0)
+                    // The device counts as present only when the hello answer has a nonzero range
+                    // and a nonzero serial. The fields are committed only in that case.
+                    if (ha.wDeviceMeasureRange > 0 && ha.wDeviceSerial > 0)
                     {
                         port = port_;
                         speed = (_BaudRate)speed_;
@@ -3176,16 +3176,16 @@ namespace Scanner
         /// <summary>
         /// Helper function.
         /// </summary>
-        /// <param name="ppp_"></param>
-        public void setTimeOuts(long ppp_)
+        /// <param name="timeout"></param>
+        public void setTimeOuts(long timeout)
         {
             CommTimeOuts TimeOuts = new CommTimeOuts();
             GetCommTimeouts(hRF60x, ref TimeOuts);
-            TimeOuts.ReadIntervalTimeout = ppp_;
-            TimeOuts.ReadTotalTimeoutMultiplier = ppp_;
+            TimeOuts.ReadIntervalTimeout = timeout;
+            TimeOuts.ReadTotalTimeoutMultiplier = timeout;
             // The total read timeout constant is twice the interval. For example, 100 gives 200
             // ms.
-            TimeOuts.ReadTotalTimeoutConstant = ppp_ * 2;
+            TimeOuts.ReadTotalTimeoutConstant = timeout * 2;
             TimeOuts.WriteTotalTimeoutMultiplier = 0;
             TimeOuts.WriteTotalTimeoutConstant = 0;
             SetCommTimeouts(hRF60x, ref TimeOuts);
@@ -3234,7 +3234,7 @@ namespace Scanner
                         SetCommTimeouts(hRF60x, ref TimeOuts);
                         if (RF60x_HelloCmd(hRF60x, address, ref ha))
                         {
-                            if (ha.wDeviceSerial > 0)
+                            if (ha.wDeviceMeasureRange > 0)
                             {
                                 isConnected = true;
                             }
@@ -3244,7 +3244,7 @@ namespace Scanner
                             }
                             // A hello answer with serial, range and distance all equal is treated
                             // as not a real device.
-                            if (ha.wDeviceSerial == ha.wDeviceRange && ha.wDeviceSerial == ha.wDeviceMaxDistance)
+                            if (ha.wDeviceMeasureRange == ha.wDeviceBaseDistance && ha.wDeviceMeasureRange == ha.wDeviceSerial)
                             {
                                 isConnected = false;
                                 k = false;
@@ -3265,7 +3265,7 @@ namespace Scanner
                                 SetupComm(hRF60x, 100000, 100000);
                                 if (RF60x_HelloCmd(hRF60x, address, ref ha))
                                 {
-                                    if (ha.wDeviceSerial > 0)
+                                    if (ha.wDeviceMeasureRange > 0)
                                     {
                                         isConnected = true;
                                     }
@@ -3377,12 +3377,12 @@ namespace Scanner
         /// <summary>
         /// Write starts before measure.
         /// </summary>
-        /// <param name="thrbekwhbc">True, if need measure. False, if no need.</param>
-        public void setMeasThr(bool thrbekwhbc)
+        /// <param name="writeThread">True, if need measure. False, if no need.</param>
+        public void setMeasThr(bool writeThread)
         {
             // This only takes effect for a thread started afterwards, because scanMeasureThread
             // reads it once at its start.
-            isWriteThread = thrbekwhbc;
+            isWriteThread = writeThread;
         }
 
 
@@ -3518,10 +3518,10 @@ namespace Scanner
                                 {
                                     Marshal.Copy(cV, i_a * 3, yy, 3);
                                     Profile.RF60x_STREAM_VALUE pp = (Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(yy, typeof(Profile.RF60x_STREAM_VALUE));
-                                    // Raw values are scaled by this sensor's ha.wDeviceSerial,
+                                    // Raw values are scaled by this sensor's ha.wDeviceMeasureRange,
                                     // divided by 16384. For example, a factor of 50 and a raw 8192
                                     // give 25.
-                                    avgR += ((float)ha.wDeviceSerial * (float)pp.wMeasure) / 16384F;
+                                    avgR += ((float)ha.wDeviceMeasureRange * (float)pp.wMeasure) / 16384F;
                                     // A value counts toward realspeed only when both the measure
                                     // and the status are nonzero. realspeed feeds speedInThreadR
                                     // on the next batch.
@@ -3534,7 +3534,7 @@ namespace Scanner
                                     // sensorMeasureThread, so listeners get at most one value per
                                     // batch.
                                     if (i_a == 0 && this.sensorMeasureThread != null)
-                                        sensorMeasureThread((((float)ha.wDeviceSerial * (float)pp.wMeasure) / 16384f), new EventArgs());
+                                        sensorMeasureThread((((float)ha.wDeviceMeasureRange * (float)pp.wMeasure) / 16384f), new EventArgs());
                                 }
                                 // If res is 0, cyy stays 0 and this division gives NaN. That
                                 // cannot happen here, because this block only runs when res is
@@ -3559,7 +3559,7 @@ namespace Scanner
                                         realspeed++;
                                     }
                                     if (i_ == 0 && sensorMeasureThread != null)
-                                        sensorMeasureThread((((float)ha.wDeviceSerial * (float)vstr[i_].wMeasure) / 16384f), new EventArgs());
+                                        sensorMeasureThread((((float)ha.wDeviceMeasureRange * (float)vstr[i_].wMeasure) / 16384f), new EventArgs());
                                 }
                                 Marshal.FreeHGlobal(cB);
                                 // cntLast counts slow batches and stops at 3. Nothing else in this
@@ -3573,11 +3573,11 @@ namespace Scanner
             }
             else
             {
-                Profile profile__ = new Profile();
+                Profile recorded = new Profile();
                 // The profile is given the largest capacity, so points keep accumulating for as
                 // long as recording lasts.
-                profile__.setCapacity(UInt32.MaxValue);
-                profile__.PrepareSave(tmpfileName);
+                recorded.setCapacity(UInt32.MaxValue);
+                recorded.PrepareSave(tmpfileName);
                 while (isMeasureThread)
                 {
                     if (cntErr > 50)
@@ -3642,10 +3642,10 @@ namespace Scanner
                         {
                             Marshal.Copy(cV, i_ * 3, cB, 3);
                             vstr[i_] = (Profile.RF60x_STREAM_VALUE)Marshal.PtrToStructure(cB, typeof(Profile.RF60x_STREAM_VALUE));
-                            float meascur = ((float)ha.wDeviceSerial * (float)vstr[i_].wMeasure) / 16384f;
+                            float meascur = ((float)ha.wDeviceMeasureRange * (float)vstr[i_].wMeasure) / 16384f;
                             // The x coordinate of each point is its running index in the profile,
                             // so x counts samples, not time.
-                            profile__.AddPoint(new Core.Structure.Point2D((float)profile__.points.Count, meascur, 0));
+                            recorded.AddPoint(new Core.Structure.Point2D((float)recorded.points.Count, meascur, 0));
                             // meascur == meascur is false only for NaN. This keeps NaN values from
                             // reaching listeners.
                             if (i_ == 0 && meascur == meascur && this.sensorMeasureThread != null)
@@ -3653,7 +3653,7 @@ namespace Scanner
                         }
                         // The whole profile is saved to tmpfileName after every batch, so the file
                         // always holds every point recorded so far.
-                        profile__.SaveSpecial(tmpfileName);
+                        recorded.SaveSpecial(tmpfileName);
                         Marshal.FreeHGlobal(cB);
                         if (currentSpeedInThread != 0 && currentSpeedInThread <= 0.5F && cntLast <= 2 && res > 0)
                             cntLast++;
@@ -3729,7 +3729,7 @@ namespace Scanner
                         speedInThread = 0;
                         tdl = tdlNow;
                     }
-                    measured = ((float)ha.wDeviceSerial * (float)r_) / 16384F;
+                    measured = ((float)ha.wDeviceMeasureRange * (float)r_) / 16384F;
                     // measured == measured filters out NaN before the value is reported.
                     if (measured == measured && this.sensorMeasureThread != null)
                         sensorMeasureThread(measured, new EventArgs());

@@ -56,7 +56,7 @@ namespace Scanner
         public static bool inthr = false;
         private static bool if485 = false;
 		public Sensor currentSensor;
-        public Thread dicoverThread;
+        public Thread discoverThread;
         public EventArgs e;
 
 
@@ -112,7 +112,7 @@ namespace Scanner
         {
             foreach (Sensor s in sensorsList)
             {
-                if (s.ha.wDeviceSerial.ToString() == num)
+                if (s.ha.wDeviceMeasureRange.ToString() == num)
                 {
                     s.tmpfileName = tmpfileName;
                     return s;
@@ -191,7 +191,7 @@ namespace Scanner
                 uint allPackets = 0;
                 bool isOnceOverHalf = false;
                 bool isOnceOverOne = false;
-                bool isOnceOverTree = false;
+                bool isOnceOverThree = false;
                 bool isFirstLoop = true;
                 while (isEthernetMeasureThread)
                 {
@@ -252,39 +252,39 @@ namespace Scanner
                             diff = ticks2 - ticks1;
                             // values / ticks * 10000 gives values per millisecond. For example,
                             // 100 packets = 16800 values over 10,000,000 ticks gives 16.8.
-                            float pockDiff = (float)allPackets / (float)diff * 10000.0f;
-                            float dataDiff = (float)allPacketsCount / (float)diff * 10000.0f;
+                            float valueRate = (float)allPackets / (float)diff * 10000.0f;
+                            float validRate = (float)allPacketsCount / (float)diff * 10000.0f;
 
                             if (sensorMeasureThreadTime != null)
                             {
-                                sensorMeasureThreadTime(pockDiff, new EventArgs());
+                                sensorMeasureThreadTime(valueRate, new EventArgs());
                             }
                             if (sensorMeasureThreadTimeR != null)
                             {
-                                sensorMeasureThreadTimeR(dataDiff, new EventArgs());
+                                sensorMeasureThreadTimeR(validRate, new EventArgs());
                             }
 
                             // These flags only change once per reporting second. A rate at or
                             // below 0.5 clears all three.
-                            if (pockDiff <= 0.5f)
+                            if (valueRate <= 0.5f)
                             {
                                 isOnceOverHalf = false;
                                 isOnceOverOne = false;
-                                isOnceOverTree = false;
+                                isOnceOverThree = false;
                             }
                             else
                             {
-                                if (pockDiff > 0.5f)
+                                if (valueRate > 0.5f)
                                 {
                                     isOnceOverHalf = true;
                                 }
-                                if (pockDiff > 1.0f)
+                                if (valueRate > 1.0f)
                                 {
                                     isOnceOverOne = true;
                                 }
-                                if (pockDiff > 3.0f)
+                                if (valueRate > 3.0f)
                                 {
-                                    isOnceOverTree = true;
+                                    isOnceOverThree = true;
                                 }
                             }
                             allPackets = 0;
@@ -326,7 +326,7 @@ namespace Scanner
                             {
                                 if (isOnceOverOne)
                                 {
-                                    if (isOnceOverTree)
+                                    if (isOnceOverThree)
                                     {
                                         if (i == 0)
                                         {
@@ -504,7 +504,7 @@ namespace Scanner
 		{
 			foreach (Sensor sensor in this.sensorsList)
 			{
-                if (sensor.ha.wDeviceSerial.ToString() == str)
+                if (sensor.ha.wDeviceMeasureRange.ToString() == str)
 				{
 					this.currentSensor = sensor;
 					if (this.sensorNew != null)
@@ -524,7 +524,7 @@ namespace Scanner
             }
         }
         /// <summary>
-        /// Scan body run on dicoverThread. For each address it tries every port, and on each port
+        /// Scan body run on discoverThread. For each address it tries every port, and on each port
         /// the baud rates from highest to lowest. It stops entirely at the first sensor that
         /// answers, because runDiscover is cleared. comStart, comEnd and if485 are not used here.
         /// </summary>
@@ -552,7 +552,7 @@ namespace Scanner
             // The list is cleared before the scan starts, so sensors found earlier are lost even
             // if the scan finds nothing.
             SensorCollection.Instance.sensorsList.Clear();
-            Sensor s1 = null;
+            Sensor sensor = null;
             inthr = true;
             int c = 0;
             if (SensorCollection.Instance.discoverStatus != null)
@@ -560,12 +560,12 @@ namespace Scanner
                 SensorCollection.Instance.discoverStatus(0, new EventArgs());
             }
             List<string> ports = new List<string>();
-            string[] sa = SerialPort.GetPortNames();
-            foreach (string s2 in sa)
+            string[] portNames = SerialPort.GetPortNames();
+            foreach (string portName in portNames)
             {
-                if (s2 != null && s2 != "")
+                if (portName != null && portName != "")
                 {
-                    ports.Add(s2);
+                    ports.Add(portName);
                 }
             }
 
@@ -575,7 +575,7 @@ namespace Scanner
 
             for (byte i = ipStart; i <= ipEnd; i++)
             {
-                foreach (string s3 in ports)
+                foreach (string port in ports)
                 {
                     Thread.Sleep(0);
 
@@ -592,23 +592,23 @@ namespace Scanner
                         // A pause before every probe. A full default scan takes at least 2794 *
                         // 110 ms, about 5 minutes, when nothing is found.
                         Thread.Sleep(100);
-                        s1 = new Sensor();
-                        s1.tmpfileName = SensorCollection.Instance.tmpfileName;
+                        sensor = new Sensor();
+                        sensor.tmpfileName = SensorCollection.Instance.tmpfileName;
                         if (SensorCollection.Instance.discoverInfo != null)
                         {
-                            SensorCollection.Instance.discoverInfo(s3 + " : " + Brates[j] + " " + (int)i, new EventArgs());
+                            SensorCollection.Instance.discoverInfo(port + " : " + Brates[j] + " " + (int)i, new EventArgs());
                         }
-                        s1.address = i;
-                        s1.speed = (Sensor._BaudRate)Brates[j];
-                        s1.port = s3;
-                        if (s1.connect() == true)
+                        sensor.address = i;
+                        sensor.speed = (Sensor._BaudRate)Brates[j];
+                        sensor.port = port;
+                        if (sensor.connect() == true)
                         {
-                            SensorCollection.Instance.sensorsList.Add(s1);
+                            SensorCollection.Instance.sensorsList.Add(sensor);
                             Thread.Sleep(10);
                             runDiscover = false;
                             break;
                         }
-                        s1.close();
+                        sensor.close();
                         Thread.Sleep(10);
                         // runDiscover is cleared on success and by discoverStop. Either one breaks
                         // all three loops through these checks.
@@ -646,9 +646,9 @@ namespace Scanner
             {
                 SensorCollection.Instance.discoverInfoSS(new EventArgs());
             }
-            if (SensorCollection.Instance.dicoverThread != null)
+            if (SensorCollection.Instance.discoverThread != null)
             {
-                SensorCollection.Instance.dicoverThread = null;
+                SensorCollection.Instance.discoverThread = null;
             }
             inthr = false;
         }
@@ -657,19 +657,19 @@ namespace Scanner
             // Clearing inthr stops the loops between probes. After 100 ms any thread still running
             // is aborted, and it then skips its own final events.
             inthr = false;
-            if (this.dicoverThread != null)
+            if (this.discoverThread != null)
             {
                 runDiscover = false;
             }
             Thread.Sleep(100);
-            if (SensorCollection.Instance.dicoverThread != null)
+            if (SensorCollection.Instance.discoverThread != null)
 			{
                 if (SensorCollection.Instance.discoverInfo != null)
 				{
                     SensorCollection.Instance.discoverInfo("Finished. Items found:" + SensorCollection.Instance.sensorsList.Count.ToString(), new EventArgs());
 				}
-                SensorCollection.Instance.dicoverThread.Abort();
-                SensorCollection.Instance.dicoverThread = null;
+                SensorCollection.Instance.discoverThread.Abort();
+                SensorCollection.Instance.discoverThread = null;
 			}
 		}
 		/// <summary>
@@ -686,8 +686,8 @@ namespace Scanner
 			SensorCollection.bRateEnd = bre;
             SensorCollection.if485 = if485_;
 			SensorCollection.runDiscover = true;
-			this.dicoverThread = new Thread(new ThreadStart(discoverTH));
-			this.dicoverThread.Start();
+			this.discoverThread = new Thread(new ThreadStart(discoverTH));
+			this.discoverThread.Start();
 		}
 		public void addSensor(Sensor sensor)
 		{
@@ -789,9 +789,9 @@ namespace Scanner
 				this.sensorDef(new EventArgs());
 			}
 		}
-        public void setMeasThr(bool thrbekwhbc)
+        public void setMeasThr(bool writeThread)
         {
-            SensorCollection.isWriteThread = thrbekwhbc;
+            SensorCollection.isWriteThread = writeThread;
         }
 
 

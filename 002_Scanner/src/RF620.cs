@@ -117,7 +117,7 @@ namespace Scanner
             // codes 0 and 1 give the same result. Bit 2 selects measureSync. Bits 3-4 select
             // analogOut, and code 3 leaves the previous value. Bits 5-6 select
             // laserBeamModulation, and codes 2 and 3 leave the previous value.
-            uint val = (uint)lpInfo[0];
+            uint val = lpInfo[0];
 
             uint flags = val & 0x03;
             switch (flags) { case 0: protocol = 1; syncronization = 1; break; case 1: protocol = 1; syncronization = 1; break; case 2: protocol = 2; syncronization = 1; break; case 3: protocol = 2; syncronization = 2; break; }

@@ -1983,11 +1983,11 @@ namespace Scanner
                         UInt16 mode = (UInt16)par.value;
                         // Bit 5 of register 2 (value 32) selects time averaging. When it is clear,
                         // averaging is by number of results.
-                        if ((mode & (UInt16)32) == 0)
+                        if ((mode & 32) == 0)
                         {
                             AverageMode = _AverageMode.NumberOfResults;
                         }
-                        if ((mode & (UInt16)32) == 32)
+                        if ((mode & 32) == 32)
                         {
                             AverageMode = _AverageMode.TimeAveraging;
                         }
@@ -2009,11 +2009,11 @@ namespace Scanner
                         UInt16 mode = (UInt16)par.value;
                         // Bit 0 of register 2 selects trigger synchronization. When it is clear,
                         // synchronization is by time.
-                        if ((mode & (UInt16)1) == 0)
+                        if ((mode & 1) == 0)
                         {
                             TypeOfSynchronization = _SampleSync.Time;
                         }
-                        if ((mode & (UInt16)1) == 1)
+                        if ((mode & 1) == 1)
                         {
                             TypeOfSynchronization = _SampleSync.Trigger;
                         }
@@ -2023,20 +2023,20 @@ namespace Scanner
                         UInt16 mode = (UInt16)par.value;
                         // Bits 2 and 3 (mask 12) hold the mode: 0 is BeyondTheRange, 4 is
                         // MutualSynchronization, 8 is ZeroSet, 12 is LaserOnOff.
-                        if ((mode & (UInt16)12) == 0)
+                        if ((mode & 12) == 0)
                         {
                             ConALMode = _ConAlMode.BeyondTheRange;
 
                         }
-                        if ((mode & (UInt16)12) == 4)
+                        if ((mode & 12) == 4)
                         {
                             ConALMode = _ConAlMode.MutualSynchronization;
                         }
-                        if ((mode & (UInt16)12) == 8)
+                        if ((mode & 12) == 8)
                         {
                             ConALMode = _ConAlMode.ZeroSet;
                         }
-                        if ((mode & (UInt16)12) == 12)
+                        if ((mode & 12) == 12)
                         {
                             ConALMode = _ConAlMode.LaserOnOff;
                         }
@@ -2058,33 +2058,29 @@ namespace Scanner
                         // The register stores the CAN rate in steps of 5000. For example, 25 gives
                         // 125000, which matches _CANBR.br_125000. A register value outside the
                         // enum gives a CANBR with no name.
-                        UInt32 val = (UInt32)(((UInt16)par.value) * 5000);
-                        pCANBR = val;
+                        pCANBR = (UInt32)((UInt16)par.value * 5000);
                     }
                     if (par.name == "pCAN_Standard_Ident")
                     {
-                        UInt16 val = (UInt16)par.value;
-                        pCAN_Standard_Ident = val;
+                        pCAN_Standard_Ident = (UInt16)par.value;
                     }
                     if (par.name == "pCAN_Extended_Ident")
                     {
-                        UInt32 val = (UInt32)par.value;
-                        pCAN_Extended_Ident = val;
+                        pCAN_Extended_Ident = par.value;
                     }
                     if (par.name == "pCAN_Ident")
                     {
-                        UInt16 val = (UInt16)par.value;
-                        pCAN_Ident = val;
+                        pCAN_Ident = (UInt16)par.value;
                     }
                     if (par.name == "pCAN_Mode")
                     {
                         UInt16 mode = (UInt16)par.value;
                         // Bit 4 of register 2 (value 16) selects CAN stream mode.
-                        if ((mode & (UInt16)16) == 0)
+                        if ((mode & 16) == 0)
                         {
                             pCAN_Mode = 0;
                         }
-                        if ((mode & (UInt16)16) == 16)
+                        if ((mode & 16) == 16)
                         {
                             pCAN_Mode = 1;
                         }
@@ -2119,8 +2115,7 @@ namespace Scanner
                     }
                     if (par.name == "pLAN_Mode")
                     {
-                        UInt16 mode = (UInt16)par.value;
-                        pLAN_Mode = mode;
+                        pLAN_Mode = (UInt16)par.value;
                     }
                     if (par.name == "pAnalog_Output_On_Off")
                     {
@@ -2139,24 +2134,22 @@ namespace Scanner
                         UInt16 mode = (UInt16)par.value;
                         // Bit 1 of register 2 (value 2) selects the full analog range. When it is
                         // clear, window mode is used.
-                        if ((mode & (UInt16)2) == 0)
+                        if ((mode & 2) == 0)
                         {
                             pAnalog_Window_Con = 0;
                         }
-                        else if ((mode & (UInt16)2) == 2)
+                        else if ((mode & 2) == 2)
                         {
                             pAnalog_Window_Con = 1;
                         }
                     }
                     if (par.name == "pAnalog_Window_Beg")
                     {
-                        UInt16 mode = (UInt16)par.value;
-                        pAnalog_Window_Beg = mode;
+                        pAnalog_Window_Beg = (UInt16)par.value;
                     }
                     if (par.name == "pAnalog_Window_End")
                     {
-                        UInt16 mode = (UInt16)par.value;
-                        pAnalog_Window_End = mode;
+                        pAnalog_Window_End = (UInt16)par.value;
                     }
                 }
             }
@@ -2165,8 +2158,7 @@ namespace Scanner
 
             // LaserTop is rebuilt from two registers, with the high byte from nLaserTopH and the
             // low byte from nLaserTopL. For example, H = 0x12 and L = 0x34 give 0x1234 = 4660.
-            int nLaserTop = (int)((int)nLaserTop2 + ((int)nLaserTop1 << 8));
-            LaserTop = (uint)nLaserTop;
+            LaserTop = (uint)(nLaserTop2 + (nLaserTop1 << 8));
             writeBlock = false;
         }
         /// <summary>
@@ -2306,9 +2298,7 @@ namespace Scanner
             }
             if (parameter.name == "pModeTransferData")
             {
-                UInt16 modetransferdata = 0;
-                modetransferdata = pModeTransferData;
-                object value = modetransferdata;
+                object value = pModeTransferData;
                 writeParameterUshort(parameter, ref value);
             }
             if (parameter.name == "pSensor_On_Off")
@@ -2376,35 +2366,34 @@ namespace Scanner
                 if (sampleSync__ == 0)
                     temp &= 254;
                 else if (sampleSync__ != 0)
-                    temp |= (int)1;
+                    temp |= 1;
                 //bit 5
                 if (AverageMode == _AverageMode.NumberOfResults)
                     temp &= 223;
                 else if (AverageMode == _AverageMode.TimeAveraging)
-                    temp |= (int)32;
+                    temp |= 32;
                 //bit 2 3
                 if (ConALMode == _ConAlMode.BeyondTheRange)
                     temp &= 243;
                 else if (ConALMode == _ConAlMode.MutualSynchronization)
-                    temp = (temp & 243) | (int)4;
+                    temp = (temp & 243) | 4;
                 else if (ConALMode == _ConAlMode.ZeroSet)
-                    temp = (temp & 243) | (int)8;
+                    temp = (temp & 243) | 8;
                 else if (ConALMode == _ConAlMode.LaserOnOff)
-                    temp = (temp & 243) | (int)12;
+                    temp = (temp & 243) | 12;
                 //bit 4
                 if (pCAN_Mode == 0)
                     temp &= 239;
                 else if (pCAN_Mode != 0)
-                    temp |= (int)16; //1 in bit
+                    temp |= 16; //1 in bit
                
                 if(pAnalog_Window_Con == 0)
                     temp &= 253;
-                else temp |= (int)2;
+                else temp |= 2;
 
                 // Example: Trigger (1), TimeAveraging (32), ZeroSet (8), CAN stream (16) and full
                 // window (2) give 59.
-                UInt16 sss = (UInt16)temp;
-                object value = sss;                
+                object value = (UInt16)temp;                
                 writeParameterUshort(parameter, ref value);
             }
             if (parameter.name == "pCAN_On_Off")
@@ -2426,9 +2415,8 @@ namespace Scanner
             }
             if (parameter.name == "pCAN_Standard_Ident")
             {
-                UInt32 standart = (UInt32)pCAN_Standard_Ident;
                 object value;
-                value = standart;
+                value = (UInt32)pCAN_Standard_Ident;
                 writeParameterUInt32(parameter, ref value);                
             }
             if (parameter.name == "pCAN_Extended_Ident")
@@ -2446,49 +2434,41 @@ namespace Scanner
             if (parameter.name == "pLAN_Destination_IP_Addr")
             {
                 byte[] addr = IPAddress.Parse(pLAN_Destination_IP_Addr).GetAddressBytes();
-                int addr_ = 0;
-                addr_ = addr[3];
+                int addr_ = addr[3];
                 addr_ += addr[2] << 8;
                 addr_ += addr[1] << 16;
                 addr_ += addr[0] << 24;
-                UInt32 add = (UInt32)addr_;
-                object value = add;
+                object value = (UInt32)addr_;
                 writeParameterUInt32(parameter, ref value);
             }
             if (parameter.name == "pLAN_Gateway_IP_Addr")
             {
                 byte[] addr = IPAddress.Parse(pLAN_Gateway_IP_Addr).GetAddressBytes();
-                int addr_ = 0;
-                addr_ = addr[3];
+                int addr_ = addr[3];
                 addr_ += addr[2] << 8;
                 addr_ += addr[1] << 16;
                 addr_ += addr[0] << 24;
-                UInt32 add = (UInt32)addr_;
-                object value = add;
+                object value = (UInt32)addr_;
                 writeParameterUInt32(parameter, ref value);                
             }
             if (parameter.name == "pLAN_Subnet_Mask")
             {
                 byte[] addr = IPAddress.Parse(pLAN_Subnet_Mask).GetAddressBytes();
-                int addr_ = 0;
-                addr_ = addr[3];
+                int addr_ = addr[3];
                 addr_ += addr[2] << 8;
                 addr_ += addr[1] << 16;
                 addr_ += addr[0] << 24;
-                UInt32 add = (UInt32)addr_;
-                object value = add;
+                object value = (UInt32)addr_;
                 writeParameterUInt32(parameter, ref value);                
             }
             if (parameter.name == "pLAN_Source_IP_Addr")
             {
                 byte[] addr = IPAddress.Parse(pLAN_Source_IP_Addr).GetAddressBytes();
-                int addr_ = 0;
-                addr_ = addr[3];
+                int addr_ = addr[3];
                 addr_ += addr[2] << 8;
                 addr_ += addr[1] << 16;
                 addr_ += addr[0] << 24;
-                UInt32 add = (UInt32)addr_;
-                object value = add;
+                object value = (UInt32)addr_;
                 writeParameterUInt32(parameter, ref value);                
             }
             if (parameter.name == "pLAN_Mode")
@@ -2509,15 +2489,13 @@ namespace Scanner
                 // The window is held as a percentage and written on a 0 to 16384 scale, rounded
                 // half away from zero. For example, 50 becomes 8192 and 33 becomes 5406.72,
                 // written as 5407.
-                UInt32 value = (UInt32)Math.Round((double)((pAnalog_Window_Beg * 16384F) / 100F), MidpointRounding.AwayFromZero);
-                object value_ = value;
-                writeParameterUInt32(parameter, ref value_);
+                object value = (UInt32)Math.Round((double)((pAnalog_Window_Beg * 16384F) / 100F), MidpointRounding.AwayFromZero);
+                writeParameterUInt32(parameter, ref value);
             }
             if (parameter.name == "pAnalog_Window_End")
             {
-                UInt32 value = (UInt32)Math.Round((double)((pAnalog_Window_End * 16384F) / 100F), MidpointRounding.AwayFromZero);
-                object value_ = value;
-                writeParameterUInt32(parameter, ref value_);
+                object value = (UInt32)Math.Round((double)((pAnalog_Window_End * 16384F) / 100F), MidpointRounding.AwayFromZero);
+                writeParameterUInt32(parameter, ref value);
             }
         }
         /// <summary>
@@ -2629,9 +2607,7 @@ namespace Scanner
                 }
                 if (par.name == "pModeTransferData")
                 {
-                    UInt16 modetransferdata = 0;                    
-                    modetransferdata = pModeTransferData;
-                    value = modetransferdata;
+                    value = pModeTransferData;
                     // The if/else chain starts at pModeTransferData. The n-prefixed parameters
                     // above use separate ifs, so each parameter still reaches exactly one branch.
                     writeParameterUshort(par, ref value);
@@ -2693,32 +2669,31 @@ namespace Scanner
                     if (sampleSync__ == 0)
                         temp &= 254;
                     else if (sampleSync__ != 0)
-                       temp |= (int)1;
+                       temp |= 1;
                     //bit 5
                     if (AverageMode == _AverageMode.NumberOfResults)
                         temp &= 223;
                     else if (AverageMode == _AverageMode.TimeAveraging)
-                        temp |= (int)32;
+                        temp |= 32;
                     //bit 2 3
                     if (ConALMode == _ConAlMode.BeyondTheRange)
                        temp &= 243;
                     else if (ConALMode == _ConAlMode.MutualSynchronization)
-                        temp = (temp & 243) | (int)4;
+                        temp = (temp & 243) | 4;
                     else if (ConALMode == _ConAlMode.ZeroSet)
-                       temp = (temp & 243) | (int)8;
+                       temp = (temp & 243) | 8;
                     else if (ConALMode == _ConAlMode.LaserOnOff)
-                       temp = (temp & 243) | (int)12;
+                       temp = (temp & 243) | 12;
                    //bit 4
                     if (pCAN_Mode == 0)
                         temp &= 239;
                     else if (pCAN_Mode != 0)
-                       temp |= (int)16; //1 in bit
+                       temp |= 16; //1 in bit
                
                     if(pAnalog_Window_Con == 0)
                         temp &= 253;
-                    else temp |= (int)2;
-                    UInt16 sss = (UInt16)temp;
-                    value = sss;
+                    else temp |= 2;
+                    value = (UInt16)temp;
                     
                     writeParameterUshort(par, ref value);
                 }
@@ -2737,8 +2712,7 @@ namespace Scanner
                 }
                 else if (par.name == "pCAN_Standard_Ident")
                 {
-                    UInt32 standart = (UInt32)pCAN_Standard_Ident;
-                    value = standart;
+                    value = (UInt32)pCAN_Standard_Ident;
                     writeParameterUInt32(par, ref value);
                 }
                 else if (par.name == "pCAN_Extended_Ident")
@@ -2754,49 +2728,41 @@ namespace Scanner
                 else if (par.name == "pLAN_Destination_IP_Addr")
                 {
                     byte[] addr = IPAddress.Parse(pLAN_Destination_IP_Addr).GetAddressBytes();
-                    int addr_ = 0;
-                    addr_ = addr[3];
+                    int addr_ = addr[3];
                     addr_ += addr[2] << 8;
                     addr_ += addr[1] << 16;
                     addr_ += addr[0] << 24;
-                    UInt32 add = (UInt32)addr_;
-                    value = add;
+                    value = (UInt32)addr_;
                     writeParameterUInt32(par, ref value);
                 }
                 else if (par.name == "pLAN_Gateway_IP_Addr")
                 {
                     byte[] addr = IPAddress.Parse(pLAN_Gateway_IP_Addr).GetAddressBytes();
-                    int addr_ = 0;
-                    addr_ = addr[3];
+                    int addr_ = addr[3];
                     addr_ += addr[2] << 8;
                     addr_ += addr[1] << 16;
                     addr_ += addr[0] << 24;
-                    UInt32 add = (UInt32)addr_;
-                    value = add;
+                    value = (UInt32)addr_;
                     writeParameterUInt32(par, ref value);
                 }
                 else if (par.name == "pLAN_Subnet_Mask")
                 {
                     byte[] addr = IPAddress.Parse(pLAN_Subnet_Mask).GetAddressBytes();
-                    int addr_ = 0;
-                    addr_ = addr[3];
+                    int addr_ = addr[3];
                     addr_ += addr[2] << 8;
                     addr_ += addr[1] << 16;
                     addr_ += addr[0] << 24;
-                    UInt32 add = (UInt32)addr_;
-                    value = add;
+                    value = (UInt32)addr_;
                     writeParameterUInt32(par, ref value);
                 }
                 else if (par.name == "pLAN_Source_IP_Addr")
                 {
                     byte[] addr = IPAddress.Parse(pLAN_Source_IP_Addr).GetAddressBytes();
-                    int addr_ = 0;
-                    addr_ = addr[3];
+                    int addr_ = addr[3];
                     addr_ += addr[2] << 8;
                     addr_ += addr[1] << 16;
                     addr_ += addr[0] << 24;
-                    UInt32 add = (UInt32)addr_;
-                    value = add;
+                    value = (UInt32)addr_;
                     writeParameterUInt32(par, ref value);
                 }
                 else if (par.name == "pLAN_Mode")
@@ -2814,15 +2780,13 @@ namespace Scanner
                     // This path adds 0.5 before rounding, where the single-parameter write does
                     // not. For example, 33 gives 5407.22, written as 5407, but 50 gives 8192.5,
                     // written as 8193.
-                    UInt32 value_ = (UInt32)Math.Round((double)(0.5F + pAnalog_Window_Beg * 16384F / 100F), MidpointRounding.AwayFromZero);
-                    object value__ = value_;
-                    writeParameterUInt32(par, ref value__);
+                    value = (UInt32)Math.Round((double)(0.5F + pAnalog_Window_Beg * 16384F / 100F), MidpointRounding.AwayFromZero);
+                    writeParameterUInt32(par, ref value);
                 }
                 else if (par.name == "pAnalog_Window_End")
                 {
-                    UInt32 value_ = (UInt32)Math.Round((double)(0.5F + pAnalog_Window_End * 16384F / 100F), MidpointRounding.AwayFromZero);
-                    object value__ = value_;
-                    writeParameterUInt32(par, ref value__);
+                    value = (UInt32)Math.Round((double)(0.5F + pAnalog_Window_End * 16384F / 100F), MidpointRounding.AwayFromZero);
+                    writeParameterUInt32(par, ref value);
                 }
             }
         }
@@ -2842,10 +2806,9 @@ namespace Scanner
                 if (par.name == "pZero_Point")
                 {
                     // A value of zero is written straight through with no read first.
-                    if ((UInt16)value == (UInt16)0)
+                    if ((UInt16)value == 0)
                     {
-                        IntPtr v1 = new IntPtr();
-                        v1 = Marshal.AllocHGlobal(4);
+                        IntPtr v1 = Marshal.AllocHGlobal(4);
                         Marshal.WriteInt16(v1, (Int16)0);
                         bool l = RF60x_WriteCustomParameter(hRF60x, address, (byte)par.address, par.length, v1);
                         Marshal.FreeHGlobal(v1);
@@ -2863,8 +2826,7 @@ namespace Scanner
                     UInt16 val = (UInt16)((UInt16)value + (UInt16)par.value);
 
 
-                    IntPtr v_ = new IntPtr();
-                    v_ = Marshal.AllocHGlobal(4);
+                    IntPtr v_ = Marshal.AllocHGlobal(4);
                     UInt16 m = (UInt16)value;
                     Int16 n = 0;
                     if (m > 32000) n = (Int16)(m - 65536);
@@ -2901,8 +2863,7 @@ namespace Scanner
         }
         public bool writeParameterByte(Parameter60x par, ref object value)
         {
-            IntPtr v = new IntPtr();
-            v = Marshal.AllocHGlobal(4);
+            IntPtr v = Marshal.AllocHGlobal(4);
             UInt16 m = (byte)value;
             Int16 n = 0;
             if (m > 32000) n = (Int16)(m - 65536);
@@ -2914,8 +2875,7 @@ namespace Scanner
         }
         public bool writeParameterUInt16(Parameter60x par, ref object value)
         {
-            IntPtr v = new IntPtr();
-            v = Marshal.AllocHGlobal(4);
+            IntPtr v = Marshal.AllocHGlobal(4);
             UInt16 m = (UInt16)value;
             int n = 0;
             if (m > 32000) n = (UInt16)(m - 65536);
@@ -2930,8 +2890,7 @@ namespace Scanner
         }
         public bool writeParameterUInt32(Parameter60x par, ref object value)
         {
-            IntPtr v = new IntPtr();
-            v = Marshal.AllocHGlobal(4);
+            IntPtr v = Marshal.AllocHGlobal(4);
             UInt32 m = (UInt32)value;
             // The cast keeps the bit pattern, so values above Int32.MaxValue are written unchanged
             // as 32-bit data.
@@ -2944,8 +2903,7 @@ namespace Scanner
         }
         public bool writeParameterInt(Parameter60x par, ref object value)
         {
-            IntPtr v = new IntPtr();
-            v = Marshal.AllocHGlobal(4);
+            IntPtr v = Marshal.AllocHGlobal(4);
             Int32 m = (Int32)value;
             int n = 0;
             if (m > 32000) n = m - 65536;
@@ -2957,8 +2915,7 @@ namespace Scanner
         }
         public bool writeParameterBool(Parameter60x par, ref object value)
         {
-            IntPtr v = new IntPtr();
-            v = Marshal.AllocHGlobal(4);
+            IntPtr v = Marshal.AllocHGlobal(4);
             UInt16 m = (UInt16)value;
             Int16 n = 0;
             if (m > 32000) n = (Int16)(m - 65536);
@@ -2979,8 +2936,7 @@ namespace Scanner
             try
             {
 
-                bool k = false;
-                k = RF60x_ReadCustomParameter(hRF60x, address, (byte)par.address, par.length, ref v);
+                bool k = RF60x_ReadCustomParameter(hRF60x, address, (byte)par.address, par.length, ref v);
                 if (k)
                 {
 
@@ -3472,10 +3428,10 @@ namespace Scanner
                                     currentRealSpeedInThread = ((float)speedInThreadR / deltaT) * 10000F;
                                 }
                                 if (sensorMeasureThreadTime != null)
-                                    sensorMeasureThreadTime((float)currentSpeedInThread, new EventArgs());
+                                    sensorMeasureThreadTime(currentSpeedInThread, new EventArgs());
                                 if (currentRealSpeedInThread > 0 && sensorMeasureThreadTimeReal != null)
                                 {
-                                    sensorMeasureThreadTimeReal((float)currentRealSpeedInThread, new EventArgs());
+                                    sensorMeasureThreadTimeReal(currentRealSpeedInThread, new EventArgs());
                                 }
                                 // A rate above 0.5 per millisecond (about 500 values a second)
                                 // switches to the averaging path. At or below it, each batch is
@@ -3510,8 +3466,7 @@ namespace Scanner
                                 if (currentSpeedInThread <= 0.5F)
                                     continue;
                                 float avgR = 0;
-                                IntPtr yy = new IntPtr();
-                                yy = Marshal.AllocHGlobal(3);
+                                IntPtr yy = Marshal.AllocHGlobal(3);
                                 int cyy = 0;
                                 realspeed = 0;
                                 for (int i_a = 0; i_a < res; i_a++)
@@ -3544,8 +3499,7 @@ namespace Scanner
                             }
                             else
                             {
-                                IntPtr cB = new IntPtr();
-                                cB = Marshal.AllocHGlobal(3);
+                                IntPtr cB = Marshal.AllocHGlobal(3);
                                 realspeed = 0;
                                 for (int i_ = 0; i_ < res; i_++)
                                 {
@@ -3610,10 +3564,10 @@ namespace Scanner
                                 currentRealSpeedInThread = ((float)speedInThreadR / deltaT) * 10000F;
                             }
                             if (sensorMeasureThreadTime != null)
-                                sensorMeasureThreadTime((float)currentSpeedInThread, new EventArgs());
+                                sensorMeasureThreadTime(currentSpeedInThread, new EventArgs());
                             if (currentRealSpeedInThread > 0 && sensorMeasureThreadTimeReal != null)
                             {
-                                sensorMeasureThreadTimeReal((float)currentRealSpeedInThread, new EventArgs());
+                                sensorMeasureThreadTimeReal(currentRealSpeedInThread, new EventArgs());
                             }
                             if (currentSpeedInThread <= 0.5F)
                             {
@@ -3635,8 +3589,7 @@ namespace Scanner
                         }
                         Marshal.Copy(vv, cV, 0, cV.Length);
 
-                        IntPtr cB = new IntPtr();
-                        cB = Marshal.AllocHGlobal(3);
+                        IntPtr cB = Marshal.AllocHGlobal(3);
                         realspeed = 0;
                         for (int i_ = 0; i_ < res; i_++)
                         {
@@ -3725,7 +3678,7 @@ namespace Scanner
                         // second. For example, 80 reads over 10000000 ticks gives 80.
                         currentSpeedInThread = ((float)speedInThread * 10000000F) / deltaT;
                         if (sensorMeasureThreadTime != null)
-                            sensorMeasureThreadTime((float)currentSpeedInThread, new EventArgs());
+                            sensorMeasureThreadTime(currentSpeedInThread, new EventArgs());
                         speedInThread = 0;
                         tdl = tdlNow;
                     }

@@ -767,7 +767,7 @@ namespace Scanner
 			{
 				iVal -= 65535 + 1;
 			}
-			double dVal = (double)iVal;
+			double dVal = iVal;
 			if (this.sensorMeasure != null)
 			{
 				this.sensorMeasure(dVal, new EventArgs());

@@ -91,15 +91,15 @@ namespace Scanner.UC620
             RF620 rf = RF620Collection.Instance.getSensor(Int32.Parse(ser), ip);
             if (rf != null)
             {
-                UCRF620SettingsForm sen = new UCRF620SettingsForm(rf);
-                sen.Show();
+                UCRF620SettingsForm settingsForm = new UCRF620SettingsForm(rf);
+                settingsForm.Show();
             }
         }
 
         private static void showSettingsWindow(Object rf)
         {
-            UCRF620SettingsForm sen = new UCRF620SettingsForm((RF620)rf);
-            sen.Show();
+            UCRF620SettingsForm settingsForm = new UCRF620SettingsForm((RF620)rf);
+            settingsForm.Show();
         }
 
         private void sensorsList_MouseDown(object sender, MouseEventArgs e)

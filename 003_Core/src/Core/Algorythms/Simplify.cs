@@ -11,20 +11,20 @@ namespace Core.Algorythms
         {
             get
             {
-                if (simpify == null)
+                if (simplify == null)
                 {
                     lock (sync)
                     {
-                        if (simpify == null)
+                        if (simplify == null)
                         {
-                            simpify = new Simplify();
+                            simplify = new Simplify();
                         }
                     }
                 }
-                return simpify;
+                return simplify;
             }
         }
-        private static volatile Simplify simpify;
+        private static volatile Simplify simplify;
         private static readonly object sync = new object();
         #endregion
 
@@ -57,7 +57,7 @@ namespace Core.Algorythms
             int j = 0;
             foreach (var item in mesh.vertices)
             {
-                x[(int)j] = new float[3] { item.X, item.Y, item.Z };
+                x[j] = new float[3] { item.X, item.Y, item.Z };
                 j++;
             }
 

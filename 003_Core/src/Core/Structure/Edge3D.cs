@@ -47,20 +47,20 @@ namespace Core.Structure
         /// <summary>
         /// Endpoint order is ignored, so (a,b) equals (b,a). A null edge equals only null.
         /// </summary>
-        public static bool operator ==(Edge3D w, Edge3D egde)
+        public static bool operator ==(Edge3D w, Edge3D edge)
         {
-            if (ReferenceEquals(w, null) || ReferenceEquals(egde, null))
-                return ReferenceEquals(w, egde);
-            if ((w.v1 == egde.v1 || w.v1 == egde.v2) && ((w.v2 == egde.v1) || (w.v2 == egde.v2)))
+            if (ReferenceEquals(w, null) || ReferenceEquals(edge, null))
+                return ReferenceEquals(w, edge);
+            if ((w.v1 == edge.v1 || w.v1 == edge.v2) && ((w.v2 == edge.v1) || (w.v2 == edge.v2)))
                 return true;
             return false;
         }
 
-        public static bool operator !=(Edge3D w, Edge3D egde)
+        public static bool operator !=(Edge3D w, Edge3D edge)
         {
-            if (ReferenceEquals(w, null) || ReferenceEquals(egde, null))
-                return !ReferenceEquals(w, egde);
-            if ((w.v1 == egde.v1 || w.v1 == egde.v2) && ((w.v2 == egde.v1) || (w.v2 == egde.v2)))
+            if (ReferenceEquals(w, null) || ReferenceEquals(edge, null))
+                return !ReferenceEquals(w, edge);
+            if ((w.v1 == edge.v1 || w.v1 == edge.v2) && ((w.v2 == edge.v1) || (w.v2 == edge.v2)))
                 return false;
             return true;
         }

@@ -19,11 +19,9 @@ namespace Core.io {
 		/// also replaces mesh. That includes a missing file and one shorter than 84 bytes.
 		/// </summary>
 		public static void OpenMesh(ref Core.Structure.Mesh3D mesh, string fileName) {
-			ArrayList lines = new ArrayList();
-			lines.Clear();
 			bool binary = false;
 			int numFaces = 0;
-			int valor2 = 0;
+			int expectedSize = 0;
 			long fileSize = 0;
 			if (File.Exists(fileName)) {
 				BinaryReader binReader = new BinaryReader(File.OpenRead(fileName));
@@ -34,10 +32,10 @@ namespace Core.io {
 					// The layout is an 80-byte header, a 4-byte count, then 50 bytes per facet:
 					// twelve 4-byte floats and a 2-byte attribute. Two facets give 84 + 100 = 184
 					// bytes.
-					valor2 = 84 + (50 * numFaces);
+					expectedSize = 84 + (50 * numFaces);
 					FileInfo fileInfo = new FileInfo(fileName);
 					fileSize = fileInfo.Length;
-					if (fileSize == valor2) {
+					if (fileSize == expectedSize) {
 						binary = true;
 					}
 				}
@@ -60,11 +58,9 @@ namespace Core.io {
 	    /// </summary>
 	    public static void OpenMeshPoints(ref List<float[]> points, string fileName)
 	    {
-	        ArrayList lines = new ArrayList();
-	        lines.Clear();
 	        bool binary = false;
 	        int numFaces = 0;
-	        int valor2 = 0;
+	        int expectedSize = 0;
 	        long fileSize = 0;
 	        if (File.Exists(fileName))
 	        {
@@ -74,10 +70,10 @@ namespace Core.io {
 	                binReader.ReadBytes(80);
 	                // Facet count
 	                numFaces = binReader.ReadInt32();
-	                valor2 = 84 + (50*numFaces);
+	                expectedSize = 84 + (50*numFaces);
 	                FileInfo fileInfo = new FileInfo(fileName);
 	                fileSize = fileInfo.Length;
-	                if (fileSize == valor2)
+	                if (fileSize == expectedSize)
 	                {
 	                    binary = true;
 	                }

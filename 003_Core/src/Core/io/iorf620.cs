@@ -28,8 +28,7 @@ namespace Core.io
             {
                 if (File.Exists(fileName))
                 {
-                    BinaryReader reader;
-                    reader = new BinaryReader(File.OpenRead(fileName));
+                    BinaryReader reader = new BinaryReader(File.OpenRead(fileName));
                     pps = new List<Profile>();
                     try
                     {
@@ -63,37 +62,35 @@ namespace Core.io
             {
                 pps = profiles;
             }
-            float foreachX = 0;
-            float foreachDY = float.PositiveInfinity;
-            float foreachstartX = float.NegativeInfinity;
+            float sizeXSum = 0;
+            float averageSizeX = float.PositiveInfinity;
+            float startX = float.NegativeInfinity;
 
-            double Xprofile = 0;
+            double averageMinX = 0;
             for (int i = 0; i < pps.Count; i++)
             {
-                Xprofile += pps[i].getMinX();
+                averageMinX += pps[i].getMinX();
             }
             // An empty profile list gives 0/0, which is NaN.
-            Xprofile /= pps.Count;
+            averageMinX /= pps.Count;
 
             for (int i = 0; i < pps.Count; i++)
             {
-                foreachX += pps[i].getSizeX();
+                sizeXSum += pps[i].getSizeX();
                 // The start X is the largest minimum X at or below the average minimum.
-                if (foreachstartX < pps[i].getMinX() && Xprofile >= pps[i].getMinX())
-                    foreachstartX = pps[i].getMinX();
+                if (startX < pps[i].getMinX() && averageMinX >= pps[i].getMinX())
+                    startX = pps[i].getMinX();
             }
-            foreachDY = foreachX / pps.Count;
+            averageSizeX = sizeXSum / pps.Count;
 
             //tu sa vyplna structuredCloud 3D
             structuredCloud3D = new StructuredCloud3D();
 
-            ArrayList t = new ArrayList();
+            ArrayList t;
 
             for (int i = 0; i < pps.Count; i++)
             {
-                t = new ArrayList();
-
-                t = pps[i].getYLineForX(foreachstartX, foreachDY, stepX);
+                t = pps[i].getYLineForX(startX, averageSizeX, stepX);
 
                 // First and last grid points are skipped; a Z of at most 1 inherits the previous
                 // Z.

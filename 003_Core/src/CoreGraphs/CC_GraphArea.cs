@@ -62,12 +62,12 @@ namespace CoreGraphs
         private MasterReplika replika = null;
         private List<F650Window> f650Windows = null;
 
-        private Circle rrc = new Circle();
-        private List<float> calc1 = new List<float>(50);
-        private List<float> calc2 = new List<float>(50);
-        private List<float> calc3 = new List<float>(50);
-        private List<float> calc4 = new List<float>(50);
-        private List<Circle> resssCircs = new List<Circle>(50);
+        private Circle averageCircle = new Circle();
+        private List<float> recentAngles = new List<float>(50);
+        private List<float> recentTailRadii = new List<float>(50);
+        private List<float> recentTailLengths = new List<float>(50);
+        private List<float> recentTailStraights = new List<float>(50);
+        private List<Circle> recentCircles = new List<Circle>(50);
         #endregion
 
 

@@ -38,12 +38,12 @@ namespace CoreGraphs {
     private Image imgSen2;
     private Image imgSeng2;
     private System.Timers.Timer tim = new System.Timers.Timer(10000.0);
-    private Circle rrc = new Circle();
-    private List<float> calc1 = new List<float>(50);
-    private List<float> calc2 = new List<float>(50);
-    private List<float> calc3 = new List<float>(50);
-    private List<float> calc4 = new List<float>(50);
-    private List<Circle> resssCircs = new List<Circle>(50);
+    private Circle averageCircle = new Circle();
+    private List<float> recentAngles = new List<float>(50);
+    private List<float> recentTailRadii = new List<float>(50);
+    private List<float> recentTailLengths = new List<float>(50);
+    private List<float> recentTailStraights = new List<float>(50);
+    private List<Circle> recentCircles = new List<Circle>(50);
     public bool averageEnabled = true;
     private List<Circle> circles = new List<Circle>(20);
     public float pos1 = 50f;
@@ -52,7 +52,7 @@ namespace CoreGraphs {
     private List<string> mainStrings = new List<string>();
     protected List<float> zones;
     protected List<Point2D> zones2;
-    private CC_GraphView.WindowCreate o;
+    private CC_GraphView.WindowCreate windowCreated;
     public bool lockSize;
     public float angle;
     private int stCnt;
@@ -127,12 +127,12 @@ namespace CoreGraphs {
         // The fit uses twice the data size on each axis, so the full extent takes up at most half
         // the control. Example: Width 800 and sizeX 100 give 4; Height 600 and sizeY 50 give 6;
         // the smaller value, 4, is used so both axes fit.
-        float num1 = Width / (sizeX * 2f);
-        float num2 = Height / (sizeY * 2f);
-        if (num1 < (double) num2)
-          zoomFactor = num1;
+        float fitX = Width / (sizeX * 2f);
+        float fitY = Height / (sizeY * 2f);
+        if (fitX < fitY)
+          zoomFactor = fitX;
         else
-          zoomFactor = num2;
+          zoomFactor = fitY;
       } else {
         if (zoomFactor + delta / 10f < 0.0)
           return;
@@ -197,18 +197,12 @@ namespace CoreGraphs {
       if (fWindows.Count < 2) {
         drawWindows(g);
       } else {
-        SolidBrush solidBrush1 = new SolidBrush(Color.Green);
-        new Pen(solidBrush1, 1f);
         RectangleF clipBounds = g.ClipBounds;
         LinearGradientBrush linearGradientBrush = new LinearGradientBrush(clipBounds, Color.FromArgb(byte.MaxValue, 0, 0, byte.MaxValue), Color.FromArgb(130, byte.MaxValue, 0, 0), LinearGradientMode.Vertical);
         StringFormat stringFormat = new StringFormat();
         stringFormat.Alignment = StringAlignment.Center;
         stringFormat.LineAlignment = StringAlignment.Center;
-        Font font1 = new Font("Arial", 12f, FontStyle.Bold);
-        new Font("Arial", 8f, FontStyle.Bold);
-        SolidBrush solidBrush2 = new SolidBrush(Color.DarkGreen);
-        new Pen(solidBrush2, 1f);
-        new Pen(Color.DarkGray, 0.5f);
+        Font font = new Font("Arial", 12f, FontStyle.Bold);
         // The first two windows are switched to line fitting (code 1) on the caller's own objects.
         // The change stays after this paint, so later drawWindows calls also show them as angle
         // windows.
@@ -220,19 +214,19 @@ namespace CoreGraphs {
         // Each slope is turned into degrees and the included angle is 180 - (a1 - a2), folded back
         // into the range 0..180. Example: a1 = 30 and a2 = -20 give 130; a result of 200 would
         // become 160.
-        float num1 = (float)(Math.Atan(line1.k) * 180.0 / Math.PI);
-        float num3 = (float)(Math.Atan(line2.k) * 180.0 / Math.PI);
-        float num2 = 180f - (num1 - num3);
-        if (num2 > 180.0) {
-          num2 = 360f - num2;
+        float angle1 = (float)(Math.Atan(line1.k) * 180.0 / Math.PI);
+        float angle2 = (float)(Math.Atan(line2.k) * 180.0 / Math.PI);
+        float includedAngle = 180f - (angle1 - angle2);
+        if (includedAngle > 180.0) {
+          includedAngle = 360f - includedAngle;
         }
 
-        g.DrawString("Angle = " + num2.ToString("0.00"), font1, linearGradientBrush, 170f, 110f, stringFormat);
+        g.DrawString("Angle = " + includedAngle.ToString("0.00"), font, linearGradientBrush, 170f, 110f, stringFormat);
         // The bend circle is built from both fitted lines and both windows. Its radius is printed
         // under the angle.
         Circle circleBend = profile.createCircleBend(line1, line2, fWindows[0], fWindows[1]);
         drawCircle(g, circleBend);
-        g.DrawString("Radius = " + circleBend.R.ToString("0.00"), font1, linearGradientBrush, 170f, 130f, stringFormat);
+        g.DrawString("Radius = " + circleBend.R.ToString("0.00"), font, linearGradientBrush, 170f, 130f, stringFormat);
       }
     }
 
@@ -255,36 +249,28 @@ namespace CoreGraphs {
     }
 
     protected void drawRadius(Graphics g) {
-      new SolidBrush(Color.Green);
       RectangleF clipBounds = g.ClipBounds;
       LinearGradientBrush linearGradientBrush = new LinearGradientBrush(clipBounds, Color.FromArgb(byte.MaxValue, 0, 0, byte.MaxValue), Color.FromArgb(130, byte.MaxValue, 0, 0), LinearGradientMode.Vertical);
       StringFormat stringFormat = new StringFormat();
       stringFormat.Alignment = StringAlignment.Center;
       stringFormat.LineAlignment = StringAlignment.Center;
-      Font font1 = new Font("Arial", 12f, FontStyle.Bold);
-      Font font2 = new Font("Arial", 8f, FontStyle.Bold);
-      SolidBrush solidBrush = new SolidBrush(Color.DarkGreen);
-      new Pen(solidBrush, 1f);
-      new Pen(Color.DarkGray, 0.5f);
-      Pen pen1 = new Pen(Color.Black, 1f);
-      new Pen(Color.Gray, 1f);
-      pen1.Brush = new SolidBrush(Color.Black);
-      Point2D point2D1_1 = new Point2D(0.0f, 0.0f, 0.0f);
-      Point2D point2D1_2 = new Point2D(0.0f, 0.0f, 0.0f);
-      point2D1_1.Y = float.MinValue;
-      point2D1_2.Y = float.MaxValue;
+      Font font = new Font("Arial", 12f, FontStyle.Bold);
+      Point2D maxPoint = new Point2D(0.0f, 0.0f, 0.0f);
+      Point2D minPoint = new Point2D(0.0f, 0.0f, 0.0f);
+      maxPoint.Y = float.MinValue;
+      minPoint.Y = float.MaxValue;
       
       // derivation() refills derivationLine. The loop then finds the points with the highest and
       // lowest Y in it.
       profile.derivation();
       
-      foreach (Point2D point2D1_3 in profile.derivationLine) {
-        if (point2D1_3.Y > point2D1_1.Y) {
-          point2D1_1 = point2D1_3;
+      foreach (Point2D point in profile.derivationLine) {
+        if (point.Y > maxPoint.Y) {
+          maxPoint = point;
         }
 
-        if (point2D1_3.Y < point2D1_2.Y) {
-          point2D1_2 = point2D1_3;
+        if (point.Y < minPoint.Y) {
+          minPoint = point;
         }
       }
 
@@ -292,159 +278,153 @@ namespace CoreGraphs {
       // at each extreme and labels the X gap between them, and later paints draw only these four
       // points.
       profile.derivationLine.Clear();
-      profile.derivationLine.Add(point2D1_2);
-      profile.derivationLine.Add(point2D1_1);
-      profile.derivationLine.Add(point2D1_2);
-      profile.derivationLine.Add(point2D1_1);
+      profile.derivationLine.Add(minPoint);
+      profile.derivationLine.Add(maxPoint);
+      profile.derivationLine.Add(minPoint);
+      profile.derivationLine.Add(maxPoint);
       Circle circle = new Circle();
       // If the two extremes are within 10 units of each other or of either end of the profile,
       // they cannot bound the arc. In that case the circle is fitted around the highest profile
       // point instead.
-      if (Math.Abs(point2D1_1.X - point2D1_2.X) < 10.0 || Math.Abs(point2D1_1.X - profile.getMinX()) < 10.0 || (Math.Abs(point2D1_2.X - profile.getMinX()) < 10.0 || Math.Abs(point2D1_1.X - profile.getMaxX()) < 10.0) || Math.Abs(point2D1_2.X - profile.getMaxX()) < 10.0) {
-        Point2D point2D3 = profile.getMaxProfilePoint();
-        Circle radius4Pr = profile.getRadius4Pr(point2D3);
-        Profile profile2 = new Profile();
+      if (Math.Abs(maxPoint.X - minPoint.X) < 10.0 || Math.Abs(maxPoint.X - profile.getMinX()) < 10.0 || (Math.Abs(minPoint.X - profile.getMinX()) < 10.0 || Math.Abs(maxPoint.X - profile.getMaxX()) < 10.0) || Math.Abs(minPoint.X - profile.getMaxX()) < 10.0) {
+        Point2D maxProfilePoint = profile.getMaxProfilePoint();
+        Circle radius4Pr = profile.getRadius4Pr(maxProfilePoint);
+        Profile ringProfile = new Profile();
         foreach (Point2D point in profile.points) {
           // Only points within ±20% of the first radius estimate are kept. Points marked with
           // negative infinity are skipped. Example: R = 50 keeps points at distance 40..60 from
           // the centre.
           if (point.X != float.NegativeInfinity && point.Y != float.NegativeInfinity && (profile.getDistance(radius4Pr.center, point) > radius4Pr.R - radius4Pr.R / 5f && profile.getDistance(radius4Pr.center, point) < radius4Pr.R + radius4Pr.R / 5f)) {
-            profile2.AddPoint(point);
+            ringProfile.AddPoint(point);
           }
         }
 
-        circle = profile2.getRadius4(null);
+        circle = ringProfile.getRadius4(null);
       } else {
         circle = new Circle();
-        Profile profile1 = new Profile();
+        Profile betweenProfile = new Profile();
 
-        foreach (Point2D point2D2_3 in profile.points) {
+        foreach (Point2D point in profile.points) {
           // Otherwise the fit uses the points strictly between the two extremes, with a 5-unit
           // margin trimmed from each side.
-          if (point2D2_3.X != float.NegativeInfinity && point2D2_3.Y != float.NegativeInfinity && (point2D2_3.X > Math.Min(point2D1_2.X, point2D1_1.X) + 5.0 && point2D2_3.X < Math.Max(point2D1_2.X, point2D1_1.X) - 5.0)) {
-            profile1.AddPoint(point2D2_3);
+          if (point.X != float.NegativeInfinity && point.Y != float.NegativeInfinity && (point.X > Math.Min(minPoint.X, maxPoint.X) + 5.0 && point.X < Math.Max(minPoint.X, maxPoint.X) - 5.0)) {
+            betweenProfile.AddPoint(point);
           }
         }
 
-        circle = profile1.getRadius4(null);
+        circle = betweenProfile.getRadius4(null);
         drawDerivationLines(g);
       }
 
       drawCircle(g, circle);
-      g.DrawString("R = " + circle.R.ToString("0.00"), font1, linearGradientBrush, 170f, 110f, stringFormat);
+      g.DrawString("R = " + circle.R.ToString("0.00"), font, linearGradientBrush, 170f, 110f, stringFormat);
     }
 
     protected void drawTriple(Graphics g) {
       if (fWindows.Count < 2) {
         drawWindows(g);
       } else {
-        SolidBrush solidBrush1 = new SolidBrush(Color.Green);
-        new Pen(solidBrush1, 1f);
         RectangleF clipBounds = g.ClipBounds;
         LinearGradientBrush linearGradientBrush = new LinearGradientBrush(clipBounds, Color.FromArgb(byte.MaxValue, 0, 0, byte.MaxValue), Color.FromArgb(130, byte.MaxValue, 0, 0), LinearGradientMode.Vertical);
         StringFormat stringFormat = new StringFormat();
         stringFormat.Alignment = StringAlignment.Center;
         stringFormat.LineAlignment = StringAlignment.Center;
-        Font font1 = new Font("Arial", 12f, FontStyle.Bold);
-        new Font("Arial", 8f, FontStyle.Bold);
-        SolidBrush solidBrush2 = new SolidBrush(Color.DarkGreen);
-        new Pen(solidBrush2, 1f);
-        new Pen(Color.DarkGray, 0.5f);
-        Pen pen1 = new Pen(Color.Black, 1f);
-        Pen pen2 = new Pen(Color.Gray, 1f);
-        pen1.Brush = new SolidBrush(Color.Black);
+        Font font = new Font("Arial", 12f, FontStyle.Bold);
+        Pen pointPen = new Pen(Color.Black, 1f);
+        Pen dotPen = new Pen(Color.Gray, 1f);
+        pointPen.Brush = new SolidBrush(Color.Black);
         fWindows[0].functionCode = 1;
         fWindows[1].functionCode = 1;
         drawWindows(g);
         Line line1 = profile.getLine(fWindows[0]);
         Line line2 = profile.getLine(fWindows[1]);
-        float num1 = (float)(Math.Atan(line1.k) * 180.0 / Math.PI);
-        float num2 = (float)(Math.Atan(line2.k) * 180.0 / Math.PI);
-        float num3 = (float)(180.0 - (num1 - num2));
-        if (num3 > 180.0) {
-          num3 = 360f - num3;
+        float angle1 = (float)(Math.Atan(line1.k) * 180.0 / Math.PI);
+        float angle2 = (float)(Math.Atan(line2.k) * 180.0 / Math.PI);
+        float includedAngle = (float)(180.0 - (angle1 - angle2));
+        if (includedAngle > 180.0) {
+          includedAngle = 360f - includedAngle;
         }
 
         // Every paint adds the newest value at the front of the list, and the shown value is the
         // mean of the last 50 values, the capacity the list is made with. The same pattern feeds
-        // calc2, calc3, calc4 and resssCircs.
-        calc1.Insert(0, num3);
-        if (calc1.Count > 50) calc1.RemoveAt(50);
-        float num4 = 0.0f;
-        for (int index = 0; index < calc1.Count; ++index) {
-          num4 += calc1[index];
+        // recentTailRadii, recentTailLengths, recentTailStraights and recentCircles.
+        recentAngles.Insert(0, includedAngle);
+        if (recentAngles.Count > 50) recentAngles.RemoveAt(50);
+        float angleSum = 0.0f;
+        for (int index = 0; index < recentAngles.Count; ++index) {
+          angleSum += recentAngles[index];
         }
 
-        float num5 = num4 / calc1.Count;
-        g.DrawString("Angle = " + num5.ToString("0.00"), font1, linearGradientBrush, 170f, 110f, stringFormat);
+        float averageAngle = angleSum / recentAngles.Count;
+        g.DrawString("Angle = " + averageAngle.ToString("0.00"), font, linearGradientBrush, 170f, 110f, stringFormat);
         Circle circle = profile.getRadius4(null);
-        resssCircs.Insert(0, circle);
-        if (resssCircs.Count > 50) resssCircs.RemoveAt(50);
-        float num6 = 0.0f;
-        float num7 = 0.0f;
-        float num8 = 0.0f;
-        foreach (Circle resssCirc in resssCircs) {
-          num6 += resssCirc.center.X;
-          num7 += resssCirc.center.Y;
-          num8 += resssCirc.R;
+        recentCircles.Insert(0, circle);
+        if (recentCircles.Count > 50) recentCircles.RemoveAt(50);
+        float sumX = 0.0f;
+        float sumY = 0.0f;
+        float sumR = 0.0f;
+        foreach (Circle recent in recentCircles) {
+          sumX += recent.center.X;
+          sumY += recent.center.Y;
+          sumR += recent.R;
         }
 
-        float num9 = num6 / resssCircs.Count;
-        float num10 = num7 / resssCircs.Count;
-        float num11 = num8 / resssCircs.Count;
-        // rrc is one shared circle whose centre and radius are replaced with the running means. It
-        // is not a new circle on each paint.
-        rrc.R = num11;
-        rrc.center.X = num9;
-        rrc.center.Y = num10;
-        Circle c = rrc;
+        float meanX = sumX / recentCircles.Count;
+        float meanY = sumY / recentCircles.Count;
+        float meanR = sumR / recentCircles.Count;
+        // averageCircle is one shared circle whose centre and radius are replaced with the running
+        // means. It is not a new circle on each paint.
+        averageCircle.R = meanR;
+        averageCircle.center.X = meanX;
+        averageCircle.center.Y = meanY;
+        Circle c = averageCircle;
         drawCircle(g, c);
-        calc2.Insert(0, c.R);
-        if (calc2.Count > 50) calc2.RemoveAt(50);
-        float num12 = 0.0f;
-        for (int index = 0; index < calc2.Count; ++index) {
-          num12 += calc2[index];
+        recentTailRadii.Insert(0, c.R);
+        if (recentTailRadii.Count > 50) recentTailRadii.RemoveAt(50);
+        float radiusSum = 0.0f;
+        for (int index = 0; index < recentTailRadii.Count; ++index) {
+          radiusSum += recentTailRadii[index];
         }
 
-        float num13 = num12 / calc2.Count;
+        float averageRadius = radiusSum / recentTailRadii.Count;
         // The value shown is the averaged radius minus 7.
-        g.DrawString("Tail radii = " + (num13 - 7f).ToString("0.00"), font1, linearGradientBrush, 170f, 90f, stringFormat);
-        Line line3 = new Line();
-        // line3 is perpendicular to the first fitted line and passes through the circle centre.
-        // line4 is perpendicular to the second line and passes through a point shifted 15 units
+        g.DrawString("Tail radii = " + (averageRadius - 7f).ToString("0.00"), font, linearGradientBrush, 170f, 90f, stringFormat);
+        Line normal1 = new Line();
+        // normal1 is perpendicular to the first fitted line and passes through the circle centre.
+        // normal2 is perpendicular to the second line and passes through a point shifted 15 units
         // left of the centre. Both use -1/k, so they need non-zero slopes.
-        line3.k = -(1f / line1.k);
-        line3.b = -line3.k * c.center.X + c.center.Y;
-        Line line4 = new Line();
-        line4.k = -(1f / line2.k);
-        line4.b = (float)(-(double)line4.k * (c.center.X - 15.0) + c.center.Y);
-        drawLineDot(g, line3);
-        drawLineDot(g, line4);
+        normal1.k = -(1f / line1.k);
+        normal1.b = -normal1.k * c.center.X + c.center.Y;
+        Line normal2 = new Line();
+        normal2.k = -(1f / line2.k);
+        normal2.b = (float)(-(double)normal2.k * (c.center.X - 15.0) + c.center.Y);
+        drawLineDot(g, normal1);
+        drawLineDot(g, normal2);
         // The foot points are where each perpendicular meets its own fitted line: x = (b3 - b1) /
         // (k1 - k3), and y is then taken from line1.
-        float num14 = (line3.b - line1.b) / (line1.k - line3.k);
-        float num15 = line1.k * num14 + line1.b;
-        float num16 = (line4.b - line2.b) / (line2.k - line4.k);
-        float num17 = line2.k * num16 + line2.b;
-        List<Point2D> point2DList = new List<Point2D>(2) {
-          new Point2D(num14, num15, 0.0f)
+        float foot1X = (normal1.b - line1.b) / (line1.k - normal1.k);
+        float foot1Y = line1.k * foot1X + line1.b;
+        float foot2X = (normal2.b - line2.b) / (line2.k - normal2.k);
+        float foot2Y = line2.k * foot2X + line2.b;
+        List<Point2D> footPoints = new List<Point2D>(2) {
+          new Point2D(foot1X, foot1Y, 0.0f)
         };
-        Point2D point2D = new Point2D(num16, num17, 0.0f);
-        point2DList.Add(point2D);
-        if (point2DList.Count < 2) {
+        Point2D foot2 = new Point2D(foot2X, foot2Y, 0.0f);
+        footPoints.Add(foot2);
+        if (footPoints.Count < 2) {
           return;
         }
 
-        g.DrawEllipse(pen1, getX(point2DList[0].X) - 2f, getY(point2DList[0].Y) - 2f, 4f, 4f);
-        g.DrawEllipse(pen1, getX(point2DList[1].X) - 2f, getY(point2DList[1].Y) - 2f, 4f, 4f);
-        pen2.DashStyle = DashStyle.Dot;
-        g.DrawLine(pen2, getX(point2DList[0].X), -1000f, getX(point2DList[0].X), 1000f);
-        g.DrawLine(pen2, getX(point2DList[1].X), -1000f, getX(point2DList[1].X), 1000f);
-        Point2D secondFlowPoints = profile.getSecondFlowPoints(line2, point2DList, fWindows[1]);
+        g.DrawEllipse(pointPen, getX(footPoints[0].X) - 2f, getY(footPoints[0].Y) - 2f, 4f, 4f);
+        g.DrawEllipse(pointPen, getX(footPoints[1].X) - 2f, getY(footPoints[1].Y) - 2f, 4f, 4f);
+        dotPen.DashStyle = DashStyle.Dot;
+        g.DrawLine(dotPen, getX(footPoints[0].X), -1000f, getX(footPoints[0].X), 1000f);
+        g.DrawLine(dotPen, getX(footPoints[1].X), -1000f, getX(footPoints[1].X), 1000f);
+        Point2D secondFlowPoints = profile.getSecondFlowPoints(line2, footPoints, fWindows[1]);
         if (secondFlowPoints != null) {
-          g.DrawEllipse(pen1, getX(secondFlowPoints.X) - 3f, getY(secondFlowPoints.Y) - 3f, 6f, 6f);
-          pen2.DashStyle = DashStyle.Dot;
-          g.DrawLine(pen2, getX(secondFlowPoints.X), -1000f, getX(secondFlowPoints.X), 1000f);
+          g.DrawEllipse(pointPen, getX(secondFlowPoints.X) - 3f, getY(secondFlowPoints.Y) - 3f, 6f, 6f);
+          dotPen.DashStyle = DashStyle.Dot;
+          g.DrawLine(dotPen, getX(secondFlowPoints.X), -1000f, getX(secondFlowPoints.X), 1000f);
         }
         // Without a second flow point there are no tail values to show.
         if (secondFlowPoints == null) {
@@ -452,58 +432,58 @@ namespace CoreGraphs {
         }
 
         // The distances from the second flow point to the two foot points. The larger one is
-        // reported as tail length and the smaller one as tail straight, and line5 is drawn through
-        // the flow point and the farther foot.
-        double num18 = Math.Sqrt(((secondFlowPoints.X - point2DList[0].X) * (secondFlowPoints.X - point2DList[0].X) + (secondFlowPoints.Y - point2DList[0].Y) * (secondFlowPoints.Y - point2DList[0].Y)));
-        double num19 = Math.Sqrt(((secondFlowPoints.X - point2DList[1].X) * (secondFlowPoints.X - point2DList[1].X) + (secondFlowPoints.Y - point2DList[1].Y) * (secondFlowPoints.Y - point2DList[1].Y)));
-        Line line5 = new Line();
+        // reported as tail length and the smaller one as tail straight, and tailLine is drawn
+        // through the flow point and the farther foot.
+        double distance1 = Math.Sqrt(((secondFlowPoints.X - footPoints[0].X) * (secondFlowPoints.X - footPoints[0].X) + (secondFlowPoints.Y - footPoints[0].Y) * (secondFlowPoints.Y - footPoints[0].Y)));
+        double distance2 = Math.Sqrt(((secondFlowPoints.X - footPoints[1].X) * (secondFlowPoints.X - footPoints[1].X) + (secondFlowPoints.Y - footPoints[1].Y) * (secondFlowPoints.Y - footPoints[1].Y)));
+        Line tailLine = new Line();
         int index1;
-        if (num18 < num19) {
+        if (distance1 < distance2) {
           // Line through the flow point and foot point 1, written as y = kx + b from two points.
-          line5.k = -(secondFlowPoints.Y - point2DList[1].Y) / (point2DList[1].X - secondFlowPoints.X);
-          line5.b = -(secondFlowPoints.X * point2DList[1].Y - point2DList[1].X * secondFlowPoints.Y) / (point2DList[1].X - secondFlowPoints.X);
-          calc3.Insert(0, (float)num19);
-          if (calc3.Count > 50) calc3.RemoveAt(50);
-          float num20 = 0.0f;
-          for (int index2 = 0; index2 < calc3.Count; ++index2) {
-            num20 += calc3[index2];
+          tailLine.k = -(secondFlowPoints.Y - footPoints[1].Y) / (footPoints[1].X - secondFlowPoints.X);
+          tailLine.b = -(secondFlowPoints.X * footPoints[1].Y - footPoints[1].X * secondFlowPoints.Y) / (footPoints[1].X - secondFlowPoints.X);
+          recentTailLengths.Insert(0, (float)distance2);
+          if (recentTailLengths.Count > 50) recentTailLengths.RemoveAt(50);
+          float lengthSum = 0.0f;
+          for (int index2 = 0; index2 < recentTailLengths.Count; ++index2) {
+            lengthSum += recentTailLengths[index2];
           }
 
-          float num21 = num20 / calc3.Count;
-          g.DrawString("Tail Length = " + num21.ToString("0.00"), font1, linearGradientBrush, 170f, 130f, stringFormat);
-          calc4.Insert(0, (float)num18);
-          if (calc4.Count > 50) calc4.RemoveAt(50);
-          float num22 = 0.0f;
-          for (index1 = 0; index1 < calc4.Count; ++index1) {
-            num22 += calc4[index1];
+          float averageLength = lengthSum / recentTailLengths.Count;
+          g.DrawString("Tail Length = " + averageLength.ToString("0.00"), font, linearGradientBrush, 170f, 130f, stringFormat);
+          recentTailStraights.Insert(0, (float)distance1);
+          if (recentTailStraights.Count > 50) recentTailStraights.RemoveAt(50);
+          float straightSum = 0.0f;
+          for (index1 = 0; index1 < recentTailStraights.Count; ++index1) {
+            straightSum += recentTailStraights[index1];
           }
 
-          float num23 = num22 / calc4.Count;
-          g.DrawString("Tail straight = " + num23.ToString("0.00"), font1, linearGradientBrush, 170f, 150f, stringFormat);
+          float averageStraight = straightSum / recentTailStraights.Count;
+          g.DrawString("Tail straight = " + averageStraight.ToString("0.00"), font, linearGradientBrush, 170f, 150f, stringFormat);
         } else {
-          line5.k = -(secondFlowPoints.Y - point2DList[0].Y) / (point2DList[0].X - secondFlowPoints.X);
-          line5.b = -(secondFlowPoints.X * point2DList[0].Y - point2DList[0].X * secondFlowPoints.Y) / (point2DList[0].X - secondFlowPoints.X);
-          calc3.Insert(0, (float)num18);
-          if (calc3.Count > 50) calc3.RemoveAt(50);
-          float num20 = 0.0f;
-          for (int index2 = 0; index2 < calc3.Count; ++index2) {
-            num20 += calc3[index2];
+          tailLine.k = -(secondFlowPoints.Y - footPoints[0].Y) / (footPoints[0].X - secondFlowPoints.X);
+          tailLine.b = -(secondFlowPoints.X * footPoints[0].Y - footPoints[0].X * secondFlowPoints.Y) / (footPoints[0].X - secondFlowPoints.X);
+          recentTailLengths.Insert(0, (float)distance1);
+          if (recentTailLengths.Count > 50) recentTailLengths.RemoveAt(50);
+          float lengthSum = 0.0f;
+          for (int index2 = 0; index2 < recentTailLengths.Count; ++index2) {
+            lengthSum += recentTailLengths[index2];
           }
 
-          float num21 = num20 / calc3.Count;
-          g.DrawString("Tail Length = " + num21.ToString("0.00"), font1, linearGradientBrush, 170f, 130f, stringFormat);
-          calc4.Insert(0, (float)num19);
-          if (calc4.Count > 50) calc4.RemoveAt(50);
-          float num22 = 0.0f;
-          for (index1 = 0; index1 < calc4.Count; ++index1) {
-            num22 += calc4[index1];
+          float averageLength = lengthSum / recentTailLengths.Count;
+          g.DrawString("Tail Length = " + averageLength.ToString("0.00"), font, linearGradientBrush, 170f, 130f, stringFormat);
+          recentTailStraights.Insert(0, (float)distance2);
+          if (recentTailStraights.Count > 50) recentTailStraights.RemoveAt(50);
+          float straightSum = 0.0f;
+          for (index1 = 0; index1 < recentTailStraights.Count; ++index1) {
+            straightSum += recentTailStraights[index1];
           }
 
-          float num23 = num22 / calc4.Count;
-          g.DrawString("Tail straight = " + num23.ToString("0.00"), font1, linearGradientBrush, 170f, 150f, stringFormat);
+          float averageStraight = straightSum / recentTailStraights.Count;
+          g.DrawString("Tail straight = " + averageStraight.ToString("0.00"), font, linearGradientBrush, 170f, 150f, stringFormat);
         }
 
-        drawLineDash(g, line5);
+        drawLineDash(g, tailLine);
       }
     }
 
@@ -511,41 +491,35 @@ namespace CoreGraphs {
       if (fWindows.Count < 2) {
         drawWindows(g);
       } else {
-        SolidBrush solidBrush1 = new SolidBrush(Color.Green);
-        new Pen(solidBrush1, 1f);
         RectangleF clipBounds = g.ClipBounds;
         LinearGradientBrush linearGradientBrush = new LinearGradientBrush(clipBounds, Color.FromArgb(byte.MaxValue, 0, 0, byte.MaxValue), Color.FromArgb(130, byte.MaxValue, 0, 0), LinearGradientMode.Vertical);
         StringFormat stringFormat = new StringFormat();
         stringFormat.Alignment = StringAlignment.Center;
         stringFormat.LineAlignment = StringAlignment.Center;
-        Font font1 = new Font("Arial", 12f, FontStyle.Bold);
-        new Font("Arial", 8f, FontStyle.Bold);
-        SolidBrush solidBrush2 = new SolidBrush(Color.DarkGreen);
-        new Pen(solidBrush2, 1f);
-        new Pen(Color.DarkGray, 0.5f);
+        Font font = new Font("Arial", 12f, FontStyle.Bold);
         fWindows[0].functionCode = 1;
         fWindows[1].functionCode = 1;
         drawWindows(g);
         Line line1 = profile.getLine(fWindows[0]);
         Line line2 = profile.getLine(fWindows[1]);
-        float num1 = (float)(Math.Atan(line1.k) * 180.0 / Math.PI);
-        float num2 = (float)(Math.Atan(line2.k) * 180.0 / Math.PI);
-        float num3 = (float)(180.0 - (num1 - num2));
-        if (num3 > 180.0)
-          num3 = 360f - num3;
-        g.DrawString("Angle = " + num3.ToString("0.00"), font1, linearGradientBrush, 170f, 110f, stringFormat);
+        float angle1 = (float)(Math.Atan(line1.k) * 180.0 / Math.PI);
+        float angle2 = (float)(Math.Atan(line2.k) * 180.0 / Math.PI);
+        float includedAngle = (float)(180.0 - (angle1 - angle2));
+        if (includedAngle > 180.0)
+          includedAngle = 360f - includedAngle;
+        g.DrawString("Angle = " + includedAngle.ToString("0.00"), font, linearGradientBrush, 170f, 110f, stringFormat);
         // The bend line is intersected with each fitted line. The reported distance is the
         // straight-line length between the two intersection points.
-        Line line3 = profile.createLineBend(line1, line2, fWindows[0], fWindows[1]);
-        drawLine(g, line3);
-        float num4 = (line1.b - line3.b) / (line3.k - line1.k);
-        float num5 = line3.k * num4 + line3.b;
-        float num6 = (line2.b - line3.b) / (line3.k - line2.k);
-        float num7 = line3.k * num6 + line3.b;
-        // Euclidean distance between (num4, num5) and (num6, num7), computed in double and then
-        // narrowed to float.
-        float num8 = (float)Math.Sqrt((((double)num7 - (double)num5) * ((double)num7 - (double)num5) + ((double)num6 - (double)num4) * ((double)num6 - (double)num4)));
-        g.DrawString("Distance = " + num8.ToString("0.00"), font1, linearGradientBrush, 170f, 130f, stringFormat);
+        Line bendLine = profile.createLineBend(line1, line2, fWindows[0], fWindows[1]);
+        drawLine(g, bendLine);
+        float cross1X = (line1.b - bendLine.b) / (bendLine.k - line1.k);
+        float cross1Y = bendLine.k * cross1X + bendLine.b;
+        float cross2X = (line2.b - bendLine.b) / (bendLine.k - line2.k);
+        float cross2Y = bendLine.k * cross2X + bendLine.b;
+        // Euclidean distance between (cross1X, cross1Y) and (cross2X, cross2Y), computed in double
+        // and then narrowed to float.
+        float distance = (float)Math.Sqrt((((double)cross2Y - (double)cross1Y) * ((double)cross2Y - (double)cross1Y) + ((double)cross2X - (double)cross1X) * ((double)cross2X - (double)cross1X)));
+        g.DrawString("Distance = " + distance.ToString("0.00"), font, linearGradientBrush, 170f, 130f, stringFormat);
       }
     }
 
@@ -555,13 +529,11 @@ namespace CoreGraphs {
         return;
       }
 
-      foreach (float num1 in zones) {
-        float x_ = num1;
-        g.DrawLine(pen, getX(x_), 0.0f, getX(x_), Height);
+      foreach (float zone in zones) {
+        g.DrawLine(pen, getX(zone), 0.0f, getX(zone), Height);
       }
 
       RectangleF clipBounds = g.ClipBounds;
-      new LinearGradientBrush(clipBounds, Color.FromArgb(130, byte.MaxValue, 23, 23), Color.FromArgb(byte.MaxValue, 23, 23, byte.MaxValue), LinearGradientMode.Horizontal);
       LinearGradientBrush linearGradientBrush = new LinearGradientBrush(clipBounds, Color.FromArgb(byte.MaxValue, 23, 23, byte.MaxValue), Color.FromArgb(130, byte.MaxValue, 23, 23), LinearGradientMode.Vertical);
       StringFormat stringFormat = new StringFormat();
       stringFormat.Alignment = StringAlignment.Near;
@@ -572,16 +544,16 @@ namespace CoreGraphs {
       // labelled, with the width written at the left boundary.
       for (int index = 0; index < zones.Count - 1; ++index) {
         SolidBrush solidBrush = new SolidBrush(Color.DarkOrange);
-        Pen pen1 = new Pen(solidBrush, 1f);
-        g.DrawLine(pen1, getX(zones[index]), getY(0.0f), getX(zones[index]), getY(50f));
-        float num = zones[index + 1] - zones[index];
-        if (num > 2.0) {
+        Pen tickPen = new Pen(solidBrush, 1f);
+        g.DrawLine(tickPen, getX(zones[index]), getY(0.0f), getX(zones[index]), getY(50f));
+        float width = zones[index + 1] - zones[index];
+        if (width > 2.0) {
           if (flag) {
-            g.DrawString(num.ToString("0.00"), font, linearGradientBrush, getX(zones[index]), getY(50f), stringFormat);
+            g.DrawString(width.ToString("0.00"), font, linearGradientBrush, getX(zones[index]), getY(50f), stringFormat);
             flag = !flag;
           }
           else {
-            g.DrawString(num.ToString("0.00"), font, linearGradientBrush, getX(zones[index]), getY(50f), stringFormat);
+            g.DrawString(width.ToString("0.00"), font, linearGradientBrush, getX(zones[index]), getY(50f), stringFormat);
             flag = !flag;
           }
         }
@@ -596,15 +568,15 @@ namespace CoreGraphs {
       sizeX = sx;
       sizeY = sy;
       minPointX = minPoint;
-      float num1 = Width / (sizeX * 2f);
-      float num2 = Height / (sizeY * 2f);
+      float fitX = Width / (sizeX * 2f);
+      float fitY = Height / (sizeY * 2f);
       // A manually zoomed view keeps its zoomFactor when the data size changes. Only an unlocked
       // view is refitted here.
       if (!lockZoom) {
-        if (num1 < (double) num2)
-          zoomFactor = num1;
+        if (fitX < fitY)
+          zoomFactor = fitX;
         else
-          zoomFactor = num2;
+          zoomFactor = fitY;
       }
 
       calcDim();
@@ -712,14 +684,14 @@ namespace CoreGraphs {
       }
 
       RectangleF clipBounds = g.ClipBounds;
-      LinearGradientBrush linearGradientBrush1 = new LinearGradientBrush(clipBounds, Color.FromArgb(130, byte.MaxValue, 0, 0), Color.FromArgb(byte.MaxValue, 0, 0, byte.MaxValue), LinearGradientMode.Horizontal);
-      LinearGradientBrush linearGradientBrush2 = new LinearGradientBrush(clipBounds, Color.FromArgb(byte.MaxValue, 0, 0, byte.MaxValue), Color.FromArgb(130, byte.MaxValue, 0, 0), LinearGradientMode.Vertical);
+      LinearGradientBrush horizontalBrush = new LinearGradientBrush(clipBounds, Color.FromArgb(130, byte.MaxValue, 0, 0), Color.FromArgb(byte.MaxValue, 0, 0, byte.MaxValue), LinearGradientMode.Horizontal);
+      LinearGradientBrush verticalBrush = new LinearGradientBrush(clipBounds, Color.FromArgb(byte.MaxValue, 0, 0, byte.MaxValue), Color.FromArgb(130, byte.MaxValue, 0, 0), LinearGradientMode.Vertical);
       StringFormat stringFormat = new StringFormat();
       stringFormat.Alignment = StringAlignment.Center;
       stringFormat.LineAlignment = StringAlignment.Center;
       Font font = new Font("Arial", 6f, FontStyle.Bold);
       Pen pen = new Pen(Color.DarkGray, 0.5f);
-      int num1 = 0;
+      int xTicks = 0;
       // Ticks run from 0 in steps of dim, and the range is extended by three steps past the data
       // so the ruler reaches the edge of the data.
       for (int index = 0; index < minPointX + (double)sizeX + dim * 3; index += dim) {
@@ -728,52 +700,52 @@ namespace CoreGraphs {
         // number so the labels do not crowd. The tick lines themselves are still drawn at every
         // step.
         if (sizeX > 300.0 && sizeX < 1000.0 || sizeX > 5000.0 && sizeX < 10000.0) {
-          ++num1;
-          if (num1 == 5) {
-            g.DrawString(index.ToString(), font, linearGradientBrush1, getX(index) - 1f, 16f, stringFormat);
-            num1 = 0;
+          ++xTicks;
+          if (xTicks == 5) {
+            g.DrawString(index.ToString(), font, horizontalBrush, getX(index) - 1f, 16f, stringFormat);
+            xTicks = 0;
           }
         } else
-          g.DrawString(index.ToString(), font, linearGradientBrush1, getX(index) - 1f, 16f, stringFormat);
+          g.DrawString(index.ToString(), font, horizontalBrush, getX(index) - 1f, 16f, stringFormat);
       }
 
-      int num2 = 0;
+      int negativeXTicks = 0;
       for (int index = -dim; index > minPointX - (double)sizeX - dim * 3; index -= dim) {
         g.DrawLine(pen, getX(index), 0.0f, getX(index), 10f);
         if (sizeX > 300.0 && sizeX < 1000.0 || sizeX > 5000.0 && sizeX < 10000.0) {
-          ++num2;
-          if (num2 == 5) {
-            g.DrawString(index.ToString(), font, linearGradientBrush1, getX(index) - 1f, 16f, stringFormat);
-            num2 = 0;
+          ++negativeXTicks;
+          if (negativeXTicks == 5) {
+            g.DrawString(index.ToString(), font, horizontalBrush, getX(index) - 1f, 16f, stringFormat);
+            negativeXTicks = 0;
           }
         } else
-          g.DrawString(index.ToString(), font, linearGradientBrush1, getX(index) - 1f, 16f, stringFormat);
+          g.DrawString(index.ToString(), font, horizontalBrush, getX(index) - 1f, 16f, stringFormat);
       }
 
-      int num3 = 0;
+      int yTicks = 0;
       for (int index = 0; index < sizeY + (double)(dim * 3); index += dim) {
         g.DrawLine(pen, 0.0f, getY(index), 10f, getY(index));
         if (sizeY > 300.0 && sizeY < 1000.0 || sizeY > 5000.0 && sizeY < 10000.0) {
-          ++num3;
-          if (num3 == 5) {
-            g.DrawString(index.ToString(), font, linearGradientBrush2, 16f, getY(index) - 1f, stringFormat);
-            num3 = 0;
+          ++yTicks;
+          if (yTicks == 5) {
+            g.DrawString(index.ToString(), font, verticalBrush, 16f, getY(index) - 1f, stringFormat);
+            yTicks = 0;
           }
         } else
-          g.DrawString(index.ToString(), font, linearGradientBrush2, 16f, getY(index) - 1f, stringFormat);
+          g.DrawString(index.ToString(), font, verticalBrush, 16f, getY(index) - 1f, stringFormat);
       }
 
-      int num4 = 0;
+      int negativeYTicks = 0;
       for (int s = -dim; s > -sizeY - dim * 3; s -= dim) {
         g.DrawLine(pen, 0.0f, getY(s), 10f, getY(s));
         if (sizeY > 300.0 && sizeY < 1000.0 || sizeY > 5000.0 && sizeY < 10000.0) {
-          ++num4;
-          if (num4 == 5) {
-            g.DrawString(s.ToString(), font, linearGradientBrush2, 16f, getY(s) - 1f, stringFormat);
-            num4 = 0;
+          ++negativeYTicks;
+          if (negativeYTicks == 5) {
+            g.DrawString(s.ToString(), font, verticalBrush, 16f, getY(s) - 1f, stringFormat);
+            negativeYTicks = 0;
           }
         } else
-          g.DrawString(s.ToString(), font, linearGradientBrush2, 16f, getY(s), stringFormat);
+          g.DrawString(s.ToString(), font, verticalBrush, 16f, getY(s), stringFormat);
       }
     }
 
@@ -785,30 +757,28 @@ namespace CoreGraphs {
 
     protected void drawDerivationLines(Graphics g) {
       RectangleF clipBounds = g.ClipBounds;
-      new LinearGradientBrush(clipBounds, Color.FromArgb(130, byte.MaxValue, 0, 0), Color.FromArgb(byte.MaxValue, 0, 0, byte.MaxValue), LinearGradientMode.Horizontal);
       LinearGradientBrush linearGradientBrush = new LinearGradientBrush(clipBounds, Color.FromArgb(byte.MaxValue, 0, 0, byte.MaxValue), Color.FromArgb(130, byte.MaxValue, 0, 0), LinearGradientMode.Vertical);
       StringFormat stringFormat = new StringFormat();
       stringFormat.Alignment = StringAlignment.Near;
       stringFormat.LineAlignment = StringAlignment.Near;
       Font font = new Font("Arial", 8f, FontStyle.Bold);
-      new Pen(Color.DarkGray, 3f);
-      int num = 0;
+      int labelSide = 0;
       for (int index = 0; index < profile.derivationLine.Count - 1; ++index) {
         SolidBrush solidBrush = new SolidBrush(Color.Green);
         Pen pen = new Pen(solidBrush, 1f);
         g.DrawLine(pen, getX(profile.derivationLine[index].X), getY(profile.getMinY()), getX(profile.derivationLine[index].X), getY(profile.getMaxY()));
         // Each label gives the X gap to the next derivation point. The loop stops one short, so
         // the last point gets no marker.
-        float f = profile.derivationLine[index + 1].X - profile.derivationLine[index].X;
+        float gap = profile.derivationLine[index + 1].X - profile.derivationLine[index].X;
         // Labels alternate 10 px above and below the mid-height so neighbouring labels do not
         // overlap.
-        if (num != 0) {
-          g.DrawString(f.ToString("0.00"), font, linearGradientBrush, getX(profile.derivationLine[index].X), getY(profile.getSizeY() / 2f) - 10f, stringFormat);
-          num = (num + 1) % 2;
+        if (labelSide != 0) {
+          g.DrawString(gap.ToString("0.00"), font, linearGradientBrush, getX(profile.derivationLine[index].X), getY(profile.getSizeY() / 2f) - 10f, stringFormat);
+          labelSide = (labelSide + 1) % 2;
         }
         else {
-          g.DrawString(f.ToString("0.00"), font, linearGradientBrush, getX(profile.derivationLine[index].X), getY(profile.getSizeY() / 2f) + 10f, stringFormat);
-          num = (num + 1) % 2;
+          g.DrawString(gap.ToString("0.00"), font, linearGradientBrush, getX(profile.derivationLine[index].X), getY(profile.getSizeY() / 2f) + 10f, stringFormat);
+          labelSide = (labelSide + 1) % 2;
         }
       }
     }
@@ -858,28 +828,26 @@ namespace CoreGraphs {
         return;
       }
 
-      SolidBrush solidBrush1 = new SolidBrush(Color.Green);
-      Pen pen = new Pen(solidBrush1, 1f);
+      SolidBrush greenBrush = new SolidBrush(Color.Green);
+      Pen pen = new Pen(greenBrush, 1f);
       RectangleF clipBounds = g.ClipBounds;
       LinearGradientBrush linearGradientBrush = new LinearGradientBrush(clipBounds, Color.FromArgb(byte.MaxValue, 0, 0, byte.MaxValue), Color.FromArgb(130, byte.MaxValue, 0, 0), LinearGradientMode.Vertical);
       StringFormat stringFormat = new StringFormat();
       stringFormat.Alignment = StringAlignment.Center;
       stringFormat.LineAlignment = StringAlignment.Center;
-      Font font1 = new Font("Arial", 12f, FontStyle.Bold);
-      Font font2 = new Font("Arial", 8f, FontStyle.Bold);
-      SolidBrush solidBrush2 = new SolidBrush(Color.DarkGreen);
-      new Pen(solidBrush2, 1f);
-      new Pen(Color.DarkGray, 0.5f);
+      Font valueFont = new Font("Arial", 12f, FontStyle.Bold);
+      Font nameFont = new Font("Arial", 8f, FontStyle.Bold);
+      SolidBrush nameBrush = new SolidBrush(Color.DarkGreen);
       foreach (FWindow fwindow in fWindows) {
         // The window's position is its top-left corner in profile units, with Y pointing up, so
         // the rectangle extends right and down on screen.
         g.DrawRectangle(pen, getX(fwindow.position.X), getY(fwindow.position.Y), fwindow.size.Width * zoomFactor, fwindow.size.Height * zoomFactor);
         switch (fwindow.functionCode) {
           case 1:
-            Line checkPoint1 = profile.getLine(fwindow);
-            drawLine(g, checkPoint1);
-            g.DrawString("Angle = " + ((float)(Math.Atan(checkPoint1.k) * 180.0 / Math.PI)).ToString("0.00"), font1, linearGradientBrush, getX(fwindow.position.X) + 70f, getY(fwindow.position.Y) + 10f, stringFormat);
-            g.DrawString(fwindow.name, font2, solidBrush2, getX(fwindow.position.X) + 30f, getY(fwindow.position.Y) - 8f, stringFormat);
+            Line line = profile.getLine(fwindow);
+            drawLine(g, line);
+            g.DrawString("Angle = " + ((float)(Math.Atan(line.k) * 180.0 / Math.PI)).ToString("0.00"), valueFont, linearGradientBrush, getX(fwindow.position.X) + 70f, getY(fwindow.position.Y) + 10f, stringFormat);
+            g.DrawString(fwindow.name, nameFont, nameBrush, getX(fwindow.position.X) + 30f, getY(fwindow.position.Y) - 8f, stringFormat);
             break;
           case 2:
             Circle radius4 = profile.getRadius4(fwindow);
@@ -888,90 +856,89 @@ namespace CoreGraphs {
             c.center.Y = radius4.center.Y;
             c.R = radius4.R;
             drawCircle(g, c);
-            g.DrawString("R = " + c.R.ToString("0.00"), font1, linearGradientBrush, getX(fwindow.position.X) + 50f, getY(fwindow.position.Y) + 10f, stringFormat);
-            g.DrawString(fwindow.name, font2, solidBrush2, getX(fwindow.position.X) + 30f, getY(fwindow.position.Y) - 8f, stringFormat);
+            g.DrawString("R = " + c.R.ToString("0.00"), valueFont, linearGradientBrush, getX(fwindow.position.X) + 50f, getY(fwindow.position.Y) + 10f, stringFormat);
+            g.DrawString(fwindow.name, nameFont, nameBrush, getX(fwindow.position.X) + 30f, getY(fwindow.position.Y) - 8f, stringFormat);
             break;
           case 3:
             float min = profile.getMin(fwindow);
             drawMinMax(g, min);
-            g.DrawString("Min = " + min, font1, linearGradientBrush, getX(fwindow.position.X) + 50f, getY(fwindow.position.Y) + 10f, stringFormat);
-            g.DrawString(fwindow.name, font2, solidBrush2, getX(fwindow.position.X) + 30f, getY(fwindow.position.Y) - 8f, stringFormat);
+            g.DrawString("Min = " + min, valueFont, linearGradientBrush, getX(fwindow.position.X) + 50f, getY(fwindow.position.Y) + 10f, stringFormat);
+            g.DrawString(fwindow.name, nameFont, nameBrush, getX(fwindow.position.X) + 30f, getY(fwindow.position.Y) - 8f, stringFormat);
             break;
           case 4:
             float max = profile.getMax(fwindow);
             drawMinMax(g, max);
-            g.DrawString("Max = " + max, font1, linearGradientBrush, getX(fwindow.position.X) + 50f, getY(fwindow.position.Y) + 10f, stringFormat);
-            g.DrawString(fwindow.name, font2, solidBrush2, getX(fwindow.position.X) + 30f, getY(fwindow.position.Y) - 8f, stringFormat);
+            g.DrawString("Max = " + max, valueFont, linearGradientBrush, getX(fwindow.position.X) + 50f, getY(fwindow.position.Y) + 10f, stringFormat);
+            g.DrawString(fwindow.name, nameFont, nameBrush, getX(fwindow.position.X) + 30f, getY(fwindow.position.Y) - 8f, stringFormat);
             break;
           case 5:
-            Point2D point2D1 = new Point2D(0.0f, 0.0f, 0.0f);
-            Point2D point2D2 = new Point2D(0.0f, 0.0f, 0.0f);
-            point2D1.Y = float.MinValue;
-            point2D2.Y = float.MaxValue;
+            Point2D maxPoint = new Point2D(0.0f, 0.0f, 0.0f);
+            Point2D minPoint = new Point2D(0.0f, 0.0f, 0.0f);
+            maxPoint.Y = float.MinValue;
+            minPoint.Y = float.MaxValue;
             profile.derivation();
-            foreach (Point2D point2D3_3 in profile.derivationLine) {
+            foreach (Point2D point in profile.derivationLine) {
               // For the size window, the extremes are searched only within the window's X range.
               // The shown size is the X distance between them.
-              if (point2D3_3.X >= fwindow.position.X && point2D3_3.X <= fwindow.position.X + fwindow.size.Width) {
-                if (point2D3_3.Y > point2D1.Y)
-                  point2D1 = point2D3_3;
-                if (point2D3_3.Y < point2D2.Y)
-                  point2D2 = point2D3_3;
+              if (point.X >= fwindow.position.X && point.X <= fwindow.position.X + fwindow.size.Width) {
+                if (point.Y > maxPoint.Y)
+                  maxPoint = point;
+                if (point.Y < minPoint.Y)
+                  minPoint = point;
               }
             }
 
             // As in drawRadius, derivationLine is overwritten with min, max, min, max so the gap
             // is labelled and later paints reuse it.
             profile.derivationLine.Clear();
-            profile.derivationLine.Add(point2D2);
-            profile.derivationLine.Add(point2D1);
-            profile.derivationLine.Add(point2D2);
-            profile.derivationLine.Add(point2D1);
-            float num1 = Math.Max(point2D1.X, point2D2.X) - Math.Min(point2D1.X, point2D2.X);
-            g.DrawString("Size = " + num1, font1, linearGradientBrush, getX(fwindow.position.X) + 50f, getY(fwindow.position.Y) + 10f, stringFormat);
-            g.DrawString(fwindow.name, font2, solidBrush2, getX(fwindow.position.X) + 30f, getY(fwindow.position.Y) - 8f, stringFormat);
+            profile.derivationLine.Add(minPoint);
+            profile.derivationLine.Add(maxPoint);
+            profile.derivationLine.Add(minPoint);
+            profile.derivationLine.Add(maxPoint);
+            float size = Math.Max(maxPoint.X, minPoint.X) - Math.Min(maxPoint.X, minPoint.X);
+            g.DrawString("Size = " + size, valueFont, linearGradientBrush, getX(fwindow.position.X) + 50f, getY(fwindow.position.Y) + 10f, stringFormat);
+            g.DrawString(fwindow.name, nameFont, nameBrush, getX(fwindow.position.X) + 30f, getY(fwindow.position.Y) - 8f, stringFormat);
             drawDerivationLines(g);
             break;
           case 6:
-            List<Point2D> point2DList1 = new List<Point2D>();
-            foreach (Point2D point2D1_3 in profile.points) {
+            List<Point2D> windowPoints = new List<Point2D>();
+            foreach (Point2D point in profile.points) {
               // Only profile points inside the window on both axes are kept. Y runs down from
               // position.Y because position is the top edge.
-              if (point2D1_3.X >= fwindow.position.X && point2D1_3.X <= fwindow.position.X + fwindow.size.Width && (point2D1_3.Y <= fwindow.position.Y && point2D1_3.Y >= fwindow.position.Y - fwindow.size.Height))
-                point2DList1.Add(point2D1_3);
+              if (point.X >= fwindow.position.X && point.X <= fwindow.position.X + fwindow.size.Width && (point.Y <= fwindow.position.Y && point.Y >= fwindow.position.Y - fwindow.size.Height))
+                windowPoints.Add(point);
             }
 
-            Profile profile1 = new Profile();
-            profile1.points = point2DList1;
-            float num2 = float.MinValue;
-            float x1 = profile1.getMinX();
+            Profile windowProfile = new Profile();
+            windowProfile.points = windowPoints;
+            float widestGap = float.MinValue;
+            float x = windowProfile.getMinX();
             // Scans the window in steps of sizeX / point count and keeps the widest gap between
             // the next and previous points. Points with X exactly 0 are treated as missing.
-            while (x1 < profile1.getMaxX()) {
-              Point2D point2D1_4 = profile1.NextPoint(x1);
-              Point2D point2D1_5 = profile1.PreviousPoint(x1);
-              float num3 = point2D1_4.X - point2D1_5.X;
-              if (point2D1_4.X != 0.0 && point2D1_5.X != 0.0 && (point2D1_4.X != point2D1_5.X && num3 > (double)num2)) {
-                num2 = num3;
+            while (x < windowProfile.getMaxX()) {
+              Point2D next = windowProfile.NextPoint(x);
+              Point2D previous = windowProfile.PreviousPoint(x);
+              float gap = next.X - previous.X;
+              if (next.X != 0.0 && previous.X != 0.0 && (next.X != previous.X && gap > (double)widestGap)) {
+                widestGap = gap;
                 // The widest gap found so far replaces derivationLine, so drawDerivationLines
                 // marks and labels it.
                 profile.derivationLine = new Line2DP();
-                profile.derivationLine.Add(point2D1_4);
-                profile.derivationLine.Add(point2D1_5);
-                profile.derivationLine.Add(point2D1_4);
-                profile.derivationLine.Add(point2D1_5);
+                profile.derivationLine.Add(next);
+                profile.derivationLine.Add(previous);
+                profile.derivationLine.Add(next);
+                profile.derivationLine.Add(previous);
               }
 
-              x1 += profile1.getSizeX() / profile1.points.Count;
+              x += windowProfile.getSizeX() / windowProfile.points.Count;
             }
 
             drawDerivationLines(g);
-            float num4 = num2;
-            g.DrawString("Size = " + num4, font1, linearGradientBrush, getX(fwindow.position.X) + 50f, getY(fwindow.position.Y) + 10f, stringFormat);
-            g.DrawString(fwindow.name, font2, solidBrush2, getX(fwindow.position.X) + 30f, getY(fwindow.position.Y) - 8f, stringFormat);
+            g.DrawString("Size = " + widestGap, valueFont, linearGradientBrush, getX(fwindow.position.X) + 50f, getY(fwindow.position.Y) + 10f, stringFormat);
+            g.DrawString(fwindow.name, nameFont, nameBrush, getX(fwindow.position.X) + 30f, getY(fwindow.position.Y) - 8f, stringFormat);
             break;
           default:
-            g.DrawString(fwindow.name, font2, solidBrush2, getX(fwindow.position.X) + 30f, getY(fwindow.position.Y) - 8f, stringFormat);
+            g.DrawString(fwindow.name, nameFont, nameBrush, getX(fwindow.position.X) + 30f, getY(fwindow.position.Y) - 8f, stringFormat);
             break;
         }
       }
@@ -986,15 +953,12 @@ namespace CoreGraphs {
         return;
       }
 
-      SolidBrush solidBrush1 = new SolidBrush(Color.YellowGreen);
-      Pen pen = new Pen(solidBrush1, 1f);
+      SolidBrush anchorBrush = new SolidBrush(Color.YellowGreen);
+      Pen pen = new Pen(anchorBrush, 1f);
       RectangleF clipBounds = g.ClipBounds;
-      new LinearGradientBrush(clipBounds, Color.FromArgb(byte.MaxValue, 0, 0, byte.MaxValue), Color.FromArgb(130, byte.MaxValue, 0, 0), LinearGradientMode.Vertical);
       StringFormat stringFormat = new StringFormat();
       stringFormat.Alignment = StringAlignment.Center;
       stringFormat.LineAlignment = StringAlignment.Center;
-      new Font("Arial", 6f, FontStyle.Bold);
-      new Pen(Color.DarkGray, 0.5f);
       foreach (FAnchor fanchor in fAnchors) {
         SizeF size = new SizeF(0.0f, 0.0f);
         // An anchor with code 1 moves the whole profile so that its maximum point inside the
@@ -1003,9 +967,9 @@ namespace CoreGraphs {
         if (fanchor.functionCode == 1) {
           PointF maxPoint = profile.getMaxPoint(fanchor);
           profile.move(fanchor.attach.X - maxPoint.X, fanchor.attach.Y - maxPoint.Y);
-          PointF maxPoint1 = profile.getMaxPoint(fanchor);
-          fanchor.position.X = maxPoint1.X;
-          fanchor.position.Y = maxPoint1.Y;
+          PointF movedMax = profile.getMaxPoint(fanchor);
+          fanchor.position.X = movedMax.X;
+          fanchor.position.Y = movedMax.Y;
         }
 
         g.DrawEllipse(pen, getX(fanchor.position.X - size.Width) - 3f, getY(fanchor.position.Y - size.Height) - 3f, 6f, 6f);
@@ -1024,15 +988,14 @@ namespace CoreGraphs {
         return;
       }
 
-      SolidBrush solidBrush1 = new SolidBrush(Color.Green);
-      Pen pen = new Pen(solidBrush1, 1f);
+      SolidBrush sizeBrush = new SolidBrush(Color.Green);
+      Pen pen = new Pen(sizeBrush, 1f);
       RectangleF clipBounds = g.ClipBounds;
       LinearGradientBrush linearGradientBrush = new LinearGradientBrush(clipBounds, Color.FromArgb(byte.MaxValue, 0, 0, byte.MaxValue), Color.FromArgb(130, byte.MaxValue, 0, 0), LinearGradientMode.Vertical);
       StringFormat stringFormat = new StringFormat();
       stringFormat.Alignment = StringAlignment.Center;
       stringFormat.LineAlignment = StringAlignment.Center;
       Font font = new Font("Arial", 6f, FontStyle.Bold);
-      new Pen(Color.DarkGray, 0.5f);
       foreach (FSize fsize in fSizes) {
         g.DrawRectangle(pen, getX(fsize.position.X), getY(fsize.position.Y), fsize.size.Width * zoomFactor, fsize.size.Height * zoomFactor);
         switch (fsize.sType) {
@@ -1102,16 +1065,16 @@ namespace CoreGraphs {
       stringFormat.Alignment = StringAlignment.Center;
       stringFormat.LineAlignment = StringAlignment.Center;
       // Caption font sizes grow with zoomFactor so the text keeps its size relative to the images.
-      Font font1 = new Font("Arial", 26f * zoomFactor * 1.5f, FontStyle.Regular);
-      Font font2 = new Font("Arial", 36f * zoomFactor * 1.5f, FontStyle.Bold);
-      Font font3 = new Font("Arial", 48f * zoomFactor * 1.5f, FontStyle.Bold);
+      Font textFont = new Font("Arial", 26f * zoomFactor * 1.5f, FontStyle.Regular);
+      Font mainFont = new Font("Arial", 36f * zoomFactor * 1.5f, FontStyle.Bold);
+      Font titleFont = new Font("Arial", 48f * zoomFactor * 1.5f, FontStyle.Bold);
       RectangleF clipBounds = g.ClipBounds;
-      LinearGradientBrush linearGradientBrush1 = new LinearGradientBrush(clipBounds, Color.FromArgb(byte.MaxValue, 20, 110, 50), Color.FromArgb(byte.MaxValue, 15, 115, 20), LinearGradientMode.Vertical);
-      LinearGradientBrush linearGradientBrush2 = new LinearGradientBrush(clipBounds, Color.FromArgb(byte.MaxValue, 20, 110, 50), Color.FromArgb(byte.MaxValue, 15, 115, 20), LinearGradientMode.Vertical);
-      LinearGradientBrush linearGradientBrush3 = new LinearGradientBrush(clipBounds, Color.DarkGreen, Color.DarkGreen, LinearGradientMode.Vertical);
-      g.DrawString("Абсолютные линейные энкодеры", font3, linearGradientBrush3, (float)(int)(Width / 2.0), 30f, stringFormat);
-      g.DrawString(mainStrings[stCnt], font2, linearGradientBrush2, 30f, imgVal.Height * zoomFactor * 1.5f + imgVal.Height * zoomFactor * 1.5f / 2f);
-      g.DrawString(textStrings[stCnt], font1, linearGradientBrush1, 20f, (imgVal.Height + 70) * zoomFactor * 1.5f + imgVal.Height * zoomFactor * 1.5f / 2f);
+      LinearGradientBrush textBrush = new LinearGradientBrush(clipBounds, Color.FromArgb(byte.MaxValue, 20, 110, 50), Color.FromArgb(byte.MaxValue, 15, 115, 20), LinearGradientMode.Vertical);
+      LinearGradientBrush mainBrush = new LinearGradientBrush(clipBounds, Color.FromArgb(byte.MaxValue, 20, 110, 50), Color.FromArgb(byte.MaxValue, 15, 115, 20), LinearGradientMode.Vertical);
+      LinearGradientBrush titleBrush = new LinearGradientBrush(clipBounds, Color.DarkGreen, Color.DarkGreen, LinearGradientMode.Vertical);
+      g.DrawString("Абсолютные линейные энкодеры", titleFont, titleBrush, (float)(int)(Width / 2.0), 30f, stringFormat);
+      g.DrawString(mainStrings[stCnt], mainFont, mainBrush, 30f, imgVal.Height * zoomFactor * 1.5f + imgVal.Height * zoomFactor * 1.5f / 2f);
+      g.DrawString(textStrings[stCnt], textFont, textBrush, 20f, (imgVal.Height + 70) * zoomFactor * 1.5f + imgVal.Height * zoomFactor * 1.5f / 2f);
     }
 
     protected override void OnPaint(PaintEventArgs pe) {
@@ -1175,8 +1138,6 @@ namespace CoreGraphs {
         }
       }
       catch (Exception) {
-        int num = 0;
-        ++num;
       }
     }
 
@@ -1236,41 +1197,41 @@ namespace CoreGraphs {
       // Add and remove lock on the instance so concurrent subscriptions do not lose handlers.
       [MethodImpl(MethodImplOptions.Synchronized)] add
  {
-        o = o + value;
+        windowCreated = windowCreated + value;
       }
       [MethodImpl(MethodImplOptions.Synchronized)] remove {
-        o = (WindowCreate) Delegate.Remove(o, value);
+        windowCreated = (WindowCreate) Delegate.Remove(windowCreated, value);
       }
     }
 
     public void createNewWindow() {
-      Point2D pointFromMousePosition1 = getPointFromMousePosition(p1.X, p1.Y);
-      Point2D pointFromMousePosition2 = getPointFromMousePosition(p2.X, p2.Y);
+      Point2D corner1 = getPointFromMousePosition(p1.X, p1.Y);
+      Point2D corner2 = getPointFromMousePosition(p2.X, p2.Y);
       FWindow fWindow = new FWindow();
-      fWindow.position.X = Math.Min(pointFromMousePosition1.X, pointFromMousePosition2.X);
+      fWindow.position.X = Math.Min(corner1.X, corner2.X);
       // The window's top-left corner is the smaller X and the larger Y, because Y points up. This
       // matches how drawWindows reads position.
-      fWindow.position.Y = Math.Max(pointFromMousePosition1.Y, pointFromMousePosition2.Y);
-      fWindow.size.Width = Math.Abs(pointFromMousePosition1.X - pointFromMousePosition2.X);
-      fWindow.size.Height = Math.Abs(pointFromMousePosition1.Y - pointFromMousePosition2.Y);
+      fWindow.position.Y = Math.Max(corner1.Y, corner2.Y);
+      fWindow.size.Width = Math.Abs(corner1.X - corner2.X);
+      fWindow.size.Height = Math.Abs(corner1.Y - corner2.Y);
       // Code 0 falls to the default branch of drawWindows, so only the name is shown until a
       // caller assigns a function.
       fWindow.functionCode = 0;
       // The window is only handed out through the event. With no subscribers it is discarded and
       // not added to fWindows.
-      if (o == null)
+      if (windowCreated == null)
         return;
-      o(fWindow, new EventArgs());
+      windowCreated(fWindow, new EventArgs());
     }
 
     public void createNewAnchor() {
-      Point2D pointFromMousePosition1 = getPointFromMousePosition(p1.X, p1.Y);
-      Point2D pointFromMousePosition2 = getPointFromMousePosition(p2.X, p2.Y);
+      Point2D corner1 = getPointFromMousePosition(p1.X, p1.Y);
+      Point2D corner2 = getPointFromMousePosition(p2.X, p2.Y);
       FAnchor fAnchor = new FAnchor();
-      fAnchor.position.X = Math.Min(pointFromMousePosition1.X, pointFromMousePosition2.X);
-      fAnchor.position.Y = Math.Max(pointFromMousePosition1.Y, pointFromMousePosition2.Y);
-      fAnchor.size.Width = Math.Abs(pointFromMousePosition1.X - pointFromMousePosition2.X);
-      fAnchor.size.Height = Math.Abs(pointFromMousePosition1.Y - pointFromMousePosition2.Y);
+      fAnchor.position.X = Math.Min(corner1.X, corner2.X);
+      fAnchor.position.Y = Math.Max(corner1.Y, corner2.Y);
+      fAnchor.size.Width = Math.Abs(corner1.X - corner2.X);
+      fAnchor.size.Height = Math.Abs(corner1.Y - corner2.Y);
       // Unlike windows and sizes, an anchor stores the centre of the dragged box, which is what
       // drawAnchors draws the crosshair around.
       fAnchor.position.X = fAnchor.position.X + fAnchor.size.Width / 2f;
@@ -1281,13 +1242,13 @@ namespace CoreGraphs {
     }
 
     public void createNewSize() {
-      Point2D pointFromMousePosition1 = getPointFromMousePosition(p1.X, p1.Y);
-      Point2D pointFromMousePosition2 = getPointFromMousePosition(p2.X, p2.Y);
+      Point2D corner1 = getPointFromMousePosition(p1.X, p1.Y);
+      Point2D corner2 = getPointFromMousePosition(p2.X, p2.Y);
       FSize fSize = new FSize();
-      fSize.position.X = Math.Min(pointFromMousePosition1.X, pointFromMousePosition2.X);
-      fSize.position.Y = Math.Max(pointFromMousePosition1.Y, pointFromMousePosition2.Y);
-      fSize.size.Width = Math.Abs(pointFromMousePosition1.X - pointFromMousePosition2.X);
-      fSize.size.Height = Math.Abs(pointFromMousePosition1.Y - pointFromMousePosition2.Y);
+      fSize.position.X = Math.Min(corner1.X, corner2.X);
+      fSize.position.Y = Math.Max(corner1.Y, corner2.Y);
+      fSize.size.Width = Math.Abs(corner1.X - corner2.X);
+      fSize.size.Height = Math.Abs(corner1.Y - corner2.Y);
       fSizes.Add(fSize);
     }
 

@@ -1106,8 +1106,7 @@ namespace CoreGraphs
             // minX, then subtract the pan offset. Example: Width 600, sizeX 100, zoomFactor 4,
             // minX 10 gives (600-400)/2 + (x-10)*4 - zero.X, so x = 10 lands at pixel 100 when
             // unpanned.
-            float out_ = (this.Width - sizeX * zoomFactor) / 2 + (x_ - minX)*zoomFactor - zero.X;
-            return out_;
+            return (this.Width - sizeX * zoomFactor) / 2 + (x_ - minX)*zoomFactor - zero.X;
         }
 
         private float getY(float y_)
@@ -1115,8 +1114,7 @@ namespace CoreGraphs
             // Maps a profile Y to a screen Y with the axis flipped so larger Y draws higher; the
             // sizeY/2 offset and the sizeY*2 term place the band around the vertical centre, and
             // zero.Y is the pan offset.
-            float out_ = -(this.Height-sizeY*2*zoomFactor)/2 + this.Height - (y_ - minY + sizeY/2) * zoomFactor - zero.Y;
-            return out_;
+            return -(this.Height-sizeY*2*zoomFactor)/2 + this.Height - (y_ - minY + sizeY/2) * zoomFactor - zero.Y;
         }
         public void setValText(String s)
         {

@@ -1268,8 +1268,7 @@ namespace Core.Profiles
                 else if (specSavePos > this.points.Count)
                     specSavePos = this.points.Count - 1;
 
-                string strFname1 = strFname;
-                using (BinaryWriter bw = new BinaryWriter(File.Open(strFname1, FileMode.Append)))
+                using (BinaryWriter bw = new BinaryWriter(File.Open(strFname, FileMode.Append)))
                 {
                     for (int i = specSavePos; i < this.points.Count; i++)
                     {
@@ -1708,12 +1707,12 @@ namespace Core.Profiles
             return p.getSizeY();
         }
 
-        public void getSelectedPoints(List<Point2D> p_, float x, float y, float width, float height)
+        public void getSelectedPoints(List<Point2D> selected, float x, float y, float width, float height)
         {
             foreach (Point2D p in this.points)
             {
                 if (p.X > x && p.X < x + width && p.Y > y && p.Y < y + height)
-                    p_.Add(p);
+                    selected.Add(p);
             }
         }
 
@@ -1882,9 +1881,7 @@ namespace Core.Profiles
             float y1 = tempProfile.getYValueForX(leftX);
             float y2 = tempProfile.getYValueForX(rightX);
 
-            float res2 = (float)(Math.Sqrt((y1 - y2) * (y1 - y2) + (leftX - rightX) * (leftX - rightX)));
-
-            return res2;
+            return (float)(Math.Sqrt((y1 - y2) * (y1 - y2) + (leftX - rightX) * (leftX - rightX)));
             #endregion
         }
 

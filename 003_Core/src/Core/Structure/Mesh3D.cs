@@ -80,8 +80,7 @@ namespace Core.Structure
         }
         public Bitmap getImage()
         {
-            Bitmap img = new Bitmap(100, 100);
-            return img;
+            return new Bitmap(100, 100);
         }
         /// <summary>
         /// Merges vertices that compare equal. Every face and edge that used a removed copy is
